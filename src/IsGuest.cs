@@ -1,0 +1,65 @@
+using AssetsCore;
+using Net.Protocol;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+
+public class IsGuest : MonoBehaviour
+{
+    public BoolEvent Event = new BoolEvent();
+    public BoolEvent EventIsConfirmed = new BoolEvent();
+
+    private void OnEnable()
+    {
+        Check();
+
+        Client.OnExtensionResponse += OnExt;
+        MessageSystem.OnMessage += OnMessage;
+    }
+
+    private void OnExt(string rtype, ISFSObject data)
+    {
+        if (rtype == "EmailConfirmation")
+        {
+            var loginType = (LoginType)PlayerPrefs.GetInt("Client.LoginType");
+            // Confirmation applies only to signed-in users whose stored login type is nonzero and
+            // neither FB nor OK.
+            if (!Client.Guest && (int)loginType != 0 && loginType != LoginType.FB && loginType != LoginType.OK)
+            {
+                var r = Util.ReadFrom<EmailConfirmation>(data);
+                // Invoked with true when the e-mail is still unconfirmed.
+                EventIsConfirmed.Invoke(r.Result != EmailConfirmationResult.Confirmed);
+            }
+        }
+    }
+
+    private void OnMessage(string msg)
+    {
+        if (msg != "RegCheck")
+            return;
+
+        Check();
+    }
+
+    public void Check()
+    {
+        Event.Invoke(Client.Guest);
+
+        var loginType = (LoginType)PlayerPrefs.GetInt("Client.LoginType");
+        if (!Client.Guest && (int)loginType != 0 && loginType != LoginType.FB && loginType != LoginType.OK)
+        {
+            EventIsConfirmed.Invoke(!Client.IsConfirmed);
+        }
+    }
+
+    public static void DoCheck()
+    {
+        // Assumes an active IsGuest instance exists in the scene.
+        FindObjectOfType<IsGuest>().Check();
+    }
+
+    private void OnDestroy()
+    {
+        Client.OnExtensionResponse -= OnExt;
+        MessageSystem.OnMessage -= OnMessage;
+    }
+}

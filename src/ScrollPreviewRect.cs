@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UniRx;
+using UniRx.Triggers;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+[RequireComponent(typeof (Image))]
+public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler, IPointerClickHandler {
+    private enum Status {
+        Normal,
+        Drag
+    }
+
+    public string PageTag = "Page";
+
+    public string LeftStartName = "SwinningLeft";
+    public string RightStartName = "SwinningRight";
+
+    public float MaxSpeed;
+
+    public float Speed = 8.0f;
+
+    /// <summary>
+    /// Pages farther than this many places from the current one are deactivated. A value of 0 or
+    /// less turns this off.
+    /// </summary>
+    public int DrawPages = 1;
+
+    /// <summary>
+    /// The largest current index is childCount - LastElements, so the final pages can show
+    /// together. With 5 pages and LastElements 2, the index stops at 3.
+    /// </summary>
+    public int LastElements = 1;
+
+    public bool FastDrag = true;
+
+    public UnityEvent OnClick = new UnityEvent();
+
+    [SerializeField]
+    internal Vector2 ContentSize;
+
+    [SerializeField]
+    internal RectTransform ContentRect;
+
+    [SerializeField]
+    private float _margin;
+
+    public event Action<GameObject> OnChange = o => { };
+
+    public Func<Transform, bool> Filter;
+
+    private Vector2 _position;
+    private List<Transform> Model = new List<Transform>();
+
+    private float _width;
+    private int _currectIndex;
+
+    private Status _status;
+
+    private Vector2 _startDragPos;
+
+    private Vector2 _startTouchPos;
+    private Vector2 _touchPos;
+
+    private float _startTime;
+
+    private readonly List<Vector2> _startPositions = new List<Vector2>();
+    /// <summary>
+    /// PageWidth is ContentSize.x plus the margin. It is fixed in Awake, so changing ContentSize
+    /// later does not respace the pages.
+    /// </summary>
+    internal float PageWidth;
+
+    public int CurrectIndex {
+        get { return _currectIndex; }
+        set {
+            // Setting the same value, or any value when there are no pages, does nothing and
+            // raises no OnChange.
+            if (value == _currectIndex || ContentRect.childCount == 0) return;
+
+            var last = Math.Max(0, ContentRect.childCount - LastElements);
+
+            // When LastElements covers every page, the index stays at 0.
+            if (LastElements >= ContentRect.childCount) last = 0;
+
+            _currectIndex = Math.Min(Math.Max(value, 0), last);
+
+            OnChange(ContentRect.GetChild(_currectIndex).gameObject);
+
+            UpdateVisible();
+        }
+    }
+
+    public GameObject CurrentPage {
+        get {
+            if (_currectIndex < 0 || _currectIndex >= ContentRect.childCount)
+                return null;
+
+            return ContentRect.GetChild(_currectIndex).gameObject;
+        }
+    }
+
+    /// Moves the pages only
+    public Vector2 Position {
+        get { return _position; }
+        set {
+            _position = value;
+            for (var i = 0; i < ContentRect.childCount; i++) {
+                var child = ContentRect.GetChild(i).GetComponent<RectTransform>();
+                // _startPositions must hold one entry per child in the same order, or this indexes
+                // out of range.
+                child.anchoredPosition = _startPositions[i] + _position;
+            }
+        }
+    }
+
+    private void Awake() {
+        // Keeps the clamp in CurrectIndex from going past the final page.
+        if (LastElements < 1) LastElements = 1;
+
+        if (ContentRect == null) ContentRect = transform.Find("Content").GetComponent<RectTransform>();
+
+        _width = ContentSize.x;
+        PageWidth = _width + _margin;
+        Reset();
+    }
+
+    private void OnDestroy() {
+        ContentRect = null;
+    }
+
+    protected void OnDrawGizmos() {
+        if (Application.isPlaying) return;
+
+        Gizmos.color = Color.green;
+        Gizmos.DrawWireCube(ContentRect != null ? ContentRect.transform.position : transform.position, ContentSize);
+    }
+
+    /// <summary>
+    /// Registers a page. The destroy hook is attached even when the filter hides the page, so Model
+    /// stays correct.
+    /// </summary>
+    public void Add(Transform child) {
+        Model.Add(child);
+
+        child.gameObject
+            .OnDestroyAsObservable()
+            .First()
+            .Subscribe(p =>
+            {
+                // Runs while the child is still parented, so the child is skipped when the
+                // positions are rebuilt below.
+                Model.Remove(child);
+
+                if (ContentRect == null)
+                    return;
+
+                for (var i = 0; i < ContentRect.childCount; i++) {
+                    if (ContentRect.GetChild(i) != child) continue;
+                    if (_currectIndex == i) _currectIndex++;
+                    break;
+                }
+
+                // childCount still includes the child being destroyed, so the last valid index is
+                // childCount - 2.
+                if (_currectIndex >= ContentRect.childCount - 1) {
+                    _currectIndex = ContentRect.childCount - 2;
+                    if (_currectIndex >= 0 && _currectIndex < _startPositions.Count - 1) {
+                        _position = _startPositions[_currectIndex];
+                        _position.x = -_position.x;
+                    }
+                }
+
+                _startPositions.Clear();
+
+                var cnt = 0;
+                foreach (Transform ch in ContentRect) {
+                    if (ch == child)
+                        continue;
+
+                    var startPos = new Vector2(cnt*PageWidth, 0);
+                    cnt++;
+                    _startPositions.Add(startPos);
+                    var chR = ch.GetComponent<RectTransform>();
+                    chR.anchoredPosition = startPos + _position;
+                }
+
+                // Runs the setter so the index is clamped and the visible pages are refreshed. It
+                // returns early if the value did not change.
+                CurrectIndex = _currectIndex;
+            });
+
+        // A filtered-out page stays in Model but is never parented under ContentRect.
+        if (Filter != null && !Filter(child)) {
+            child.gameObject.SetActive(false);
+            return;
+        }
+
+        var ind = ContentRect.childCount;
+        var startPosition = new Vector2(ind*PageWidth, 0);
+        child.SetParent(ContentRect);
+
+        child.GetComponent<RectTransform>().anchoredPosition = startPosition;
+        _startPositions.Add(startPosition);
+
+        // The first page added after a Reset becomes the current page.
+        if (_currectIndex < 0)
+            CurrectIndex = 0;
+
+        Position = _position;
+        UpdateVisible();
+    }
+
+    public void Clean() {
+        foreach (Transform child in ContentRect) {
+            // Removes the destroy hooks first, so destroying the children does not run the removal
+            // code above for each one.
+            DestroyImmediate(child.gameObject.GetComponent<ObservableDestroyTrigger>());
+        }
+
+        ContentRect.DestroyChilds();
+
+        Reset();
+    }
+
+    public void UpdateFilter() {
+        if (Filter == null || ContentRect == null)
+            return;
+
+        // Every page is rebuilt from Model in order, so positions and indices follow Model rather
+        // than the old sibling order.
+        ContentRect.DetachChildren();
+        _currectIndex = -1;
+
+        _status = Status.Normal;
+
+        _startDragPos = Vector2.zero;
+        _startTouchPos = Vector2.zero;
+        _position = Vector2.zero;
+        _touchPos = Vector2.zero;
+        _startPositions.Clear();
+        foreach (var child in Model) {
+            if (!Filter(child)) {
+                child.SetParent(null);
+                child.gameObject.SetActive(false);
+                continue;
+            }
+            var ind = ContentRect.childCount;
+            var startPosition = new Vector2(ind*PageWidth, 0);
+            child.SetParent(ContentRect);
+
+            child.GetComponent<RectTransform>().anchoredPosition = startPosition;
+            _startPositions.Add(startPosition);
+
+            if (_currectIndex < 0)
+                CurrectIndex = 0;
+
+            Position = _position;
+            UpdateVisible();
+        }
+    }
+
+    public void Reset() {
+        _status = Status.Normal;
+
+        _startDragPos = Vector2.zero;
+        _startTouchPos = Vector2.zero;
+        _position = Vector2.zero;
+        _touchPos = Vector2.zero;
+        _startPositions.Clear();
+
+        // Needs ContentRect to be set. Awake assigns it before this first call.
+        var count = ContentRect.childCount;
+
+        // -1 means no current page. CurrentPage then returns null and LateUpdate does nothing.
+        _currectIndex = -1;
+
+        for (var i = 0; i < count; i++) {
+            var startPos = new Vector2(i*PageWidth, 0);
+            _startPositions.Add(startPos);
+        }
+    }
+
+    public void Next() {
+        CurrectIndex++;
+    }
+
+    public void Prev() {
+        CurrectIndex--;
+    }
+
+    public void SetCurrentFast(GameObject obj) {
+        SetCurrentIndexFast(obj.transform.GetSiblingIndex());
+        // Jumps at once, without easing, by cancelling the page's anchored position.
+        Position = -CurrentPage.GetComponent<RectTransform>().anchoredPosition;
+    }
+
+    public void SetCurrentIndexFast(int index) {
+        if (CurrectIndex == index) return;
+
+        CurrectIndex = index;
+        Position = -CurrentPage.GetComponent<RectTransform>().anchoredPosition;
+    }
+
+    public void OnBeginDrag(PointerEventData eventData) {
+        _status = Status.Drag;
+        _startTouchPos = eventData.position;
+        _startDragPos = Position;
+        _touchPos = eventData.position;
+        _startTime = Time.time;
+    }
+
+    public void OnEndDrag(PointerEventData eventData) {
+        if (_status != Status.Drag) return;
+
+        _status = Status.Normal;
+
+        var endPoint = eventData.position;
+        var startPoint = _touchPos;
+
+        // Swipe velocity from the last recorded touch. eventData.clickTime is a time stamp rather
+        // than a duration, so the scale of res depends on it.
+        var res = (endPoint - startPoint)/eventData.clickTime;
+        if (MaxSpeed > 0f) {
+            if (res.x < -MaxSpeed) {
+                res.x = -MaxSpeed;
+            }
+            if (res.x > MaxSpeed) {
+                res.x = MaxSpeed;
+            }
+        }
+
+        res.y = 0;
+
+        if (!string.IsNullOrEmpty(LeftStartName) && !string.IsNullOrEmpty(RightStartName)) {
+            foreach (RectTransform tr in ContentRect) {
+                var animator = tr.GetComponent<Animator>();
+                if (animator != null) {
+                    animator.ResetTrigger(LeftStartName);
+                    animator.ResetTrigger(RightStartName);
+
+                    if (res.x < 0f) {
+                        animator.SetTrigger(LeftStartName);
+                    }
+
+                    if (res.x > 0f) {
+                        animator.SetTrigger(RightStartName);
+                    }
+                }
+            }
+        }
+
+        // A short swipe with any horizontal movement moves exactly one page in the swipe
+        // direction.
+        if (FastDrag && Time.time - _startTime < 1) {
+            if (Math.Abs(eventData.delta.x) > 0.001) {
+                CurrectIndex += res.x < 0f ? 1 : -1;
+                return;
+            }
+        }
+
+        // Otherwise the target is the page that ends closest to the centre after adding the
+        // velocity.
+        float minMagnitude = float.MaxValue;
+        var currectIndex = -1;
+
+        for (var i = 0; i < ContentRect.childCount; i++) {
+            var child = ContentRect.GetChild(i).GetComponent<RectTransform>();
+            var magnitude = (child.anchoredPosition + res).magnitude;
+
+            if (magnitude < minMagnitude) {
+                minMagnitude = magnitude;
+                currectIndex = i;
+            }
+        }
+
+        if (currectIndex == -1)
+            return;
+
+        CurrectIndex = currectIndex;
+    }
+
+    public void OnDrag(PointerEventData eventData) {
+        if (_status != Status.Drag || _startPositions.Count == 0) return;
+
+        var curPos = eventData.position;
+        var diff = curPos - _startTouchPos;
+        diff.y = 0;
+        var tmp = _startDragPos + diff;
+
+        // Clamped between the last page and the first, so dragging cannot go past either end.
+        tmp.x = Mathf.Max(tmp.x, -_startPositions.Last().x);
+        tmp.x = Mathf.Min(tmp.x, 0);
+
+        Position = tmp;
+    }
+
+    public void LateUpdate() {
+        if (_status != Status.Normal || CurrentPage == null) return;
+
+        // Exponential easing. Each frame closes Speed * deltaTime of the gap, for example 8 *
+        // 0.016 ≈ 13%. Frames longer than 1/Speed overshoot.
+        var target = -CurrentPage.GetComponent<RectTransform>().anchoredPosition*Speed;
+
+        Position += target*Time.deltaTime;
+    }
+
+    public void OnPointerClick(PointerEventData eventData) {
+        if (_status != Status.Normal)
+            return;
+
+        var results = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(eventData, results);
+        // Uses the literal "Page" tag, not PageTag.
+        var any = results.Any(it => it.gameObject.tag == "Page");
+        if (any) {
+            OnClick.Invoke();
+        }
+    }
+
+    private void UpdateVisible() {
+        if (DrawPages <= 0)
+            return;
+
+        var cnt = ContentRect.childCount;
+
+        // Pages from current - DrawPages to current + DrawPages stay active. With current 3 and
+        // DrawPages 1, pages 2 to 4 are shown.
+        while (--cnt >= 0) {
+            ContentRect.GetChild(cnt).gameObject.SetActive((cnt >= _currectIndex - DrawPages) &&
+                                                           !(cnt > _currectIndex + DrawPages));
+        }
+    }
+}
