@@ -98,18 +98,18 @@ public static class RankingUtil
     }
 
     /// <summary>
-    /// A five-card same-suit run must exist and the 10 through Ace ranks must be present anywhere
-    /// in the set.
+    /// The 10 through Ace ranks must all be present in one suit.
     /// </summary>
     public static bool CheckRoyalFlush(List<Card> cards)
     {
-        if (!CheckSequence(cards, 5, true))
-            return false;
-        List<CardRankEnum> ranks = ToRankEnumList(cards);
+        return cards.GroupBy(it => it.Suit).Any(suit =>
+        {
+            List<CardRankEnum> ranks = ToRankEnumList(suit.ToList());
 
-        return ranks.Contains(CardRankEnum.Card10) && ranks.Contains(CardRankEnum.Jack) &&
-               ranks.Contains(CardRankEnum.Queen) && ranks.Contains(CardRankEnum.King) &&
-               ranks.Contains(CardRankEnum.Ace);
+            return ranks.Contains(CardRankEnum.Card10) && ranks.Contains(CardRankEnum.Jack) &&
+                   ranks.Contains(CardRankEnum.Queen) && ranks.Contains(CardRankEnum.King) &&
+                   ranks.Contains(CardRankEnum.Ace);
+        });
     }
 
     public static bool CheckStraightFlush(List<Card> cards)
@@ -224,10 +224,14 @@ public static class RankingUtil
 
     /// <summary>
     /// Counts consecutive IntRank steps over a rank-deduplicated, sorted list; the first step
-    /// counts as two cards, so four steps give a run of 5.
+    /// counts as two cards, so four steps give a run of 5. With compareSuit the run is looked for
+    /// within each suit's cards separately.
     /// </summary>
     public static bool CheckSequence(IEnumerable<Card> cards, int sequenceSize, bool compareSuit)
     {
+        if (compareSuit)
+            return cards.GroupBy(it => it.Suit).Any(suit => CheckSequence(suit, sequenceSize, false));
+
         IEnumerable<Card> list = GetOrderedCardList(cards);
         int prev = 0;
         Card prevCard = null;
@@ -237,14 +241,11 @@ public static class RankingUtil
             {
                 if (card.IntRank - prevCard.IntRank == 1)
                 {
-                    if (!compareSuit || prevCard.Suit == card.Suit)
-                    {
-                        // The opening step covers both cards of the pair, hence the extra
-                        // increment.
-                        if (prev == 0)
-                            prev++;
+                    // The opening step covers both cards of the pair, hence the extra
+                    // increment.
+                    if (prev == 0)
                         prev++;
-                    }
+                    prev++;
                 }
                 else
                 {
@@ -264,6 +265,9 @@ public static class RankingUtil
 
     public static bool CheckLoopSequence(IEnumerable<Card> cards, int sequenceSize, bool compareSuit)
     {
+        if (compareSuit)
+            return cards.GroupBy(it => it.Suit).Any(suit => CheckLoopSequence(suit, sequenceSize, false));
+
         IEnumerable<Card> list = GetOrderedLoopCardList(cards);
         int prev = 0;
         Card prevCard = null;
@@ -274,12 +278,9 @@ public static class RankingUtil
                 // Uses the raw enum value instead of IntRank, so enum 0 is at the bottom.
                 if ((int) card.Rank - (int) prevCard.Rank == 1)
                 {
-                    if (!compareSuit || prevCard.Suit == card.Suit)
-                    {
-                        if (prev == 0)
-                            prev++;
+                    if (prev == 0)
                         prev++;
-                    }
+                    prev++;
                 }
                 else
                 {
@@ -323,8 +324,8 @@ public static class RankingUtil
     }
 
     /// <summary>
-    /// Keeps one card per rank, the first one met, so suit checks in CheckSequence only see that
-    /// card.
+    /// Keeps one card per rank, the first one met; CheckSequence passes one suit's cards at a time
+    /// when suits matter.
     /// </summary>
     public static IEnumerable<Card> GetOrderedCardList(IEnumerable<Card> cards)
     {

@@ -9,12 +9,8 @@ using UniRx;
 using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Util;
-using Sfs2X.Sockets;
-using Sfs2X.Logging;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
-using Sfs2X.Extensions;
-using Sfs2X.Exceptions;
 using Sfs2X.Requests;
 
 using AssetsCore;
@@ -1243,7 +1239,7 @@ public class Client : Singleton<Client>
                 }
                 else
                 // add or modify
-                if (it.UpdateType == Net.Protocol.UpdateType.ADD_OR_MODIFY)
+                if (it.UpdateType == Net.Protocol.UpdateType.CHANGED)
                 {
                     var index = TableInfos.FindIndex(n => n.TableId == it.TableId);
                     if (index >= 0)

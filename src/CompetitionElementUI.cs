@@ -77,8 +77,8 @@ public class CompetitionElementUI : MonoBehaviour
     {
         var timeLeft = ParseTimeLeft(fTime);
         _time.text = Localization.Get(_key) + timeLeft;
-        _chips.text = chips.Format(GameCurrency.Chip);
-        _gold.text = gold.Format(GameCurrency.Gold);
+        _chips.text = MoneyUtil.Format(chips, GameCurrency.Chip);
+        _gold.text = MoneyUtil.Format(gold, GameCurrency.Gold);
         _place.text = place.ToString();
         _score.text = score.ToString();
        
@@ -106,7 +106,7 @@ public class CompetitionElementUI : MonoBehaviour
         }
         else
         {
-            InfoDialog.Show("Mobile.Comp.TakePart", cost : _cost, onOk: () =>
+            InfoDialog.Show("Mobile.Comp.TakePart", args: new object[] { _cost }, callback: () =>
             {
                 Client.Send<JoinCompetition>(new JoinCompetition { CompetitionId = _id });
             });

@@ -1,4 +1,5 @@
 using AssetsCore;
+using Net.Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 

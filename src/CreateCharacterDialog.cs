@@ -82,7 +82,7 @@ public class CreateCharacterDialog : Window
 
         Client.OnWardrobe.Invoke(Client.Wardrobe);
 
-        ShopHandler.instance.ReloadBody();
+        ShopHandler.instance.ReloadBody(null);
         ShopHandler.instance.groupPage.ChangeIcon(gender);
 
         Close();

@@ -51,16 +51,16 @@ public class DealerController : MonoBehaviour {
         var items = new List<Item>();
         items.Add(new Item
                 {
-                    Id = ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == eGender.Male && it.Group == "Heads")).Id,
+                    Id = ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == MGenderType.Male && it.Group == "Heads")).Id,
                     Channels = new List<sbyte>(),
                 });
 
         items.Add(new Item
                 {
-                    Id = ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == eGender.Male && it.Group == "Hairs")).Id,
+                    Id = ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == MGenderType.Male && it.Group == "Hairs")).Id,
                     Channels = new List<sbyte>
                     {
-                        ShuffleUtil.RandomGet(ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == eGender.Male && it.Group == "Hairs")).Channels)
+                        ShuffleUtil.RandomGet(ShuffleUtil.RandomGet(Singleton<GameFactory>.Instance.Gears.FindAll(it => it.Gender == MGenderType.Male && it.Group == "Hairs")).Channels)
                     }
                 });
 

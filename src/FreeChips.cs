@@ -83,7 +83,7 @@ public class FreeChips : MonoBehaviour
 
     void HandleResult(AdvancedResult obj) {
         // Ignores results that are not free-chips info or have no bonus id.
-        if(obj.RequestCode != Net.Protocol.RequestCode.FreeChipsInfo) return;
+        if(obj.RequestCode != Net.Protocol.SystemConstants.REQUEST_INFO_FROM_CLIENT) return;
         if(!obj.ParamList.Exists(it => it.Type == Net.Protocol.ResultParamType.AdsBonusId)) return;
         AdvancedResultHelper.IntParam(obj, Net.Protocol.ResultParamType.AdsBonusSecondsLeft, i =>
         {

@@ -4,22 +4,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Net.Protocol;
-using Amazon.Presentation;
 
 
 
-using Pokerist.UI.Item;
-using PIXIE;
 using AssetsCore;
-using Pokerist.UI.Profile;
-
-using Pokerist.UI.Profile.Studio;
-using Pokerist.UI.Module;
 
 
 
-using PPStoreLibrary;
-using PPStoreLibrary.Contracts;
+
 
 public class GUILogic : MonoBehaviour
 {

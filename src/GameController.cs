@@ -330,7 +330,7 @@ public class GameController : MonoBehaviour
        Singleton<GameButtonsHandler>.Instance.seatButton.onClick.AddListener(() => 
        {
             Client.Send(new GetLastStack { TableId = Client.CurrentTable.TableId });
-            Client.CheckAdvanceResult((int)AdvancedRequest.GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable));
+            Client.CheckAdvanceResult((int)SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable));
        });
 
         // Hides the seat button when the advanced table check returns a result. That result is

@@ -105,7 +105,7 @@ public class InfoDialog : Window
         _callback = null;
     }
 
-    public static void Show(string text, EIcon icon, string buttonText = null, Action callback = null, params object[] args)
+    public static void Show(string text, EIcon icon = EIcon.INFO, string buttonText = null, Action callback = null, params object[] args)
     {
         Util.FindObjectOfType<InfoDialog>(n =>
         {

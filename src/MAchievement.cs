@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using UnityEngine;
-using DataLoader;
 
 public class MAchievement
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
-using DataLoader;
 using Net.Protocol;
 
 public class MEmotion : MShopItem

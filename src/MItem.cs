@@ -114,7 +114,7 @@ public class MGear : MShopItem
         XMLHelper.Child(root, "Channels", element =>
         {
             if (!string.IsNullOrEmpty(XMLHelper.Value(element)))
-                Channels.AddRange(XMLHelper.Value(element).Split(';').Select<string, sbyte>(Convert.ToSByte));
+                Channels.AddRange(XMLHelper.Value(element).Split(';').Select(s => Convert.ToSByte(s)));
         });
 
         HatType = XMLHelper.Child(root, "Hat_type", "Value");

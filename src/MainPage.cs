@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Net.Protocol;
-using HighlightingSystem;
 using AssetsCore;
 using UniRx;
 using BuildSystem;
@@ -125,7 +124,7 @@ public class MainPage : MonoBehaviour
 
 		// The fail handler is registered before sending, so a quick-game failure hides the wait
 		// dialog and reports no table.
-		Client.CheckFailResult((int)RequestFlags.QuickGame, n => {
+		Client.CheckFailResult((int)SystemConstants.REQUEST_QUICK_GAME, n => {
 			WaitingForServerDialog.Hide();
 			InfoDialog.Show("Mobile.MainPage.TableNotFound", InfoDialog.EIcon.INFO);
 		});

@@ -13,7 +13,7 @@ public static class MessageUtil {
         var key = m["key"].ToString();
         var values = new List<string>();
 
-        if (m.Contains("parameters")) {
+        if (m.ContainsKey("parameters")) {
             foreach (JsonData s in m["parameters"]) {
                 var value = (string)s["value"];
                 if ((string)s["type"] == "key") {

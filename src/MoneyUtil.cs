@@ -15,7 +15,7 @@ public static class MoneyUtil {
         // commas become spaces, and a zero fraction is dropped.
         var digit = currency == GameCurrency.Gold ? value / 100f : value;
 
-        return digit > 1000 ? Regex.Replace(string.Format("{0:N}", digit).Replace(",", " "), ".(0)+$", string.Empty) : digit.ToString(CultureInfo.InvariantCulture);
+        return digit > 1000 ? Regex.Replace(string.Format("{0:N}", digit).Replace(",", " "), @"\.(0)+$", string.Empty) : digit.ToString(CultureInfo.InvariantCulture);
     }
 
     public static string Format(long value, GameCurrency currency) {
@@ -33,7 +33,7 @@ public static class MoneyUtil {
 
     static string PostFormat(float value)
     {
-        return Regex.Replace(value.ToString(), @"(\d+.[\d])(\d+)", m => m.Groups[1].Value);
+        return Regex.Replace(value.ToString(), @"(\d+\.[\d])(\d+)", m => m.Groups[1].Value);
     }
 
     /// <summary>

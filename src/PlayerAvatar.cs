@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using Unity.Linq;
 using Net.Protocol;
+using UniRx;
 
 /// <summary>
 /// Avatar badge: name, level, VIP frame, money and the picture fetched or uploaded remotely.

@@ -6,14 +6,12 @@ using AssetsCore;
 
 using UniRx;
 
-using Hedgehog.PropertyDrawers;
 
 using Net.Protocol;
 
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx.Triggers;
-using DG.Tweening;
 
 /// <summary>
 /// Screen-space label that follows one seat. It shows the move timer with owner-only sounds, the

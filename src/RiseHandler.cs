@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Net.Protocol;
-using Net.Request;
 
 /// <summary>
 /// Bet and raise panel: a slider between Min and the player's stack with preset amounts, reporting

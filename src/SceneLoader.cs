@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using AssetsCore;
 using BuildSystem;
+using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;

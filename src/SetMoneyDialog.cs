@@ -151,7 +151,7 @@ public class SetMoneyDialog : AssetsCore.Window
                     break;
             }
 
-            InfoDialog.Show(checkError, InfoDialog.EIcon.INFO, okAction: okAction, param: objects?.ToArray());
+            InfoDialog.Show(checkError, InfoDialog.EIcon.INFO, callback: okAction, args: objects?.ToArray());
             return;
         }
 
@@ -307,7 +307,7 @@ public class SetMoneyDialog : AssetsCore.Window
 
         if (error)
         {
-            InfoDialog.Show("Mobile.Info.NotEnoughMoney", InfoDialog.EIcon.INFO, okAction: () =>
+            InfoDialog.Show("Mobile.Info.NotEnoughMoney", InfoDialog.EIcon.INFO, callback: () =>
             {
                 MessageSystemHelper.Send(Singleton<Client>.Instance, "BuyMoneyDialog", new Dictionary<string, object>()
                 {

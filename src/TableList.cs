@@ -58,7 +58,7 @@ public class TableList : MonoBehaviour {
     internal void Reload() {
         if (Client.TableInfos == null || _scrollRect == null) return;
         _content.DestroyChilds();
-        foreach (var info in Client.TableInfos.Sort()) {
+        foreach (var info in TableInfoHelper.Sort(Client.TableInfos)) {
             if (Filter(info)) {
                 Add(info);
             }

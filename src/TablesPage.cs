@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using AssetManager;
 using AssetsCore;
 using Net.Protocol;
-using Stores;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Util = AssetsCore.Util;
 
 /// <summary>
 /// Lobby page: shows tables as a carousel or a list, filters them by search text and saved filter
@@ -364,7 +361,7 @@ public class TablesPage : MonoBehaviour
 
         // A plain update refreshes only the table on screen; any other update type removes and
         // disposes its control.
-        if (tableInfo.UpdateType == TableInfo.TYPE_UPDATE)
+        if (tableInfo.UpdateType == UpdateType.CHANGED)
         {
             if (Carousel.CurrentPage == old.gameObject)
                 old.UpdateInfo();

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Util = AssetsCore.Util;
 using AssetsCore;
 using Net.Protocol;
 using UnityEngine.Purchasing;

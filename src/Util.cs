@@ -83,6 +83,29 @@ internal static class Util
     }
 
     /// <summary>
+    /// The inverse of ReadFrom: the class name under "t", the Thrift bytes under "b".
+    /// </summary>
+    public static void WriteTo<T>(ISFSObject obj, T msg) where T : TBase
+    {
+        var transport = new TMemoryBuffer();
+        msg.Write(new TBinaryProtocol(transport));
+        obj.PutUtfString("t", msg.GetType().Name);
+        obj.PutByteArray("b", new Sfs2X.Util.ByteArray(transport.GetBuffer()));
+    }
+
+    /// <summary>
+    /// A deep copy through Thrift.
+    /// </summary>
+    public static T Clone<T>(T msg) where T : TBase, new()
+    {
+        var transport = new TMemoryBuffer();
+        msg.Write(new TBinaryProtocol(transport));
+        var res = new T();
+        res.Read(new TBinaryProtocol(new TMemoryBuffer(transport.GetBuffer())));
+        return res;
+    }
+
+    /// <summary>
     /// The URL's bytes as dash-separated hex, e.g. "ab" gives "61-62".
     /// </summary>
     public static string VersionKey(string url)
