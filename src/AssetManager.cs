@@ -91,6 +91,7 @@ public class AssetManager : MonoBehaviour
     else if (_instance != this)
     {
       Destroy(gameObject);
+      return;
     }
     _assetsCount = _bundles.Count;
     DownloadBundlesAsync(_bundles);
@@ -185,6 +186,11 @@ public class AssetManager : MonoBehaviour
       
       if (Bundles.Count > 0)
         DownloadBundlesAsync (Bundles);
+      else
+      {
+        _instance._window.Close();
+        _instance._progress.value = _assetsCount;
+      }
     }  
   }
 }

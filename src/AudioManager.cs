@@ -148,6 +148,7 @@ public class AudioManager : MonoBehaviour
         {
             // kill this version
             Destroy(this.gameObject);
+            return;
         }
         
         // BASS has to be initialised before any stream is created below.
@@ -195,6 +196,9 @@ public class AudioManager : MonoBehaviour
 
     private void OnDisable()
     {
+        // A destroyed duplicate owns no stream and must not free BASS under the surviving instance.
+        if (instance != this)
+            return;
         // Frees the stream, then the whole BASS instance; music needs InitStream again afterwards.
         Bass.StreamFree(_bass_stream);
         Bass.Free();

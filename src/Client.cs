@@ -1067,7 +1067,7 @@ public class Client : Singleton<Client>
     void SubscribeOnRoomJoin()
     {
         Smartfox.RemoveEventListener(SFSEvent.ROOM_JOIN, OnRoomJoin);
-        Smartfox.RemoveEventListener(SFSEvent.ROOM_JOIN, OnRoomJoinError);
+        Smartfox.RemoveEventListener(SFSEvent.ROOM_JOIN_ERROR, OnRoomJoinError);
         Smartfox.RemoveEventListener(SFSEvent.ROOM_JOIN, OnJoinedToLobbyRoom);
         Smartfox.RemoveEventListener(SFSEvent.ROOM_JOIN_ERROR, OnJoinedToLobbyRoomError);
 

@@ -57,7 +57,7 @@ public class IsGuest : MonoBehaviour
         FindObjectOfType<IsGuest>().Check();
     }
 
-    private void OnDestroy()
+    private void OnDisable()
     {
         Client.OnExtensionResponse -= OnExt;
         MessageSystem.OnMessage -= OnMessage;

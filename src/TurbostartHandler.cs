@@ -111,12 +111,12 @@ public class TurbostartHandler : Window
       if(order.Name != id)
         continue;
       
-      if (PurchasingService.Prices.ContainsKey(order.Id.ToString()))
+      if (PurchasingService.Prices.ContainsKey(order.Name))
       {
         // Shown old price is the real price divided by 0.2, i.e. five times it: 2.00 shows as 10.
-        float oldPrice = (float) PurchasingService.Prices[order.Id.ToString()].DecimalPrice / 0.2f;
+        float oldPrice = (float) PurchasingService.Prices[order.Name].DecimalPrice / 0.2f;
         _oldPriceText.text = oldPrice.ToString();
-        _newPriceText.text = PurchasingService.Prices[order.Id.ToString()].StringPrice;
+        _newPriceText.text = PurchasingService.Prices[order.Name].StringPrice;
 
         // Listeners are cleared so repeated shows do not queue several purchases.
         _buyButton.onClick.RemoveAllListeners();
