@@ -75,12 +75,12 @@ public class AutoActionGroupButton : MonoBehaviour, IPointerClickHandler
             _pressed = false;
         }
 
-        // AutoActionOn turns off every receiver, including the sender, yet marks it pressed. The
-        // sender's own On() after Send repaints it.
+        // AutoActionOn turns off every receiver, including the sender. The sender marks itself
+        // pressed again and repaints with On() after Send.
         if (msg == "AutoActionOn")
         {
             Off();
-            _pressed = true;
+            _pressed = false;
         }
     }
 
@@ -98,6 +98,7 @@ public class AutoActionGroupButton : MonoBehaviour, IPointerClickHandler
             // The broadcast goes out before On(), so the other buttons are cleared first and this
             // one is highlighted last.
             AssetsCore.MessageSystem.Send("AutoActionOn", null);
+            _pressed = true;
             OnClick.Invoke();
             On();
         }

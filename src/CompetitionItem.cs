@@ -70,9 +70,10 @@ public class CompetitionItem : MonoBehaviour
 
     private void OnExtensionResponse(string type, ISFSObject data)
     {
+        if (type != "GetPlayerResponse")
+            return;
 
-        // Every extension response is parsed as a player response. Only a non-null response for
-        // this row's id opens the profile.
+        // Only a non-null player response for this row's id opens the profile.
         var response = Util.ReadFrom<GetPlayerResponse>(data);
 
         if (response != null && response.Player.UserId.Id == id)

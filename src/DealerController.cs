@@ -180,9 +180,9 @@ public class DealerController : MonoBehaviour {
             }
         }
         foreach(var pot in msg.SidePots) {
-            var winSumPot = (long)Mathf.Floor((float)(msg.GeneralBank / msg.GeneralBankWinners.Count));
+            var winSumPot = (long)Mathf.Floor((float)(pot.SidePotValue / pot.Winners.Count));
 
-            var remainderPot = msg.GeneralBank - winSum;
+            var remainderPot = pot.SidePotValue - winSumPot * pot.Winners.Count;
 
             foreach(var winner in pot.Winners) {
                 var player = _gameController.GetPlayerControl(winner.Seat);

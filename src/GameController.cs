@@ -300,7 +300,7 @@ public class GameController : MonoBehaviour
 
         GuiLogic.AddStackButton.GetComponent<Button>().onClick.AddListener(() => 
         {
-            SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.TABLE, Client.CurrentTable);
+            SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.TABLE, Client.CurrentTable, Players.IndexOf(Owner) + 1);
         });
 
 		GuiLogic.ButtonShowCards.GetComponent<Button>().onClick.AddListener(()=>
@@ -330,7 +330,7 @@ public class GameController : MonoBehaviour
        Singleton<GameButtonsHandler>.Instance.seatButton.onClick.AddListener(() => 
        {
             Client.Send(new GetLastStack { TableId = Client.CurrentTable.TableId });
-            Client.CheckAdvanceResult((int)SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable));
+            Client.CheckAdvanceResult((int)SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, 0));
        });
 
         // Hides the seat button when the advanced table check returns a result. That result is
@@ -1354,8 +1354,6 @@ public class GameController : MonoBehaviour
             case MoveAction.LEAVE:
                 if (player != null)
                 {
-                    DoUp(player.UserId);
-                    
                     if (player.IsOwner())
                     {
                         long wallet = 0;
@@ -1394,6 +1392,7 @@ public class GameController : MonoBehaviour
                         Up(false);
                     }
 
+                    DoUp(player.UserId);
                 }
                 break;
             case MoveAction.TIMEOUT:

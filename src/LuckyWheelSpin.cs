@@ -77,7 +77,7 @@ public class LuckyWheelSpin : MonoBehaviour
 		if (_audioSource == null)
 		{
 			_audioSource = GetComponent<AudioSource>();
-			_audioSource.outputAudioMixerGroup = AudioManager.instance.masterMixer.FindMatchingGroups("Master")[0];
+			if (_audioSource != null) _audioSource.outputAudioMixerGroup = AudioManager.instance.masterMixer.FindMatchingGroups("Master")[0];
 		}
 
 		if (_audioSource == null || _spinSfx == null || _endSfx == null) return;
@@ -176,6 +176,7 @@ public class LuckyWheelSpin : MonoBehaviour
 
 	private void HandleResult(AdvancedResult obj)
 	{
+		if (obj.RequestCode != SystemConstants.REQUEST_INFO_FROM_CLIENT) return;
 		// Once a spin has finished, later results are ignored, so the wheel spins at most once per
 		// instance.
 		if (!_wheelSpinned)

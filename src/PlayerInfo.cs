@@ -30,8 +30,8 @@ public class PlayerInfo : Window
 
 		PlayerName.text = PlayerUtil.DisplayName(player);
 
-		// Only OK, FB and VK have icons; other login types hide the icon, and nothing here shows
-		// it again.
+		// Only OK, FB and VK have icons; other login types hide the icon.
+		SocialProfile.gameObject.SetActive(true);
 		switch(Player.UserId.LoginType) 
 		{
 			case LoginType.OK:

@@ -456,9 +456,10 @@ public class PlayerLabel : WorldPositonLabel
 			AudioManager.instance.PlaySfx(_source, "timer");
 		}
 
-		// After time runs out this branch runs every frame until StopTimer makes _timer negative.
+		// Once time runs out the timer is stopped, so "Time_is_out" plays only once.
 		if (_timerSprite.fillAmount <= 0f)
 		{
+			_timer = -1f;
 			AudioManager.instance.PlaySfx(_source, "Time_is_out");
 			_loopedSource.Stop();
 		}

@@ -154,7 +154,7 @@ public class ProfilePage : Window
         {
             // The gold check runs inside the confirm callback against the balance at the time of
             // confirmation, not at the time the dialog opened.
-            if (Client.Gold.Value < editPrice)
+            if (Client.Gold.Value < editPrice * 100)
             {
                 InfoDialog.Show("Mobile.Info.NotEnoughMoney", InfoDialog.EIcon.INFO, null, () =>
                 {
@@ -374,13 +374,12 @@ public class ProfilePage : Window
         // Надпись на кнопке VIP.
         if (!PlayerUtil.IsVip(Player))
         {
+            VipButton.gameObject.SetActive(true);
             VipButton.GetComponentInChildren<Text>().text =
                 isOwner ? LocalizationUtil.Tr("Mobile.ProfilePage.ActivateVip") : LocalizationUtil.Tr("Mobile.ProfilePage.PromoteToVip");
         }
         else
         {
-            // Nothing on this page turns the VIP button back on, so once a VIP profile has been
-            // shown the button stays hidden for later non-VIP profiles.
             VipButton.gameObject.SetActive(false);
         }
 

@@ -32,11 +32,8 @@ public class SeatFromLobbyDialog : Window {
 
         _tableInfo = tableListItem.Table;
 
-        // A non-null AdvancedCheck result hides the Seat button. Nothing here shows it again, so
-        // it stays hidden for later tables.
-        if (_tableInfo.AdvancedCheck(false) != null) {
-            SeatButton.gameObject.SetActive(false);
-        }
+        // A non-null AdvancedCheck result hides the Seat button.
+        SeatButton.gameObject.SetActive(_tableInfo.AdvancedCheck(false) == null);
 
         Show();
     }
@@ -46,9 +43,7 @@ public class SeatFromLobbyDialog : Window {
 
         _tableInfo = tableInfo;
 
-        if (_tableInfo.AdvancedCheck(false) != null) {
-            SeatButton.gameObject.SetActive(false);
-        }
+        SeatButton.gameObject.SetActive(_tableInfo.AdvancedCheck(false) == null);
 
         Show();
     }

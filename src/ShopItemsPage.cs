@@ -111,8 +111,8 @@ public class ShopItemsPage : MonoBehaviour
         if (model is MGear)
         {
             item.BuyButton.gameObject.SetActive(!model.Bought && !ShopHandler.CreateCharacter);
-            // Clicking worn gear opens its colours and calls Dress(null) to resend the current
-            // outfit unchanged.
+            // Clicking worn gear opens its colours and, outside character creation, calls
+            // Dress(null) to resend the current outfit unchanged.
             if (((MGear)model).IsWear)
             {
                 ChangeColor(model as MGear);
@@ -123,7 +123,8 @@ public class ShopItemsPage : MonoBehaviour
                     RefreshButtons();
                 }
 
-                Dress(null);
+                if (!ShopHandler.CreateCharacter)
+                    Dress(null);
                 return;
             }
             else
@@ -341,7 +342,7 @@ public class ShopItemsPage : MonoBehaviour
                 var palette = Singleton<GameFactory>.Instance.Palette;
                 // Channel swatch falls back to palette entry 0, then the chosen colour if it
                 // exists in the palette.
-                var color = gear.Channels.Count >= i ? palette[gear.Channels[i]] : palette[0];
+                var color = palette.ContainsKey(gear.Channels[i]) ? palette[gear.Channels[i]] : palette[0];
 
                 sbyte channelColor = 0;
                 // Worn gear shows the colours on the wardrobe item; unworn gear shows its own

@@ -230,8 +230,8 @@ public class WardrobeCharacter : Character
 			}
 		}
 
-		bodyTattooIndexTempList.Sort();
-		faceTattooIndexTempList.Sort();
+		bodyTattooIndexTempList.Sort((a, b) => a.Id != b.Id ? a.Id.CompareTo(b.Id) : string.CompareOrdinal(a.Slot, b.Slot));
+		faceTattooIndexTempList.Sort((a, b) => a.Id != b.Id ? a.Id.CompareTo(b.Id) : string.CompareOrdinal(a.Slot, b.Slot));
 		
 		// Cached textures beyond the new count are dropped so no removed tattoo stays in the
 		// lists.

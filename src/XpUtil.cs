@@ -24,7 +24,7 @@ public static class XpUtil {
         var str = value.ToString();
 
         // Cuts to one fractional digit without rounding.
-        var regexFormat = Regex.Replace(str, @"(\d+.[\d])(\d+)", m => m.Groups[1].Value);
+        var regexFormat = Regex.Replace(str, @"(\d+\.[\d])(\d+)", m => m.Groups[1].Value);
 
         return regexFormat;
     }
