@@ -1294,6 +1294,9 @@ public class Client : Singleton<Client>
         }
 
         // на случай прерывания подключения до стадии подключения подписываемся до логина
+        // (после создания персонажа обработчики уже добавлены: не дублируем их)
+        Smartfox.RemoveEventListener(SFSEvent.CONNECTION_LOST, LostConnection);
+        Smartfox.RemoveEventListener(SFSEvent.SOCKET_ERROR, LostConnection);
         Smartfox.AddEventListener(SFSEvent.CONNECTION_LOST, LostConnection);
         Smartfox.AddEventListener(SFSEvent.SOCKET_ERROR, LostConnection);
 

@@ -130,7 +130,8 @@ namespace GameServer
         /// <summary>A file of data/ by its file name, whatever the path before it, with an ETag and 304 when it matches.</summary>
         private byte[] DataFile(string path, string ifNoneMatch, HttpListenerResponse response, ref int status, ref string type)
         {
-            string name = Path.GetFileName(path);
+            // The live and the test catalogue are the same file here.
+            string name = Path.GetFileName(path).Replace("gamedata_client_live_", "gamedata_client_test_");
             string file = name.Length == 0 || name.IndexOfAny(new[] { '*', '?' }) >= 0 || !Directory.Exists(_dataDir) ? null
                 : Directory.EnumerateFiles(_dataDir, name, SearchOption.AllDirectories).FirstOrDefault();
             if (file == null)

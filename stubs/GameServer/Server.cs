@@ -98,6 +98,12 @@ namespace GameServer
             _running = false;
             _listener.Stop();
             StopHttp();
+            DropConnections();
+        }
+
+        /// <summary>Closes every client connection, as a dropped network would.</summary>
+        public void DropConnections()
+        {
             lock (_sync)
             {
                 foreach (var s in _clients.ToArray())

@@ -149,8 +149,12 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        // The object itself is always searched, active or not; its children only when active (or asked for).
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
+            T own = GetComponent<T>();
+            if (own != null)
+                return own;
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }

@@ -1,0 +1,166 @@
+// Stand-in for the Unity editor's DontDestroy root of the Splash scene: the managers (Client, GameFactory, audio,
+// purchases...) and the dialogs used in several scenes, kept across scene loads.
+using System.Collections.Generic;
+using BuildSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using static Player.Build;
+
+namespace Player
+{
+    public static class Persistent
+    {
+        private static bool _built;
+
+        // Built with the first Splash scene: later copies would destroy themselves (DontDestroy.Awake).
+        public static void BuildOnce()
+        {
+            if (_built)
+                return;
+            _built = true;
+            GameObject root = Obj(null, "DontDestroy");
+            // The children wake when DontDestroy.Awake activates them, after the root has left its scene.
+            GameObject managers = Obj(root, "Managers");
+            GameObject ui = Obj(root, "Canvas", typeof(Canvas));
+            managers.SetActive(false);
+            ui.SetActive(false);
+            Set(Add<DontDestroy>(root), "_activateChild", true);
+
+            Managers(managers);
+            Obj(ui, "EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+            Dialogs(ui);
+        }
+
+        private static void Managers(GameObject parent)
+        {
+            Client client = Ui<Client>(parent, "Client");
+            client.ErrorCode = new List<MessageCode>
+            {
+                new MessageCode { Id = 2, Message = "Mobile.LoginPage.UnknownEmail" },
+                new MessageCode { Id = 3, Message = "Mobile.LoginPage.WrongPassword" }
+            };
+            Ui<GameFactory>(parent, "GameFactory");
+            Ui<CompetitionsFactory>(parent, "CompetitionsFactory");
+            Ui<PurchasingService>(parent, "PurchasingService");
+            Ui<AchievementsManager>(parent, "AchievementsManager");
+            Ui<GameCenterActuator>(parent, "GameCenterActuator");
+            Ui<GraphicManager>(parent, "GraphicManager");
+            Ui<Logger>(parent, "Logger");
+            GameObject audio = Obj(parent, "AudioManager", typeof(AudioSource));
+            Add<SoundList>(audio).Sounds = new List<AudioClip>
+            {
+                Resources.Load<AudioClip>("Sounds/button_click"),
+                Resources.Load<AudioClip>("Sounds/Interface_shop_buy")
+            };
+            Add<AudioManager>(audio);
+        }
+
+        private static void Dialogs(GameObject ui)
+        {
+            // Visible from the start; it closes itself one second after the login.
+            LoaderPage loader = Win<LoaderPage>(ui, "Loader", false);
+            Add<LoaderTips>(Obj(loader.Actor, "Tips"));
+
+            InfoDialog info = Win<InfoDialog>(ui, "InfoDialog", true);
+            info.Icons = new List<InfoDialog.InfoDialogIcon>();
+            foreach (InfoDialog.EIcon icon in new[] { InfoDialog.EIcon.INFO, InfoDialog.EIcon.WARNING, InfoDialog.EIcon.USEFUL })
+                info.Icons.Add(new InfoDialog.InfoDialogIcon { iconType = icon, iconSprite = Resources.Load<Sprite>("Icons/info_" + icon) });
+            Set(info, "_buttonLabel", Btn(info.Actor, "Next", null, info.Next).GetComponentInChildren<Text>(true));
+
+            WaitingForServerDialog waiting = Ui<WaitingForServerDialog>(ui, "WaitingForServerDialog");
+            waiting.Canvas.enabled = false;
+
+            BuyMoney(ui);
+
+            PromoteToVip vip = Win<PromoteToVip>(ui, "PromoteToVip", true);
+            vip.Buttons = new List<Button>();
+            vip.Bonuses = new List<Text>();
+            for (int i = 0; i < 3; i++)
+            {
+                vip.Buttons.Add(Btn(vip.Actor, "Buy" + i, null));
+                vip.Bonuses.Add(Ui<Text>(vip.Actor, "Bonus" + i));
+            }
+            Btn(vip.Actor, "Close", null, vip.Close);
+
+            // The buy-in and raise dialog of the lobby and the tables; it wires its confirm button itself.
+            SetMoneyDialog money = Win<SetMoneyDialog>(ui, "SetMoneyDialog", true);
+            Add<Button>(money.CheckBox.gameObject).onClick.AddListener(money.TicTac);
+            Btn(money.Actor, "Close", null, money.Close);
+
+            TurbostartHandler turbo = Win<TurbostartHandler>(ui, "TurbostartHandler", true);
+            Btn(turbo.Actor, "Close", null, turbo.Close);
+
+            ProfilePage profile = Win<ProfilePage>(ui, "ProfilePage", true);
+            Btn(profile.Actor, "Close", null, profile.Close);
+
+            PlayerInfo info2 = Win<PlayerInfo>(ui, "PlayerInfo", true);
+            Btn(info2.Actor, "Close", null, info2.Close);
+
+            DailyBonusWindow(ui);
+
+            CompetitionReward reward = Win<CompetitionReward>(ui, "CompetitionReward", true);
+
+            ExitWindow exit = Win<ExitWindow>(ui, "ExitWindow", true);
+            exit.IgnoreInScenes = new List<string> { "Splash", "Loader" };
+            Btn(exit.Actor, "Exit", null, exit.Exit);
+            Btn(exit.Actor, "Cancel", null, exit.Close);
+
+            Ui<GameButtonsHandler>(ui, "GameButtonsHandler");
+        }
+
+        // The buy dialog's two pages: a scroll view each, with the row template "Prefab" the dialog copies.
+        private static void BuyMoney(GameObject ui)
+        {
+            BuyMoneyDialog dialog = Win<BuyMoneyDialog>(ui, "BuyMoneyDialog", true);
+            Add<CanvasMEssageActive>(dialog.Actor);
+            Set(dialog.Actor.GetComponent<CanvasMEssageActive>(), "_buyMoneyDialog", dialog);
+            Set(dialog, "GoldButton", Tab(dialog.Actor, "GoldButton", null));
+            Set(dialog, "ChipsButton", Tab(dialog.Actor, "ChipsButton", null));
+            Set(dialog, "ChipsPage", BuyPage(dialog.Actor, "ChipsPage"));
+            Set(dialog, "GoldPage", BuyPage(dialog.Actor, "GoldPage"));
+            dialog.Chips = new List<Sprite> { Resources.Load<Sprite>("Shop/chips_1"), Resources.Load<Sprite>("Shop/chips_2") };
+            dialog.Gold = new List<Sprite> { Resources.Load<Sprite>("Shop/gold_1"), Resources.Load<Sprite>("Shop/gold_2") };
+            Btn(dialog.Actor, "Close", null, dialog.Close);
+        }
+
+        private static GameObject BuyPage(GameObject parent, string name)
+        {
+            GameObject page = Obj(parent, name);
+            ScrollRect scroll = Add<ScrollRect>(page);
+            scroll.content = Obj(page, "Content", typeof(RectTransform)).GetComponent<RectTransform>();
+            GameObject row = Obj(page, "Prefab", typeof(Image), typeof(Button));
+            Ui<Text>(row, "Quantity");
+            Ui<Image>(row, "Chips");
+            Ui<Text>(Obj(row, "Vip"), "VIP_days");
+            GameObject info = Obj(row, "PriceInfoPanel", typeof(Image));
+            Ui<Text>(info, "PriceInfoText");
+            Ui<Text>(row, "Price");
+            return page;
+        }
+
+        // The daily bonus window sits with the BonusHandler that asks the server; seven day cards.
+        private static void DailyBonusWindow(GameObject ui)
+        {
+            DailyBonus daily = Win<DailyBonus>(ui, "DailyBonus", true);
+            Add<BonusHandler>(daily.gameObject);
+            List<GameObject> days = new List<GameObject>();
+            List<GameObject> highlights = new List<GameObject>();
+            for (int i = 1; i <= 7; i++)
+            {
+                GameObject day = Obj(daily.Actor, "Day" + i);
+                GameObject label = Obj(day, "Label", typeof(Image));
+                Obj(label, "Tick", typeof(Image));
+                Ui<Text>(day, "Day");
+                Obj(day, "Chips", typeof(Image));
+                Obj(day, "Xp", typeof(Image));
+                Obj(day, "O", typeof(Image));
+                Obj(day, "Image", typeof(Image));
+                days.Add(day);
+                highlights.Add(Obj(day, "Highlight"));
+            }
+            Set(daily, "Days", days);
+            Set(Get<BonusHandlerUi>(daily, "_bonus"), "_highlights", highlights);
+            Btn(daily.Actor, "Take", null, daily.Close);
+        }
+    }
+}
