@@ -412,6 +412,8 @@ namespace Player
             Type type;
             if (_types.TryGetValue(name, out type))
                 return type;
+            // The game's scripts may not be loaded yet when the first command names one of them.
+            typeof(Client).Assembly.GetType(name);
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] all;

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 
 /// <summary>
 /// Runs the built player (stubs/Player) in its own process with the stand-in server, feeding it a
@@ -12,6 +14,18 @@ public static class PlayerRun
     {
         public int ExitCode;
         public string Output;
+    }
+
+    /// <summary>
+    /// A port nobody listens on, so that runs do not depend on the default ports being free.
+    /// </summary>
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     public static string NewFolder()
@@ -46,6 +60,11 @@ public static class PlayerRun
             start.ArgumentList.Add("--server");
         foreach (string option in options)
             start.ArgumentList.Add(option);
+        if (Array.IndexOf(options, "--sfs-port") < 0)
+        {
+            foreach (string arg in new[] { "--sfs-port", FreePort().ToString(), "--http-port", FreePort().ToString() })
+                start.ArgumentList.Add(arg);
+        }
 
         using (var process = Process.Start(start))
         {

@@ -48,15 +48,18 @@ wait 2
     [Fact]
     public void SavedGuestLogsInAgain()
     {
-        var server = new GameServer.Server(9933, 8088, null);
+        int sfsPort = PlayerRun.FreePort();
+        int httpPort = PlayerRun.FreePort();
+        var server = new GameServer.Server(sfsPort, httpPort, null);
         server.Start();
         try
         {
             string persistent = PlayerRun.NewFolder();
-            string first = Run(CreateGuest + "show MainPage", persistent, false);
+            string[] ports = { "--sfs-port", sfsPort.ToString(), "--http-port", httpPort.ToString() };
+            string first = Run(CreateGuest + "show MainPage", persistent, false, ports);
             string name = first.Substring(first.IndexOf("Canvas/MainPage/Avatar/Name: ")).Split('\n')[0];
 
-            string again = Run("until MainPage 60\nwait 2\nshow MainPage", persistent, false);
+            string again = Run("until MainPage 60\nwait 2\nshow MainPage", persistent, false, ports);
 
             Assert.Contains(name, again);
             Assert.DoesNotContain("CreateCharacterDialog: ok", again);
