@@ -258,6 +258,9 @@ public class CompetitionElementUI : MonoBehaviour
 
     void OnLocalizationChange()
     {
+        // A card whose standings have not come yet has no finish time to show.
+        if (!_isInitialized)
+            return;
         var timeLeft = ParseTimeLeft(_fTime);
         _time.text = Localization.Get(_key) + timeLeft;
     }

@@ -480,7 +480,7 @@ public class ProfilePage : Window
             item.transform.SetParent(root);
             item.transform.localScale = Vector3.one;
             item.SetActive(true);
-            var name = item.GetComponentInChildren<Text>();
+            var name = item.GetComponentInChildren<Text>(true);
             name.text = achievement.DisplayName;
             item.name = "" + achievement.Id;
             var icon = item.Child("Image");
@@ -529,7 +529,7 @@ public class ProfilePage : Window
             item.transform.SetParent(root);
             item.transform.localScale = Vector3.one;
             item.SetActive(true);
-            var name = item.GetComponentInChildren<Text>();
+            var name = item.GetComponentInChildren<Text>(true);
             name.text = string.Empty;
             item.name = "0";
             

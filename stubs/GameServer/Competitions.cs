@@ -19,13 +19,19 @@ namespace GameServer
             public Dictionary<long, long> Scores = new Dictionary<long, long>();
         }
 
+        /// <summary>When above zero, a running period lasts this long instead of the calendar's (tests); set before Start.</summary>
+        public static TimeSpan CompetitionPeriod = TimeSpan.Zero;
+
         private static readonly int[] RewardShares = { 50, 30, 20 };
         private readonly List<Board> _boards = new List<Board>();
         private readonly List<CompetitionsFactory.Competition> _history = new List<CompetitionsFactory.Competition>();
+        private DateTime _rollAt = DateTime.MaxValue;
 
         /// <summary>The finish of the period running at now (UTC): daily 22:00, weekly Monday 23:00, monthly the 2nd at 00:00.</summary>
-        private static DateTime Finish(ECompetitionType type, DateTime now)
+        private static DateTime Finish(ECompetitionType type, DateTime now, bool calendar = false)
         {
+            if (CompetitionPeriod > TimeSpan.Zero && !calendar)
+                return now + CompetitionPeriod;
             var day = now.Date;
             switch (type)
             {
@@ -47,8 +53,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Starts the boards (the catalogue's competitions, or one per type), and closes the periods that have ended:
-        /// the top three share the jackpot and get a CompetitionResult.
+        /// Starts the boards (the catalogue's competitions, or one per type) with the stand-in opponents entered and the
+        /// last three calendar periods played by them as history; closes the periods that have ended: the top three share
+        /// the jackpot and get a CompetitionResult. A timer rolls again at the next finish.
         /// </summary>
         private void RollCompetitions()
         {
@@ -59,18 +66,26 @@ namespace GameServer
                 {
                     string name = "competition" + type.ToString().Substring(0, 1) + type.ToString().Substring(1).ToLowerInvariant();
                     var entry = _catalogue.Competitions.Find(c => c.Type == name);
-                    _boards.Add(new Board { Type = type, CompetitionId = entry != null ? entry.Id : (int)type, Cost = entry != null ? entry.Cost : (int)type, Finish = Finish(type, now) });
+                    var board = new Board { Type = type, CompetitionId = entry != null ? entry.Id : (int)type, Cost = entry != null ? entry.Cost : (int)type, Finish = Finish(type, now) };
+                    var past = Finish(type, now, true);
+                    for (int i = 0; i < 3; i++)
+                    {
+                        past = type == ECompetitionType.MONTHLY ? past.AddMonths(-1) : past.AddDays(type == ECompetitionType.WEEKLY ? -7 : -1);
+                        var played = new Board { Type = type, CompetitionId = board.CompetitionId, Cost = board.Cost, Finish = past };
+                        foreach (var bot in _accounts.Where(a => a.Bot))
+                            played.Scores[bot.Id] = _random.Next(1, 50) * 100;
+                        _history.Insert(0, Close(played));
+                    }
+                    EnterBots(board);
+                    _boards.Add(board);
                 }
             }
             foreach (var board in _boards.Where(b => b.Finish <= now))
             {
-                var standing = Standing(board);
+                var standing = Close(board);
                 long finish = new DateTimeOffset(board.Finish, TimeSpan.Zero).ToUnixTimeSeconds();
-                foreach (var member in standing.players.Take(RewardShares.Length))
+                foreach (var member in standing.winners)
                 {
-                    member.chips = standing.stat.jpChips * RewardShares[member.pos - 1] / 100;
-                    member.gold = standing.stat.jpGold * RewardShares[member.pos - 1] / 100;
-                    standing.winners.Add(member);
                     var result = new CompetitionResult { CompetitionId = board.CompetitionId, Position = member.pos, FinishTime = finish, RewardChips = member.chips, RewardGold = member.gold };
                     Find(member.id).Rewards.Add(result);
                     Send(_clients.Find(c => c.Account != null && c.Account.Id == member.id), result);
@@ -78,7 +93,37 @@ namespace GameServer
                 _history.Add(standing);
                 board.Scores.Clear();
                 board.Finish = Finish(board.Type, now);
+                EnterBots(board);
             }
+            var next = _boards.Min(b => b.Finish);
+            if (next < _rollAt)
+            {
+                _rollAt = next;
+                After(Math.Max(0, (next - now).TotalSeconds) + 0.1, () =>
+                {
+                    _rollAt = DateTime.MaxValue;
+                    RollCompetitions();
+                });
+            }
+        }
+
+        /// <summary>The standing of a finished period: the top three share the jackpot.</summary>
+        private CompetitionsFactory.Competition Close(Board board)
+        {
+            var standing = Standing(board);
+            foreach (var member in standing.players.Take(RewardShares.Length))
+            {
+                member.chips = standing.stat.jpChips * RewardShares[member.pos - 1] / 100;
+                member.gold = standing.stat.jpGold * RewardShares[member.pos - 1] / 100;
+                standing.winners.Add(member);
+            }
+            return standing;
+        }
+
+        private void EnterBots(Board board)
+        {
+            foreach (var bot in _accounts.Where(a => a.Bot))
+                board.Scores[bot.Id] = 0;
         }
 
         /// <summary>A board as the client's CompetitionsFactory reads it; the jackpot grows with the tickets paid in.</summary>

@@ -242,7 +242,11 @@ namespace GameServer
                     SetNickname(s, (m.Nickname ?? string.Empty).Trim());
                     break;
                 case UpgradeAccount m:
-                    Result(s, SystemConstants.REQUEST_UPGRADE_ACCOUNT, Upgrade(a, m));
+                    int upgraded = Upgrade(a, m);
+                    Result(s, SystemConstants.REQUEST_UPGRADE_ACCOUNT, upgraded);
+                    // A new e-mail account gets the confirmation letter.
+                    if (upgraded == 200 && !a.Confirmed)
+                        Send(s, new EmailConfirmation { Result = EmailConfirmationResult.Delivered });
                     break;
                 case JoinCompetition m:
                     Result(s, SystemConstants.REQUEST_COMPETITION, JoinCompetition(a, m.CompetitionId));

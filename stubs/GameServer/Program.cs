@@ -24,8 +24,11 @@ namespace GameServer
                     case "--data":
                         data = args[i + 1];
                         break;
+                    case "--competition-period":
+                        Server.CompetitionPeriod = TimeSpan.FromSeconds(double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: GameServer [--sfs-port N] [--http-port N] [--data DIR]");
+                        Console.Error.WriteLine("Usage: GameServer [--sfs-port N] [--http-port N] [--data DIR] [--competition-period SECONDS]");
                         Environment.Exit(2);
                         break;
                 }

@@ -25,6 +25,7 @@ namespace GameServer
         public bool Folded;
         public bool AllIn;
         public bool Acted;
+        public bool Shoves;
         public long Bet;
         public long Total;
         public int LastAction;
@@ -74,6 +75,7 @@ namespace GameServer
         private long _raise;
         private Seat _turn;
         private int _token;
+        private Action _reserve;
 
         public readonly int Id;
         public readonly int RoomId;
@@ -158,11 +160,21 @@ namespace GameServer
             });
         }
 
-        public void SeatBot(Account bot)
+        /// <summary>A stand-in opponent at the first free seat from the middle on; one that shoves goes all-in on its first preflop move.</summary>
+        public void SeatBot(Account bot, int buyIns = 2, bool shoves = false)
         {
-            var seat = new Seat { Table = this, Account = bot, No = (sbyte)(MaxPlayers / 2), Stack = MinBuyIn * 2, New = false };
+            int no = MaxPlayers / 2;
+            while (Seats[no - 1] != null)
+                no = no % MaxPlayers + 1;
+            var seat = new Seat { Table = this, Account = bot, No = (sbyte)no, Stack = MinBuyIn * buyIns, New = false, Shoves = shoves };
             Seats[seat.No - 1] = seat;
             bot.Seat = seat;
+        }
+
+        /// <summary>A stand-in who sits down with the first player who does.</summary>
+        public void Reserve(Account bot, int buyIns, bool shoves)
+        {
+            _reserve = () => SeatBot(bot, buyIns, shoves);
         }
 
         /// <summary>A new member of the room sees the players and, mid-hand, the state of the hand.</summary>
@@ -233,6 +245,11 @@ namespace GameServer
             var seat = new Seat { Table = this, Account = a, Session = s, No = no, Stack = stack, AutoRefill = autoRefill, WaitBB = s.WaitBB };
             Seats[no - 1] = seat;
             a.Seat = seat;
+            if (_reserve != null && Array.IndexOf(Seats, null) >= 0)
+            {
+                _reserve();
+                _reserve = null;
+            }
             _server.Result(s, SystemConstants.REQUEST_TAKE_A_SEAT, 200);
             Broadcast(Players());
             _server.TableChanged(this);
@@ -348,9 +365,11 @@ namespace GameServer
             Schedule();
         }
 
+        /// <summary>The players a hand can be dealt to; the stand-ins do not play among themselves.</summary>
         private List<Seat> Ready()
         {
-            return Seats.Where(x => x != null && x.Stack > 0 && !x.Timeout && !x.Away).ToList();
+            var ready = Seats.Where(x => x != null && x.Stack > 0 && !x.Timeout && !x.Away).ToList();
+            return ready.Any(x => !x.Account.Bot) ? ready : new List<Seat>();
         }
 
         /// <summary>The first of the seats (in seat order) after seat number after, wrapping round.</summary>
@@ -462,7 +481,7 @@ namespace GameServer
                 _server.After(Server.BotThinkMin + _random.NextDouble() * (Server.BotThinkMax - Server.BotThinkMin), () =>
                 {
                     if (token == _token)
-                        Act(seat, seat.Bet >= _bet ? Check : Call, 0);
+                        Act(seat, BotMove(seat), seat.Stack);
                 });
                 return;
             }
@@ -470,6 +489,19 @@ namespace GameServer
             _server.Send(seat.Session, TurnFor(seat));
             double wait = seat.Timeout || seat.Away ? Server.BotThinkMin : Rule.MoveTime + Server.MoveSlack;
             _server.After(wait, () => Expire(seat, token));
+        }
+
+        /// <summary>
+        /// The stand-in checks or calls; it folds to a bet on the river, and one that shoves raises all-in on its first
+        /// preflop move.
+        /// </summary>
+        private int BotMove(Seat seat)
+        {
+            if (seat.Shoves && _round == GameRound.Preflop && !seat.Acted && (TurnFor(seat).Mask & Raise) != 0)
+                return Raise;
+            if (seat.Bet >= _bet)
+                return Check;
+            return _round == GameRound.River ? Fold : Call;
         }
 
         /// <summary>The move time ran out (or the player sits out): check or fold, and sit out from now on.</summary>
@@ -538,6 +570,7 @@ namespace GameServer
         private void EndRound()
         {
             _turn = null;
+            Refund();
             foreach (var seat in _hand)
             {
                 seat.Bet = 0;
@@ -571,6 +604,21 @@ namespace GameServer
                 else
                     EndRound();
             });
+        }
+
+        /// <summary>The part of the highest bet that nobody matched goes back to its stack.</summary>
+        private void Refund()
+        {
+            var top = _hand.OrderByDescending(x => x.Bet).FirstOrDefault();
+            long matched = _hand.Where(x => x != top).Select(x => x.Bet).DefaultIfEmpty(0).Max();
+            if (top == null || top.Bet <= matched)
+                return;
+            long back = top.Bet - matched;
+            top.Bet -= back;
+            top.Total -= back;
+            top.Stack += back;
+            top.AllIn = false;
+            Move(top, (int)MoveAction.SET_STACK, top.Stack);
         }
 
         /// <summary>The main pot and the side pots: one layer per all-in level, each won by the best hand that paid into it.</summary>

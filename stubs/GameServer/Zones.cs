@@ -78,7 +78,7 @@ namespace GameServer
             return _accounts.Find(a => a.Type == LoginType.EMAIL && string.Equals(a.ExternalId, email, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>The seeded e-mail account and one stand-in opponent per table.</summary>
+        /// <summary>The seeded e-mail accounts and the stand-in opponents at the tables.</summary>
         private void Setup()
         {
             var player = NewAccount(LoginType.EMAIL, "player@test.example", "player");
@@ -102,6 +102,19 @@ namespace GameServer
                 bot.Xp = FromXp(bot.Level);
                 _tables[i].SeatBot(bot);
             }
+            // A second stand-in for the classic table, deeper and shoving, who sits down with the first player there
+            // (three players: side pots); and an e-mail account too poor for any table.
+            var boris = NewAccount(LoginType.None, "bot" + _tables[1].Id + "b", "Boris");
+            boris.Bot = true;
+            MakeCharacter(boris, 1, 1, StartItems(1));
+            boris.Level = 4;
+            boris.Xp = FromXp(boris.Level);
+            _tables[1].Reserve(boris, 3, true);
+            var poor = NewAccount(LoginType.EMAIL, "poor@test.example", "poor");
+            poor.Password = "secret";
+            poor.Confirmed = true;
+            MakeCharacter(poor, 1, 1, StartItems(1));
+            poor.Chips = 300;
         }
 
         private void OnLogin(Session s, TBase msg)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player's input: the player's commands (wait, until, call, click, type, show, quit),
+// Stand-in for the Unity player's input: the player's commands (wait, until, call, click, type, show, key, quit),
 // one a line, taps and typing done through the UI components as a finger would.
 using System;
 using System.Collections;
@@ -94,6 +94,9 @@ namespace Player
                     case "show":
                         Show(head.Length > 1 ? head[1] : null);
                         break;
+                    case "key":
+                        Key(head[1]);
+                        break;
                     default:
                         Say("error: unknown command " + head[0]);
                         break;
@@ -165,12 +168,13 @@ namespace Player
         }
 
         // The timeout counts game time and, when the player does not sleep, real time too: the server answers in real time.
+        // TYPE.MEMBER...: until that object is active (a window: visible), or that value is true.
         private void Until(string typeName, float seconds)
         {
-            Type type = FindType(typeName);
+            Type type = typeName.Contains('.') ? null : FindType(typeName);
             double game = Program.GameTime;
             double real = Program.RealTime;
-            while (!Present(type))
+            while (type != null ? !Present(type) : !Active(typeName))
             {
                 if (Engine.QuitRequested || (Program.GameTime - game >= seconds && Program.RealTime - real >= seconds))
                 {
@@ -183,6 +187,23 @@ namespace Player
             Say("until " + typeName + ": ok after " + (Program.GameTime - game).ToString("0.0", CultureInfo.InvariantCulture) + " s");
         }
 
+        private bool Active(string path)
+        {
+            object value;
+            try
+            {
+                value = Resolve(path, false);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            GameObject go = value as GameObject ?? (value as Component)?.gameObject;
+            if (go != null)
+                return go.activeInHierarchy && (!(value is Window window) || window.IsVisible);
+            return value is bool b ? b : value != null;
+        }
+
         private static bool Present(Type type)
         {
             foreach (Object o in Object.FindObjectsOfType(type))
@@ -192,6 +213,13 @@ namespace Player
                     return true;
             }
             return false;
+        }
+
+        // The key is down (Input.GetKeyDown) for one frame.
+        private static void Key(string name)
+        {
+            Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), StripComment(name).Trim(), true));
+            Program.Frame();
         }
 
         // ---- call ----
@@ -276,12 +304,23 @@ namespace Player
                 h.OnPointerClick(data);
         }
 
+        // A slider is dragged to the value, as a finger would.
         private void Type(string target, string text)
         {
-            InputField field = Resolve(target, false) as InputField;
+            object value = Resolve(target, false);
+            Slider slider = value as Slider;
+            if (slider != null)
+            {
+                if (!slider.gameObject.activeInHierarchy || !slider.IsInteractable())
+                    Say("type: " + target + " is not active or not interactable, nothing happens");
+                else
+                    slider.value = float.Parse(text, CultureInfo.InvariantCulture);
+                return;
+            }
+            InputField field = value as InputField;
             if (field == null)
             {
-                Say("error: " + target + " is not an InputField");
+                Say("error: " + target + " is not an InputField or a Slider");
                 return;
             }
             if (!field.gameObject.activeInHierarchy)
@@ -307,11 +346,11 @@ namespace Player
             for (int i = 1; i < parts.Length; i++)
             {
                 string name = parts[i];
-                int index = -1;
+                string index = null;
                 int bracket = name.IndexOf('[');
                 if (bracket >= 0)
                 {
-                    index = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2), CultureInfo.InvariantCulture);
+                    index = name.Substring(bracket + 1, name.Length - bracket - 2);
                     name = name.Substring(0, bracket);
                 }
                 Type owner = haveInstance ? current.GetType() : type;
@@ -331,14 +370,27 @@ namespace Player
                 if (!haveInstance && !isStatic)
                     current = Instance(type);
                 object value = member is FieldInfo fi ? fi.GetValue(isStatic ? null : current) : ((PropertyInfo)member).GetValue(isStatic ? null : current);
-                if (index >= 0)
-                    value = ((IList)value)[index];
+                if (index != null)
+                    value = Item(value, index);
                 current = value;
                 haveInstance = true;
                 if (current == null)
                     throw new NullReferenceException(target + ": " + name + " is null");
             }
             return current;
+        }
+
+        // A list's item by position; an object's child by position, or by name or path ("Cap/BuyButton").
+        private static object Item(object value, string index)
+        {
+            int i;
+            bool number = int.TryParse(index, NumberStyles.None, CultureInfo.InvariantCulture, out i);
+            if (value is IList list)
+                return list[number ? i : throw new FormatException("a list takes a position, not " + index)];
+            Transform t = (value as GameObject)?.transform ?? (value as Component)?.transform;
+            if (t == null)
+                throw new InvalidOperationException(value.GetType().Name + " has no items or children");
+            return number ? t.GetChild(i) : t.Find(index);
         }
 
         private static MemberInfo FindMember(Type type, string name)
@@ -364,11 +416,23 @@ namespace Player
         // ---- show ----
 
         // The active Text components under the first active TYPE, or of every loaded scene.
+        // TYPE.MEMBER...: the texts under that object, or that value (an asset: its name).
         private void Show(string typeName)
         {
             Text[] texts;
             if (typeName == null)
                 texts = Object.FindObjectsOfType<Text>();
+            else if (typeName.Contains('.'))
+            {
+                object value = Resolve(typeName, false);
+                GameObject go = value as GameObject ?? (value as Component)?.gameObject;
+                if (go == null)
+                {
+                    Console.WriteLine(typeName + ": " + (value is Object asset ? asset.name : value));
+                    return;
+                }
+                texts = go.GetComponentsInChildren<Text>();
+            }
             else
             {
                 Object[] found = Object.FindObjectsOfType(FindType(typeName));

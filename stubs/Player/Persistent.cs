@@ -29,6 +29,7 @@ namespace Player
             Managers(managers);
             Obj(ui, "EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
             Dialogs(ui);
+            Bundles.Build(managers, ui);
         }
 
         private static void Managers(GameObject parent)
@@ -41,9 +42,10 @@ namespace Player
             };
             Ui<GameFactory>(parent, "GameFactory");
             Ui<CompetitionsFactory>(parent, "CompetitionsFactory");
-            Ui<PurchasingService>(parent, "PurchasingService");
             Ui<AchievementsManager>(parent, "AchievementsManager");
-            Ui<GameCenterActuator>(parent, "GameCenterActuator");
+            // The platform's ids of the catalogue's achievements, in the order GetNextAchievment unlocks them.
+            Set(Ui<GameCenterActuator>(parent, "GameCenterActuator"), "_achievmentId",
+                new[] { "ACH_FIRST_HAND", "ACH_FIRST_WIN", "ACH_FLUSH", "ACH_FULL_HOUSE", "ACH_ROYAL_FLUSH", "ACH_STYLISH" });
             Ui<GraphicManager>(parent, "GraphicManager");
             Ui<Logger>(parent, "Logger");
             GameObject audio = Obj(parent, "AudioManager", typeof(AudioSource));
@@ -90,22 +92,21 @@ namespace Player
             TurbostartHandler turbo = Win<TurbostartHandler>(ui, "TurbostartHandler", true);
             Btn(turbo.Actor, "Close", null, turbo.Close);
 
-            ProfilePage profile = Win<ProfilePage>(ui, "ProfilePage", true);
-            Btn(profile.Actor, "Close", null, profile.Close);
+            Profile.Window(ui);
 
             PlayerInfo info2 = Win<PlayerInfo>(ui, "PlayerInfo", true);
+            Set(info2, "Avatar", Prefabs.Avatar(info2.Actor, "Avatar"));
             Btn(info2.Actor, "Close", null, info2.Close);
-
-            DailyBonusWindow(ui);
 
             CompetitionReward reward = Win<CompetitionReward>(ui, "CompetitionReward", true);
 
             ExitWindow exit = Win<ExitWindow>(ui, "ExitWindow", true);
             exit.IgnoreInScenes = new List<string> { "Splash", "Loader" };
-            Btn(exit.Actor, "Exit", null, exit.Exit);
-            Btn(exit.Actor, "Cancel", null, exit.Close);
+            Label(exit.Actor, "Title", "Mobile.ExitWindow.Title");
+            Btn(exit.Actor, "Exit", "Mobile.ExitWindow.Exit", exit.Exit);
+            Btn(exit.Actor, "Cancel", "Mobile.ExitWindow.Cancel", exit.Close);
 
-            Ui<GameButtonsHandler>(ui, "GameButtonsHandler");
+            TableScene.GameButtons(ui);
         }
 
         // The buy dialog's two pages: a scroll view each, with the row template "Prefab" the dialog copies.
@@ -138,29 +139,5 @@ namespace Player
             return page;
         }
 
-        // The daily bonus window sits with the BonusHandler that asks the server; seven day cards.
-        private static void DailyBonusWindow(GameObject ui)
-        {
-            DailyBonus daily = Win<DailyBonus>(ui, "DailyBonus", true);
-            Add<BonusHandler>(daily.gameObject);
-            List<GameObject> days = new List<GameObject>();
-            List<GameObject> highlights = new List<GameObject>();
-            for (int i = 1; i <= 7; i++)
-            {
-                GameObject day = Obj(daily.Actor, "Day" + i);
-                GameObject label = Obj(day, "Label", typeof(Image));
-                Obj(label, "Tick", typeof(Image));
-                Ui<Text>(day, "Day");
-                Obj(day, "Chips", typeof(Image));
-                Obj(day, "Xp", typeof(Image));
-                Obj(day, "O", typeof(Image));
-                Obj(day, "Image", typeof(Image));
-                days.Add(day);
-                highlights.Add(Obj(day, "Highlight"));
-            }
-            Set(daily, "Days", days);
-            Set(Get<BonusHandlerUi>(daily, "_bonus"), "_highlights", highlights);
-            Btn(daily.Actor, "Take", null, daily.Close);
-        }
     }
 }

@@ -19,12 +19,10 @@ namespace Player
             Engine.RegisterPrefab("TableSeat", TableSeat);
             Engine.RegisterPrefab("TablePlayer", () => Avatar(null, "TablePlayer").gameObject);
             Engine.RegisterPrefab("TableListItem", TableListItem);
-            Engine.RegisterPrefab("ShopGroupsPage", ShopScene.GroupsPage);
             Engine.RegisterPrefab("ShopItemsPage", ShopScene.ItemsPage);
             // Untyped loads find only registered assets: the audio mixer asset of Resources.
             Engine.RegisterAsset("MasterMixer", () => (Object)Activator.CreateInstance(typeof(AudioMixer), true));
-            // The table's prefabs ("GameUI", "ChipsController", "ExitGame", "UILabel", "UIFreeSeat", "tables/table_6",
-            // "DealerCardDeck/deck_dealer", "PlayerCards/...") are registered here with the table task.
+            TablePrefabs.Register();
         }
 
         // The prefab asset itself, as a scene's prefab field holds it.
@@ -112,14 +110,6 @@ namespace Player
             SwitchButton button = Ui<SwitchButton>(parent, name);
             Set(button, "_background", button.GetComponent<Image>());
             return button;
-        }
-
-        // The rating's row template, kept beside the list it is copied into.
-        public static CompetitionItem CompetitionRow(GameObject content)
-        {
-            CompetitionItem row = Ui<CompetitionItem>(content.transform.parent.gameObject, "Row");
-            row.gameObject.SetActive(false);
-            return row;
         }
     }
 }

@@ -79,6 +79,8 @@ namespace Player
             }
             finally
             {
+                // Unity saves the preferences when the application quits.
+                PlayerPrefs.Save();
                 if (_server != null)
                     _server.Stop();
             }

@@ -13,7 +13,7 @@ namespace Player
             Engine.RegisterScene("Shop", ShopScene.Build);
             Engine.RegisterScene("room_shop", RoomShopScene.Build);
             Engine.RegisterScene("room", RoomScene.Build);
-            // The table scene named by the rooms' AssetBundle ("table_scene") is registered here with the table task.
+            Engine.RegisterScene("table_scene", TableScene.Build);
         }
     }
 }

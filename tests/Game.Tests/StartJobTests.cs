@@ -5,20 +5,20 @@ using Xunit;
 /// </summary>
 public class StartJobTests
 {
-    private const string ToLoginPage = @"
+    internal const string ToLoginPage = @"
 until CreateCharacterDialog 60
 click CreateCharacterDialog.HavePlayerButton
 until LoginPage 60
 ";
 
-    private const string EmailLogin = ToLoginPage + @"
+    internal const string EmailLogin = ToLoginPage + @"
 type LoginPage.Email player@test.example
 type LoginPage.Password secret
 click LoginPage.Enter
 until MainPage 60
 ";
 
-    private const string CreateGuest = @"
+    internal const string CreateGuest = @"
 until CreateCharacterDialog 60
 click CreateCharacterDialog.Male
 wait 1
@@ -27,7 +27,7 @@ until MainPage 60
 wait 2
 ";
 
-    private static string Run(string script, string persistent = null, bool server = true, params string[] options)
+    internal static string Run(string script, string persistent = null, bool server = true, params string[] options)
     {
         var result = PlayerRun.Run(script + "\nquit\n", persistent, server, options);
         Assert.True(result.ExitCode == 0, result.Output);

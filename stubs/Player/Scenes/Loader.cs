@@ -1,4 +1,4 @@
-// Stand-in for the Unity player and the Loader scene: SceneLoader opens the scene asked for.
+// Stand-in for the Unity player and the Loader scene: SceneLoader opens the scene asked for; a tip shows meanwhile.
 using UnityEngine;
 using static Player.Build;
 
@@ -10,6 +10,7 @@ namespace Player
         {
             MainCamera();
             Obj(null, "SceneLoader", typeof(SceneLoader));
+            Ui<LoaderTips>(Canvas("Canvas"), "Tips");
         }
     }
 }

@@ -17,10 +17,9 @@ namespace Player
             Window upgrade = UpgradeWindow(canvas);
             MainPage(canvas, upgrade);
             TablesPage(canvas);
-            FreeChips(canvas);
-            Competitions(canvas);
-            Settings(canvas);
-            Ui<LobbyHelp>(canvas, "LobbyHelp");
+            MainMoney.Build(canvas);
+            SettingsPage.Build(canvas);
+            HelpTexts.Lobby(canvas);
 
             SeatFromLobbyDialog seat = Win<SeatFromLobbyDialog>(canvas, "SeatFromLobbyDialog", true);
             seat.SeatButton.onClick.AddListener(seat.Seat);
@@ -33,6 +32,7 @@ namespace Player
             GameObject go = Obj(canvas, "MainPage");
             MainPage page = Add<MainPage>(go);
             Set(page, "Avatar", Prefabs.Avatar(go, "Avatar"));
+            Profile.MainPage(go, page);
             Add<Wallet>(go);
             BundleChecker bundles = Add<BundleChecker>(go);
             bundles.OnCheckPassed.AddListener(page.Play);
@@ -44,6 +44,7 @@ namespace Player
             IsGuest guest = Add<IsGuest>(go);
             Button register = Btn(go, "Register", "Mobile.MainPage.Register", upgrade.Show);
             Button confirm = Btn(go, "ConfirmEmail", "Mobile.MainPage.ConfirmEmail", page.ConfirmEmail);
+            confirm.gameObject.SetActive(false);
             guest.Event.AddListener(register.gameObject.SetActive);
             guest.EventIsConfirmed.AddListener(confirm.gameObject.SetActive);
             RegHandler reg = Add<RegHandler>(go);
@@ -113,77 +114,6 @@ namespace Player
                 toggles.Add(toggle);
             }
             Set(group, "_toggles", toggles);
-        }
-
-        private static void FreeChips(GameObject canvas)
-        {
-            GameObject go = Obj(canvas, "FreeChips", typeof(Image), typeof(Button));
-            FreeChips chips = Add<FreeChips>(go);
-            List<FreeChips.FreeChipsElement> elements = new List<FreeChips.FreeChipsElement>();
-            for (int i = 0; i < 5; i++)
-                elements.Add(new FreeChips.FreeChipsElement { SliderPosition = i + 1, ChipsImage = Ui<Image>(go, "Chip" + i), ColorChip = new Color32(129, 137, 156, 255) });
-            Set(chips, "_freeChips", elements);
-            Get<Slider>(chips, "_sliderAcceptChips").maxValue = 5;
-            Set(chips, "_titleFreeChips", new[] { Ui<Text>(go, "Title").gameObject, Ui<Text>(go, "Subtitle").gameObject });
-            Set(chips, "_timerFreeChips", new[] { Ui<Text>(go, "Timer").gameObject, Ui<Text>(go, "TimerSmall").gameObject });
-            go.GetComponent<Button>().onClick.AddListener(() => MessageSystem.Send("PurchasingService:buy:AquireAds"));
-        }
-
-        private static void Competitions(GameObject canvas)
-        {
-            GameObject go = Obj(canvas, "Competitions");
-            CompetitionsHandler handler = Add<CompetitionsHandler>(go);
-            string[] fields = { "_dailyCompetition", "_weeklyCompetition", "_monthlyCompetition" };
-            ECompetitionType[] types = { ECompetitionType.DAILY, ECompetitionType.WEEKLY, ECompetitionType.MONTHLY };
-            for (int i = 0; i < 3; i++)
-            {
-                CompetitionElementUI element = Ui<CompetitionElementUI>(go, types[i].ToString());
-                Set(element, "_type", types[i]);
-                Set(element, "_parent", handler);
-                Set(handler, fields[i], element);
-            }
-            RaitingWindow rating = Win<RaitingWindow>(canvas, "RaitingWindow", false);
-            rating.Actor.SetActive(false);
-            foreach (string tab in new[] { "_dayBtn", "_weekBtn", "_monthBtn" })
-                Set(rating, tab, Tab(rating.Actor, tab, null));
-            Set(rating, "_raitingElement", Prefabs.CompetitionRow(Get<GameObject>(rating, "_content")));
-            Btn(rating.Actor, "Close", null, rating.Close);
-            Set(handler, "_ratingWindow", rating);
-        }
-
-        // The settings page: tabs (settings, rules, combinations, servers) and the settings' own tabs.
-        private static void Settings(GameObject canvas)
-        {
-            GameObject go = Obj(canvas, "Settings");
-            MenuController menu = Add<MenuController>(go);
-            PageHandler pages = Add<PageHandler>(go);
-            SettingsHandler handler = Add<SettingsHandler>(Part(pages, "_settingsPanel"));
-            Part(pages, "_rulesPanel");
-            Part(pages, "_combinationPanel");
-
-            SoundHandler sound = Add<SoundHandler>(Part(handler, "_soundPanel"));
-            Set(sound, "_muteSwitch", Prefabs.Switch(sound.gameObject, "_muteSwitch"));
-            foreach (string style in new[] { "_psytranceButton", "_deephouseButton", "_liquidfunkButton", "_chillstepButton", "_trapButton", "_ambientButton" })
-                Set(sound, style, Control<RadioButton>(sound.gameObject, style, null));
-            Get<Slider>(sound, "_sliderSFX").minValue = -80f;
-            Get<Slider>(sound, "_sliderSFX").maxValue = 20f;
-
-            GraphicHandler graphic = Add<GraphicHandler>(Part(handler, "_graphicPanel"));
-            foreach (string quality in new[] { "_lowButton", "_midButton", "_highButton" })
-                Set(graphic, quality, Control<RadioButton>(graphic.gameObject, quality, null));
-
-            LanguageHandler language = Add<LanguageHandler>(Part(handler, "_languagePanel"));
-            Btn(language.gameObject, "RUS", null, () => language.Click("RUS"));
-            Btn(language.gameObject, "ENG", null, () => language.Click("ENG"));
-
-            GameObject advanced = Part(handler, "_advanceSettings");
-            Btn(advanced, "ClearPreferences", null, pages.ClearPlayerPrefs);
-            Btn(advanced, "Logout", null, menu.Exit);
-
-            SrvHandler servers = Add<SrvHandler>(Part(pages, "_serversPanel"));
-            Set(servers, "prodBtn", Btn(servers.gameObject, "prodBtn", null, () => servers.BtnPress("prod")));
-            Set(servers, "testBtn", Btn(servers.gameObject, "testBtn", null, () => servers.BtnPress("test")));
-            Btn(go, "Close", null, menu.Close);
         }
     }
 }

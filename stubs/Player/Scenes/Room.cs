@@ -9,7 +9,7 @@ namespace Player
         public static void Build()
         {
             GameObject room = Obj(null, "RoomEmotions");
-            Obj(room, "Character", typeof(Animator), typeof(WardrobeCharacter));
+            Obj(room, "Character", typeof(Animator), typeof(WardrobeCharacter)).GetComponent<WardrobeCharacter>().AnimationControllerName = RoomShopScene.Controller;
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player and the Shop scene: the wardrobe (ShopHandler, its section and item pages) and the
 // character creation dialog.
+using System.Collections.Generic;
 using AssetsCore;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,28 +18,33 @@ namespace Player
             GameObject canvas = Canvas("Canvas");
             SceneManagerControl scenes = Add<SceneManagerControl>(canvas);
             ShopHandler shop = Add<ShopHandler>(canvas);
-            Set(shop, "_avatar", Prefabs.Avatar(canvas, "_avatar"));
-            Set(shop, "_pagePrefab", Prefabs.Instance("ShopGroupsPage"));
+            // The profile panel: the badge and XP bar; a tap opens the own profile.
+            GameObject profile = Get<GameObject>(shop, "_profile");
+            Set(shop, "_avatar", Prefabs.Avatar(profile, "_avatar"));
+            Get<Slider>(shop, "_xpSlider").transform.SetParent(profile.transform, false);
+            Add<Button>(profile).onClick.AddListener(Add<ShowProfileAction>(profile).Activate);
             Add<Wallet>(Get<GameObject>(shop, "_wallet"));
             Get<Button>(shop, "_createButton").onClick.AddListener(shop.CreateComplete);
             Get<Button>(shop, "_backButton").onClick.AddListener(shop.Close);
             Get<Button>(shop, "_createButton").gameObject.SetActive(false);
-            Obj(canvas, "AvatarCreator", typeof(AvatarCreator));
 
             // The main panel's buttons open the sections by id.
             GameObject main = Get<GameObject>(shop, "_mainPanel");
             foreach (string id in new[] { "Appearance", "Clothing", "Emotions" })
             {
                 string section = id;
-                Btn(main, section, null, () => shop.ShowGroupsPage(section));
+                Btn(main, section, "TopPanel." + (id == "Appearance" ? "MakeUp" : id == "Clothing" ? "Shop" : "EmotionShop") + "_Btn_Lb",
+                    () => shop.ShowGroupsPage(section));
             }
+            Set(shop, "_pagePrefab", GroupsPage(canvas, main));
 
+            // The groups by item group id (ShopItemsPage filters the catalogue by it), the emotions by emotion group.
             ShopHandler.ShopPage[] pages = new ShopHandler.ShopPage[Sections.Length];
             string[][] groups =
             {
-                new[] { "Head", "Hair", "Beards" },
-                new[] { "Top", "Bottom" },
-                new[] { "Emotions" },
+                new[] { "Heads", "Hairs", "Beards", "Tattoos" },
+                new[] { "Hats", "Shirts", "Pants", "Footwear" },
+                new[] { "Positive", "Negative" },
                 new[] { "Head", "Hair", "Top", "Bottom" }
             };
             for (int i = 0; i < pages.Length; i++)
@@ -63,15 +69,20 @@ namespace Player
             Set(create, "BackButton", Btn(create.Actor, "BackButton", null, () => scenes.Load("Splash")).gameObject);
         }
 
-        // A section's page of group buttons; saved inactive, so that it wakes after ShopHandler picked the section.
-        public static GameObject GroupsPage()
+        // A section's page of group buttons: a template in the scene (it points at the scene's main panel and canvas),
+        // saved inactive, so that its copy wakes after ShopHandler picked the section. The first child of its content
+        // is the button template.
+        private static GameObject GroupsPage(GameObject canvas, GameObject mainPanel)
         {
-            GameObject go = Obj(null, "ShopGroupsPage", typeof(Canvas));
+            GameObject go = Obj(canvas, "ShopGroupsPage");
             ShopGroupsPage page = Add<ShopGroupsPage>(go);
-            Set(page, "_canvas", go.GetComponent<Canvas>());
+            Set(page, "_canvas", canvas.GetComponent<Canvas>());
+            Set(page, "_mainPanel", mainPanel);
             Set(page, "_subPagePrefab", Prefabs.Instance("ShopItemsPage"));
             Add<Button>(Get<Text>(page, "_title").gameObject);
-            Set(page, "_backButton", Btn(go, "_backButton", null, page.Back).gameObject);
+            Button back = Btn(go, "_backButton", null);
+            back.onClick.AddPersistentListener(page.Back);
+            Set(page, "_backButton", back.gameObject);
             GameObject content = Get<Transform>(page, "_content").gameObject;
             Button template = Btn(content, "GroupButton", null);
             Obj(template.gameObject, "GroupImage", typeof(Image));
@@ -81,24 +92,36 @@ namespace Player
             return go;
         }
 
-        // A group's page of items with the colour channels and swatches.
+        // A group's page of items (a card each: tap to preview or wear, buy, take off) with the colour panel: five
+        // channel tabs and the swatches of the gear's palette.
         public static GameObject ItemsPage()
         {
             GameObject go = Obj(null, "ShopItemsPage", typeof(RectTransform));
             ShopItemsPage page = Add<ShopItemsPage>(go);
-            GameObject swatch = Obj(go, "ColorSwatch", typeof(Image), typeof(Button));
+            Button back = Btn(go, "Back", null);
+            back.onClick.AddPersistentListener(page.ReloadPlayer);
+            back.onClick.AddPersistentListener(page.Back);
+
+            GameObject colors = page.colorPanel;
+            Set(page, "_chanelBG", Obj(colors, "ChannelHighlight", typeof(Image)).GetComponent<RectTransform>());
+            List<GameObject> channels = new List<GameObject>();
+            for (int i = 0; i < 5; i++)
+                channels.Add(Obj(colors, "Channel" + (i + 1), typeof(Image), typeof(Button)));
+            Set(page, "_channels", channels);
+            Set(page, "_colorContent", Obj(colors, "Colors", typeof(RectTransform)).transform);
+            GameObject swatch = Obj(colors, "ColorSwatch", typeof(Image), typeof(Button));
             Obj(swatch, "Color", typeof(Image));
             Obj(swatch, "Selected", typeof(Image));
             swatch.SetActive(false);
             Set(page, "_colorPrefab", swatch);
-            System.Collections.Generic.List<GameObject> channels = new System.Collections.Generic.List<GameObject>();
-            for (int i = 0; i < 3; i++)
-                channels.Add(Obj(go, "Channel" + (i + 1), typeof(Image), typeof(Button)));
-            Set(page, "_channels", channels);
+            colors.SetActive(false);
+
             GameObject item = Obj(go, "ShopItem", typeof(Image), typeof(Button));
-            Add<ShopItem>(item);
+            ShopItem card = Add<ShopItem>(item);
             Ui<Text>(item, "Name");
             Obj(item, "Image", typeof(Image));
+            Set(card, "BuyButton", Btn(item, "BuyButton", "Mobile.Shop.Buy"));
+            item.GetComponent<Button>().onClick.AddPersistentListener<GameObject>(page.ItemClick, item);
             item.SetActive(false);
             Set(page, "_elementPrefab", item);
             go.SetActive(false);

@@ -345,6 +345,7 @@ namespace UnityEngine.Purchasing
                 if (!StoreStandIn.AnswerPaid)
                 {
                     _purchasing = null;
+                    Debug.Log("Purchasing: " + product.definition.id + " not paid (" + PurchaseFailureReason.PaymentDeclined + ")");
                     _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }

@@ -108,7 +108,8 @@ namespace UnityEngine
         }
     }
 
-    // A new Gradient, as in Unity, runs from opaque white to opaque white.
+    // A new Gradient, as in Unity, runs from opaque white to opaque white; a script's field of it is serialized.
+    [Serializable]
     public class Gradient
     {
         public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
