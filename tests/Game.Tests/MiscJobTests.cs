@@ -31,9 +31,9 @@ call GameCenterActuator.GetNextAchievment
 call GameCenterActuator.MoreChips
 call BundleChecker.Check
 until GameController 60
-wait 3
+until GUILogic.ButtonFold 30
 click GUILogic.ButtonFold
-wait 1");
+wait 3");
 
         Assert.Contains("onProcessAuthentication: True", output);
         Assert.Contains("Current CHIPS: 0", output);
