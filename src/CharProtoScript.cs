@@ -115,7 +115,7 @@ public class CharProtoScript : MonoBehaviour
                 var headMaterial = CreateMaterial(string.Empty, "DALTATRO/Combiner/BodyTatooUnlit", new String[0]);
                 if(headMaterial.HasProperty("_TatooTex"))
                 {
-                    headMaterial.SetTexture("_TatooTex", CombinedTattoo(macroTattoos, "DALTATRO/Combiner/TatooCombiner"));
+                    headMaterial.SetTexture("_TatooTex", CombinedTattoo(macroTattoos, "DALTATRO/Combiner/TatooCombiner", TattooMaxTextureSize));
                 }
                 CreateItem(headGear.Gender + "/" + headGear.Group + "/" + headGear.AssetBundle, headMaterial);
             }
@@ -133,7 +133,7 @@ public class CharProtoScript : MonoBehaviour
 		var bodyMaterial = CreateMaterial(gender + "/Body/" + bodyItemIndex,"DALTATRO/Combiner/BodyTatooUnlit", new String[0]);
         if (bodyMaterial.HasProperty("_TatooTex"))
         {
-            bodyMaterial.SetTexture("_TatooTex", CombinedTattoo(regularTattoos, "DALTATRO/Combiner/TatooCombiner"));
+            bodyMaterial.SetTexture("_TatooTex", CombinedTattoo(regularTattoos, "DALTATRO/Combiner/TatooCombiner", TattooMaxTextureSize));
         }
 	    
         // Torso and legs share one material instance, so they carry the same body texture and
@@ -290,7 +290,7 @@ public class CharProtoScript : MonoBehaviour
     /// Blends the tattoos into one square texture of TattooMaxTextureSize, each one drawn over the
     /// previous result by the combiner shader. An empty list gives a 1x1 transparent texture.
     /// </summary>
-    private Texture2D CombinedTattoo(List<Texture2D> tattoos, String shaderPath)
+    internal static Texture2D CombinedTattoo(List<Texture2D> tattoos, String shaderPath, int maxTextureSize)
     {
         var combinedTattoo = new Texture2D(1, 1);
         combinedTattoo.SetPixel(0, 0, new Color(0, 0, 0, 0));
@@ -301,8 +301,6 @@ public class CharProtoScript : MonoBehaviour
 
         foreach (Texture2D tattoo in tattoos)
         {
-            var maxTextureSize = TattooMaxTextureSize;
-
             var material = new Material(Shader.Find(shaderPath));
 
             material.SetTexture("_Tattoo1Tex",combinedTattoo);

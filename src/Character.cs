@@ -358,35 +358,11 @@ public class Character : MonoBehaviour
     }
 
     /// <summary>
-    /// Blends the tattoos into one square texture, each drawn over the previous result by the combiner
-    /// shader. An empty list gives a 1x1 transparent texture.
+    /// Blends the tattoos into one square texture, as the avatar does.
     /// </summary>
     public Texture2D CombinedTattoo(List<Texture2D> tattoos, string shaderName)
     {
-        var combined = new Texture2D(1, 1);
-        combined.SetPixel(0, 0, new Color(0, 0, 0, 0));
-        combined.Apply();
-
-        int size = TattooMaxTextureSize;
-        foreach (Texture2D tattoo in tattoos)
-        {
-            var material = new Material(Shader.Find(shaderName));
-            material.SetTexture("_Tattoo1Tex", combined);
-            material.SetTexture("_Tattoo2Tex", tattoo);
-
-            var target = RenderTexture.GetTemporary(size, size, 16);
-            var previous = RenderTexture.active;
-            RenderTexture.active = target;
-            GL.Clear(true, true, new Color(0, 0, 0, 0));
-            Graphics.Blit(combined, material);
-            var next = new Texture2D(size, size, TextureFormat.ARGB32, false);
-            next.ReadPixels(new Rect(0, 0, size, size), 0, 0);
-            next.Apply();
-            combined = next;
-            RenderTexture.active = previous;
-            Destroy(target);
-        }
-        return combined;
+        return CharProtoScript.CombinedTattoo(tattoos, shaderName, TattooMaxTextureSize);
     }
 
     bool BindBones(GameObject item, SkinnedMeshRenderer skinned)
