@@ -111,6 +111,11 @@ namespace Player
                 // About thirty times real time: fast, yet the server's answers (a millisecond or two) still come
                 // within a frame or two, as they do in real time.
                 Thread.Sleep(1);
+                // Game time stands still while an HTTP answer is on its way (two seconds at most), as if the
+                // network were as fast as the game clock.
+                Stopwatch waited = Stopwatch.StartNew();
+                while (Engine.PendingRequests > 0 && waited.Elapsed.TotalSeconds < 2)
+                    Thread.Sleep(1);
             }
             Engine.Step(Step);
             _gameTime += Step;

@@ -284,7 +284,7 @@ wait 2
 click CompetitionsHandler._dailyCompetition._button
 until InfoDialog 5
 click InfoDialog.Next
-wait 2
+wait 10
 show CompetitionsHandler", persistent, false, ports);
             Assert.Contains("Canvas/Competitions/DAILY/_place: 1", joined);
             Thread.Sleep(TimeSpan.FromSeconds(12));

@@ -12,6 +12,14 @@ namespace UnityEngine
 {
     public static class Engine
     {
+        internal static int _pendingRequests;
+
+        /// <summary>How many WWW requests are still on their way.</summary>
+        public static int PendingRequests
+        {
+            get { return System.Threading.Volatile.Read(ref _pendingRequests); }
+        }
+
         internal sealed class SceneData
         {
             public string Name;
