@@ -8,7 +8,7 @@ using Net.Protocol;
 
 namespace GameServer
 {
-    /// <summary>The parts of gamedata_client_test_ENG.xml the server needs; read again when the file changes.</summary>
+    /// <summary>The parts of gamedata_client_test_ENG.xml the server needs, read once at the start.</summary>
     internal class Catalogue
     {
         internal class Entry
@@ -30,7 +30,6 @@ namespace GameServer
         }
 
         private readonly string _path;
-        private DateTime _time;
         private Dictionary<int, Entry> _gears = new Dictionary<int, Entry>();
         private Dictionary<int, Entry> _emotions = new Dictionary<int, Entry>();
         private Dictionary<int, Entry> _rooms = new Dictionary<int, Entry>();
@@ -42,28 +41,23 @@ namespace GameServer
         public Catalogue(string dataDir)
         {
             _path = Path.Combine(dataDir, "gamedata_client_test_ENG.xml");
-            Refresh();
+            Read();
         }
 
-        public Dictionary<int, Entry> Gears { get { Refresh(); return _gears; } }
-        public Dictionary<int, Entry> Emotions { get { Refresh(); return _emotions; } }
-        public List<Entry> Competitions { get { Refresh(); return _competitions; } }
-        public List<Entry> DailyBonus { get { Refresh(); return _dailyBonus; } }
-        public List<Entry> AdsOrders { get { Refresh(); return _adsOrders; } }
+        public Dictionary<int, Entry> Gears { get { return _gears; } }
+        public Dictionary<int, Entry> Emotions { get { return _emotions; } }
+        public List<Entry> Competitions { get { return _competitions; } }
+        public List<Entry> DailyBonus { get { return _dailyBonus; } }
+        public List<Entry> AdsOrders { get { return _adsOrders; } }
 
         public Entry Room(int id)
         {
-            Refresh();
-            Entry room;
-            return _rooms.TryGetValue(id, out room) ? room : new Entry { Id = id, Newbie = id == 1 };
+            return _rooms[id];
         }
 
-        public int Config(string key, int otherwise)
+        public int Config(string key)
         {
-            Refresh();
-            string value;
-            int result;
-            return _configs.TryGetValue(key, out value) && int.TryParse(value, out result) ? result : otherwise;
+            return Int(_configs[key]);
         }
 
         /// <summary>The price of a catalogue entry; -1 when it is not in the catalogue.</summary>
@@ -73,12 +67,8 @@ namespace GameServer
             return entries.TryGetValue(id, out entry) ? entry.Price : -1;
         }
 
-        private void Refresh()
+        private void Read()
         {
-            var time = File.Exists(_path) ? File.GetLastWriteTimeUtc(_path) : DateTime.MinValue;
-            if (time == _time)
-                return;
-            _time = time;
             try
             {
                 var doc = new XmlDocument();

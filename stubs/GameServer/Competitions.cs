@@ -53,7 +53,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Starts the boards (the catalogue's competitions, or one per type) with the stand-in opponents entered and the
+        /// Starts the boards (the catalogue's competitions, one per type) with the stand-in opponents entered and the
         /// last three calendar periods played by them as history; closes the periods that have ended: the top three share
         /// the jackpot and get a CompetitionResult. A timer rolls again at the next finish.
         /// </summary>
@@ -66,7 +66,7 @@ namespace GameServer
                 {
                     string name = "competition" + type.ToString().Substring(0, 1) + type.ToString().Substring(1).ToLowerInvariant();
                     var entry = _catalogue.Competitions.Find(c => c.Type == name);
-                    var board = new Board { Type = type, CompetitionId = entry != null ? entry.Id : (int)type, Cost = entry != null ? entry.Cost : (int)type, Finish = Finish(type, now) };
+                    var board = new Board { Type = type, CompetitionId = entry.Id, Cost = entry.Cost, Finish = Finish(type, now) };
                     var past = Finish(type, now, true);
                     for (int i = 0; i < 3; i++)
                     {

@@ -33,12 +33,12 @@ namespace GameServer
         {
             var rule = new Rule { RuleId = template, Currency = currency, SmallBet = small, BigBet = big, Entrance = 20, MaxStack = 100, MoveTime = 20 };
             var room = _catalogue.Room(template);
-            _tables.Add(new Table(this, id, LobbyRoom + 1 + _tables.Count, template, rule, room.MaxPlayers > 0 ? room.MaxPlayers : 6, room.Newbie, language, level));
+            _tables.Add(new Table(this, id, LobbyRoom + 1 + _tables.Count, template, rule, room.MaxPlayers, room.Newbie, language, level));
         }
 
         internal int NewbieLevel
         {
-            get { return _catalogue.Config("global.newbie_level", 5); }
+            get { return _catalogue.Config("global.newbie_level"); }
         }
 
         private static TableInfo Info(Table t)
@@ -334,7 +334,7 @@ namespace GameServer
         private void SetNickname(Session s, string name)
         {
             var a = s.Account;
-            long price = _catalogue.Config("global.nickname_change_price", 0);
+            long price = _catalogue.Config("global.nickname_change_price");
             if (name.Length == 0 || name.Length > 24)
                 Result(s, SystemConstants.REQUEST_SET_NICKNAME, SystemConstants.RESULT_NOT_CORRECT_FIRSTNAME);
             else if (!Pay(a, GameCurrency.Gold, price))
@@ -436,8 +436,8 @@ namespace GameServer
                     a.LastDaily = now;
                     a.DailyAt = now.Date.AddDays(1);
                     var bonus = _catalogue.DailyBonus.Find(d => d.Position == Math.Min(day, 7));
-                    a.Chips += bonus != null ? bonus.Chips : 500L * Math.Min(day, 7);
-                    a.Tickets += bonus != null ? bonus.Tickets : 0;
+                    a.Chips += bonus.Chips;
+                    a.Tickets += bonus.Tickets;
                     Owner(s);
                 }
                 Advanced(s, RequestInfo, SystemConstants.RESULT_CANT_DAILY_BONUS, (ResultParamType.DailyBonusDaysInGame, a.DaysInGame), (ResultParamType.DailyBonusSecondsLeft, Seconds(a.DailyAt - now)));

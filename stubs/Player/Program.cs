@@ -47,7 +47,7 @@ namespace Player
                     case "--drop-at": _dropAt = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
                     default:
                         Console.Error.WriteLine("unknown option " + args[i]);
-                        Console.Error.WriteLine("options: --script FILE --server --sfs-port N --http-port N --data DIR --persistent DIR --fresh --no-sleep");
+                        Console.Error.WriteLine("options: --script FILE --server --sfs-port N --http-port N --data DIR --persistent DIR --fresh --no-sleep --drop-at S");
                         return 2;
                 }
             }

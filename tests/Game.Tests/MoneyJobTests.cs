@@ -11,28 +11,14 @@ public class MoneyJobTests
 {
     // A new guest (10 000 chips, 10 gold, 3 tickets); the daily bonus window of the first login is taken (day 1:
     // 1 000 chips and a ticket).
-    private const string Guest = @"
-until CreateCharacterDialog 60
-click CreateCharacterDialog.Male
-wait 1
-click ShopHandler._createButton
-until MainPage 60
+    private const string Guest = StartJobTests.CreateGuest + @"
 until DailyBonus 10
 call DailyBonus.Close
 wait 2
 ";
 
     // The fresh run's guest session first, so the lobby may load twice: wait for it to settle.
-    private const string EmailLogin = @"
-until CreateCharacterDialog 60
-click CreateCharacterDialog.HavePlayerButton
-until LoginPage 60
-type LoginPage.Email player@test.example
-type LoginPage.Password secret
-click LoginPage.Enter
-until MainPage 60
-wait 6
-";
+    private const string EmailLogin = StartJobTests.EmailLogin + "wait 6\n";
 
     private static string Run(string script, string persistent = null, bool server = true, params string[] options)
     {
@@ -49,6 +35,12 @@ wait 6
     private static string After(string output, string command)
     {
         return output.Substring(output.LastIndexOf("> " + command, StringComparison.Ordinal));
+    }
+
+    private static void AssertNotPaid(string output, string product)
+    {
+        Assert.Contains("Purchasing: " + product + " not paid (PaymentDeclined)", output);
+        Assert.DoesNotContain("InAppPurchase", output);
     }
 
     [Fact]
@@ -82,8 +74,7 @@ until BuyMoneyDialog 5");
         Assert.Contains("ChipsPage/Content/Prefab(Clone)/Quantity: 60 000", output);
         Assert.Contains("Prefab(Clone)/Vip/VIP_days: 3 days", output);
         Assert.Contains("Prefab(Clone)/PriceInfoPanel/PriceInfoText: Best value", output);
-        Assert.Contains("Purchasing: chips_2_googleplay not paid (PaymentDeclined)", output);
-        Assert.DoesNotContain("InAppPurchase", output);
+        AssertNotPaid(output, "chips_2_googleplay");
         Assert.Contains("Canvas/MainPage/Chips: 11 000", After(output, "show MainPage"));
         Assert.Contains("Actor/Title: Not enough money. Buy more?", output);
         Assert.Contains("until BuyMoneyDialog: ok", After(output, "click InfoDialog.Next"));
@@ -104,8 +95,7 @@ show MainPage");
 
         Assert.Contains("PromoteToVip/Actor/_week: 7 days    $0.99", output);
         Assert.Contains("PromoteToVip/Actor/_month: 30 days    $0.99", output);
-        Assert.Contains("Purchasing: vip_month_googleplay not paid (PaymentDeclined)", output);
-        Assert.DoesNotContain("InAppPurchase", output);
+        AssertNotPaid(output, "vip_month_googleplay");
         Assert.Contains("Canvas/MainPage/Chips: 11 000", output);
     }
 
@@ -124,8 +114,7 @@ wait 2");
         Assert.Contains("TurbostartHandler/Actor/_levelText: 5", output);
         Assert.Contains("TurbostartHandler/Actor/_oldPriceText: 4.95", output);
         Assert.Contains("TurbostartHandler/Actor/_newPriceText: $0.99", output);
-        Assert.Contains("Purchasing: turbostart_1m_1_googleplay not paid (PaymentDeclined)", output);
-        Assert.DoesNotContain("InAppPurchase", output);
+        AssertNotPaid(output, "turbostart_1m_1_googleplay");
     }
 
     [Fact]
@@ -164,12 +153,7 @@ show MainPage");
     [Fact]
     public void DailyBonusCalendarShowsTheDayAndGrantsIt()
     {
-        string output = Run(@"
-until CreateCharacterDialog 60
-click CreateCharacterDialog.Male
-wait 1
-click ShopHandler._createButton
-until MainPage 60
+        string output = Run(StartJobTests.CreateGuest + @"
 until DailyBonus 10
 show DailyBonus
 show MainPage

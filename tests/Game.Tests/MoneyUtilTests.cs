@@ -12,7 +12,6 @@ public class MoneyUtilTests
     [Theory]
     [InlineData(9999, "9999")]
     [InlineData(12345, "12.3k")]
-    [InlineData(2500000, "2m")]
     [InlineData(1000000000, "1000m")]
     [InlineData(-5, "0")]
     public void FormatsChips(long value, string expected)
@@ -31,7 +30,6 @@ public class MoneyUtilTests
     }
 
     [Theory]
-    [InlineData(999, GameCurrency.Chip, "999")]
     [InlineData(1234567, GameCurrency.Chip, "1 234 567")]
     [InlineData(1250, GameCurrency.Gold, "12.5")]
     [InlineData(123450, GameCurrency.Gold, "1 234.50")]

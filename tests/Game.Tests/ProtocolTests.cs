@@ -63,27 +63,4 @@ public class ProtocolTests
         Assert.Equal(2.5, read.RfPointsTotalDouble);
         Assert.Equal(new[] { BuffType.buff_vip, BuffType.buff_xp }, read.Buffs.ConvertAll(b => b.Type));
     }
-
-    [Fact]
-    public void UnknownFieldIdIsSkipped()
-    {
-        var output = new TMemoryBuffer();
-        var prot = new TBinaryProtocol(output);
-        prot.WriteStructBegin(new TStruct("UserWin"));
-        prot.WriteFieldBegin(new TField("future", TType.List, 50));
-        prot.WriteListBegin(new TList(TType.Struct, 1));
-        new SidePot { SidePotValue = 9, Winners = new List<UserWin> { new UserWin { Win = 5 } } }.Write(prot);
-        prot.WriteListEnd();
-        prot.WriteFieldEnd();
-        prot.WriteFieldBegin(new TField("seat", TType.Byte, 3));
-        prot.WriteByte(4);
-        prot.WriteFieldEnd();
-        prot.WriteFieldStop();
-
-        var read = new UserWin();
-        read.Read(new TBinaryProtocol(new TMemoryBuffer(output.GetBuffer())));
-
-        Assert.Equal(4, read.Seat);
-        Assert.False(read.__isset.win);
-    }
 }

@@ -6,16 +6,7 @@ using Xunit;
 /// </summary>
 public class SettingsJobTests
 {
-    private const string Lobby = @"
-until CreateCharacterDialog 60
-click CreateCharacterDialog.HavePlayerButton
-until LoginPage 60
-type LoginPage.Email player@test.example
-type LoginPage.Password secret
-click LoginPage.Enter
-until MainPage 60
-wait 2
-";
+    private const string Lobby = StartJobTests.EmailLogin + "wait 2\n";
 
     private static string Run(string script, string persistent = null)
     {

@@ -7,16 +7,7 @@ public class TableJobTests
 {
     private static string Login(string email = "player@test.example")
     {
-        return @"
-until CreateCharacterDialog 60
-click CreateCharacterDialog.HavePlayerButton
-until LoginPage 60
-type LoginPage.Email " + email + @"
-type LoginPage.Password secret
-click LoginPage.Enter
-until MainPage 60
-wait 3
-";
+        return StartJobTests.EmailLogin.Replace("player@test.example", email) + "wait 3\n";
     }
 
     private const string ListView = "click TablesPage.SwitchViewButton\nwait 1\n";

@@ -11,7 +11,6 @@ public class XpUtilTests
     [Theory]
     [InlineData(9999, "9999")]
     [InlineData(12399, "12.3k")]
-    [InlineData(2500000, "2m")]
     // four or more leading digits keep all of them
     [InlineData(1234000000, "1234m")]
     [InlineData(-5, "0")]

@@ -1,6 +1,5 @@
-// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): its gesture events and settings. There is no touch screen here:
-// the input hook is RaiseTouchStart/RaiseTouchUp/RaiseSimpleTap/RaiseDoubleTap, which the player or a test calls with a Gesture
-// (its pickedObject is what the touch hit; it is cleared when auto-select is off).
+// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): its gesture events and settings. There is no touch screen here,
+// so no gesture event is raised.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,7 +32,6 @@ namespace HedgehogTeam.EasyTouch
         public static event DoubleTapHandler On_DoubleTap;
 
         private static readonly List<Camera> _cameras = new List<Camera>();
-        private static bool _enableAutoSelect = true;
         private static bool _autoUpdatePickedObject = true;
         private static LayerMask _pickableLayers3D = 1;
 
@@ -55,7 +53,6 @@ namespace HedgehogTeam.EasyTouch
 
         public static void SetEnableAutoSelect(bool enable)
         {
-            _enableAutoSelect = enable;
         }
 
         public static void SetAutoUpdatePickedObject(bool value)
@@ -71,41 +68,6 @@ namespace HedgehogTeam.EasyTouch
         public static void Set3DPickableLayer(LayerMask mask)
         {
             _pickableLayers3D = mask;
-        }
-
-        public static void RaiseTouchStart(Gesture gesture)
-        {
-            TouchStartHandler handler = On_TouchStart;
-            if (handler != null)
-                handler(Picked(gesture));
-        }
-
-        public static void RaiseTouchUp(Gesture gesture)
-        {
-            TouchUpHandler handler = On_TouchUp;
-            if (handler != null)
-                handler(Picked(gesture));
-        }
-
-        public static void RaiseSimpleTap(Gesture gesture)
-        {
-            SimpleTapHandler handler = On_SimpleTap;
-            if (handler != null)
-                handler(Picked(gesture));
-        }
-
-        public static void RaiseDoubleTap(Gesture gesture)
-        {
-            DoubleTapHandler handler = On_DoubleTap;
-            if (handler != null)
-                handler(Picked(gesture));
-        }
-
-        private static Gesture Picked(Gesture gesture)
-        {
-            if (!_enableAutoSelect)
-                gesture.pickedObject = null;
-            return gesture;
         }
     }
 }

@@ -5,31 +5,16 @@ namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration
     {
-        private readonly bool _requireGooglePlus;
-
-        private PlayGamesClientConfiguration(Builder builder)
-        {
-            _requireGooglePlus = builder.GooglePlus;
-        }
-
-        public bool IsRequiringGooglePlus
-        {
-            get { return _requireGooglePlus; }
-        }
-
         public class Builder
         {
-            internal bool GooglePlus;
-
             public Builder RequireGooglePlus()
             {
-                GooglePlus = true;
                 return this;
             }
 
             public PlayGamesClientConfiguration Build()
             {
-                return new PlayGamesClientConfiguration(this);
+                return new PlayGamesClientConfiguration();
             }
         }
     }
@@ -50,9 +35,6 @@ namespace GooglePlayGames
         }
 
         public static bool DebugLogEnabled { get; set; }
-
-        // True once Activate has made this the platform that Social uses.
-        public static bool IsActive { get; private set; }
 
         public static PlayGamesPlatform Instance
         {
@@ -78,7 +60,6 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            IsActive = true;
             if (DebugLogEnabled)
                 Debug.Log("Activating PlayGamesPlatform.");
             return Instance;

@@ -72,7 +72,7 @@ namespace com.calroRix.VkUnityPlugin
             });
         }
 
-        // Runs "method?param=value&..." against the stand-in user; only users.get is known.
+        // Runs "method?param=value&..." against the stand-in user; only users.get is known, and only of that user.
         public void Call(VKRequest request)
         {
             Engine.Post(() =>
@@ -111,16 +111,14 @@ namespace com.calroRix.VkUnityPlugin
             List<object> users = new List<object>();
             foreach (string id in ids.Split(','))
             {
-                long number;
-                if (!long.TryParse(id, out number))
+                if (id != StandInUserId)
                     continue;
-                bool self = id == StandInUserId;
                 users.Add(new Dictionary<string, object>
                 {
-                    { "id", number },
-                    { "first_name", self ? "Stand-in" : "DELETED" },
-                    { "last_name", self ? "User" : string.Empty },
-                    { "sex", self ? 2 : 0 }
+                    { "id", long.Parse(id) },
+                    { "first_name", "Stand-in" },
+                    { "last_name", "User" },
+                    { "sex", 2 }
                 });
             }
             return users;

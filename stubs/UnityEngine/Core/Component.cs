@@ -76,29 +76,14 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, null, routine);
-        }
-
         public void StopAllCoroutines()
         {
-            Engine.StopCoroutines(this, null, null);
+            Engine.StopCoroutines(this);
         }
 
         public void Invoke(string methodName, float time)
         {
-            Engine.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
+            Engine.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke()

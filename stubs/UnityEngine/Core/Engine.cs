@@ -24,7 +24,6 @@ namespace UnityEngine
         {
             public string Name;
             public int BuildIndex = -1;
-            public bool IsLoaded = true;
         }
 
         private sealed class InvokeTimer
@@ -32,7 +31,6 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public float Due;
-            public float Repeat;
             public int Frame;
         }
 
@@ -146,28 +144,9 @@ namespace UnityEngine
                 _nextKeys.Add(key);
         }
 
-        public static void FocusChanged(bool focus)
-        {
-            Broadcast("OnApplicationFocus", focus);
-        }
-
-        public static void Paused(bool paused)
-        {
-            Broadcast("OnApplicationPause", paused);
-        }
-
         internal static bool IsKeyDown(KeyCode key)
         {
             return _keys.Contains(key);
-        }
-
-        private static void Broadcast(string message, bool value)
-        {
-            foreach (MonoBehaviour mb in Behaviours.ToArray())
-            {
-                if (mb._awoken && !mb._destroyed && mb._gameObject.activeInHierarchy)
-                    Send(mb, message, value, true);
-            }
         }
 
         private static void Run(Action action)
@@ -212,14 +191,14 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void Send(MonoBehaviour mb, string message, object arg = null, bool hasArg = false)
+        internal static void Send(MonoBehaviour mb, string message)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, hasArg ? 1 : 0);
+            MethodInfo m = FindMethod(mb.GetType(), message, 0);
             if (m == null)
                 return;
             try
             {
-                object result = m.Invoke(mb, hasArg ? new[] { arg } : null);
+                object result = m.Invoke(mb, null);
                 if (result is IEnumerator routine && message == "Start")
                     StartCoroutine(mb, routine);
             }
@@ -303,7 +282,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopCoroutines(mb, null, null);
+                    StopCoroutines(mb);
                     if (mb._onEnabled)
                     {
                         mb._onEnabled = false;
@@ -448,7 +427,7 @@ namespace UnityEngine
             if (!(c is MonoBehaviour mb))
                 return;
             Behaviours.Remove(mb);
-            StopCoroutines(mb, null, null);
+            StopCoroutines(mb);
             _invokes.RemoveAll(t => t.Owner == mb);
         }
 
@@ -469,11 +448,11 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine routine, IEnumerator enumerator)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines)
             {
-                if (co.Owner == owner && (routine == null || co == routine) && (enumerator == null || co.Root == enumerator))
+                if (co.Owner == owner)
                     co.Done = true;
             }
         }
@@ -553,9 +532,9 @@ namespace UnityEngine
 
         // ---- Invoke and delayed Destroy ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            _invokes.Add(new InvokeTimer { Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat, Frame = Time.frameCount });
+            _invokes.Add(new InvokeTimer { Owner = owner, Method = method, Due = Time.time + time, Frame = Time.frameCount });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -574,10 +553,7 @@ namespace UnityEngine
             {
                 if (t.Frame >= Time.frameCount || Time.time < t.Due || !_invokes.Contains(t))
                     continue;
-                if (t.Repeat > 0f)
-                    t.Due += t.Repeat;
-                else
-                    _invokes.Remove(t);
+                _invokes.Remove(t);
                 MethodInfo m = FindMethod(t.Owner.GetType(), t.Method, 0);
                 if (m == null)
                 {
@@ -657,7 +633,6 @@ namespace UnityEngine
                 {
                     foreach (GameObject root in Roots(old))
                         DestroyGameObject(root);
-                    old.IsLoaded = false;
                     LoadedScenes.Remove(old);
                 }
             }

@@ -41,11 +41,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";

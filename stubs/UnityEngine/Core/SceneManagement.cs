@@ -21,11 +21,6 @@ namespace UnityEngine.SceneManagement
             get { return _data != null ? _data.Name : null; }
         }
 
-        public bool isLoaded
-        {
-            get { return _data != null && _data.IsLoaded; }
-        }
-
         public int buildIndex
         {
             get { return _data != null ? _data.BuildIndex : -1; }

@@ -92,16 +92,6 @@ namespace UnityEngine
             _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         // A direct child by name, or a path "a/b/c" below this transform; inactive children are found too.
         public Transform Find(string n)
         {
@@ -186,12 +176,6 @@ namespace UnityEngine
         {
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 localScale
@@ -323,17 +307,6 @@ namespace UnityEngine
                 Vector2 change = value - offsetMin;
                 _sizeDelta = _sizeDelta - change;
                 anchoredPosition = anchoredPosition + change * (Vector2.one - _pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + _sizeDelta * (Vector2.one - _pivot); }
-            set
-            {
-                Vector2 change = value - offsetMax;
-                _sizeDelta = _sizeDelta + change;
-                anchoredPosition = anchoredPosition + change * _pivot;
             }
         }
 

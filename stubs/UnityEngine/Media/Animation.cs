@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator (remembers its states and parameters), AnimatorStateInfo, the controller assets,
+// Stand-in for the Unity engine: Animator (remembers its parameters), AnimatorStateInfo, the controller assets,
 // StateMachineBehaviour and ParticleSystem. Nothing is animated.
 using System.Collections.Generic;
 
@@ -30,25 +30,6 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        private readonly string _name;
-
-        internal AnimatorStateInfo(string name, float normalizedTime)
-        {
-            _name = name;
-            this.normalizedTime = normalizedTime;
-        }
-
-        public float normalizedTime { get; private set; }
-
-        // The state name, or a layer-qualified path ending in it ("Base Layer.Idle").
-        public bool IsName(string name)
-        {
-            if (_name == null || name == null)
-            {
-                return false;
-            }
-            return name == _name || name.EndsWith("." + _name, System.StringComparison.Ordinal);
-        }
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -58,11 +39,9 @@ namespace UnityEngine
         }
     }
 
-    // Play and CrossFade set the layer's current state (layer -1 is layer 0); parameters are kept by name.
-    // A trigger stays set until ResetTrigger.
+    // Play and CrossFade play nothing; parameters are kept by name. A trigger stays set until ResetTrigger.
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, AnimatorStateInfo> _states = new Dictionary<int, AnimatorStateInfo>();
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
@@ -70,7 +49,6 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
-            _states[layer < 0 ? 0 : layer] = new AnimatorStateInfo(stateName, normalizedTime);
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
@@ -83,16 +61,9 @@ namespace UnityEngine
             Play(stateName, layer, 0f);
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimatorStateInfo info;
-            return _states.TryGetValue(layerIndex, out info) ? info : new AnimatorStateInfo(null, 0f);
-        }
-
-        // Back to the start: no current states, no parameters set.
+        // Back to the start: no parameters set.
         public void Rebind()
         {
-            _states.Clear();
             _parameters.Clear();
         }
 

@@ -85,7 +85,6 @@ namespace UnityEngine
 
         public Color color
         {
-            get { return GetColor("_Color"); }
             set { SetColor("_Color", value); }
         }
 
@@ -103,12 +102,6 @@ namespace UnityEngine
 
         public void SetColor(string name, Color value) { Values[name] = value; }
         public void SetTexture(string name, Texture value) { Values[name] = value; }
-
-        public Color GetColor(string name)
-        {
-            object v;
-            return Values.TryGetValue(name, out v) && v is Color ? (Color)v : (name == "_Color" ? Color.white : Color.clear);
-        }
 
         public Texture GetTexture(string name)
         {

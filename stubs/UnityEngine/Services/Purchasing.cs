@@ -1,8 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store initializes with the products it is asked for and answers
 // every purchase as not paid (OnPurchaseFailed, PaymentDeclined). Answers come on the next frame.
-//
-// FOR TESTS ONLY: StoreStandIn.AnswerPaid makes purchases answer as paid (ProcessPurchase with a stand-in receipt).
-// Only a test's own code may set it; no setting, command line or configuration does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,9 +9,6 @@ namespace UnityEngine.Purchasing
 {
     public static class StoreStandIn
     {
-        // For tests only (see the top of this file). Default false: nothing is paid.
-        public static bool AnswerPaid { get; set; }
-
         // Every product is listed at this price: the stand-in store has no price list of its own.
         public const decimal Price = 0.99m;
         public const string Currency = "USD";
@@ -96,7 +90,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public class StandardPurchasingModule : IPurchasingModule
@@ -179,13 +172,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; internal set; }
-        public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
-
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
     }
 
     public class ProductCollection
@@ -291,9 +278,6 @@ namespace UnityEngine.Purchasing
         private IStoreListener _listener;
         private ProductCollection _products;
         private Product _purchasing;
-        private int _transactions;
-
-        internal string PublicKey { get; private set; }
 
         public ProductCollection products
         {
@@ -308,7 +292,6 @@ namespace UnityEngine.Purchasing
 
         public void SetPublicKey(string key)
         {
-            PublicKey = key;
         }
 
         public T GetExtension<T>() where T : IStoreExtension
@@ -342,28 +325,10 @@ namespace UnityEngine.Purchasing
             _purchasing = product;
             Engine.Post(() =>
             {
-                if (!StoreStandIn.AnswerPaid)
-                {
-                    _purchasing = null;
-                    Debug.Log("Purchasing: " + product.definition.id + " not paid (" + PurchaseFailureReason.PaymentDeclined + ")");
-                    _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-                product.transactionID = "standin-" + (++_transactions);
-                product.receipt = "{\"Store\":\"" + GooglePlay.Name + "\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"standin\"}";
-                if (_listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Complete)
-                {
-                    _purchasing = null;
-                }
-            });
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            if (product != null && product == _purchasing)
-            {
                 _purchasing = null;
-            }
+                Debug.Log("Purchasing: " + product.definition.id + " not paid (" + PurchaseFailureReason.PaymentDeclined + ")");
+                _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+            });
         }
     }
 }

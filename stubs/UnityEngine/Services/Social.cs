@@ -93,37 +93,15 @@ namespace UnityEngine.SocialPlatforms
         void ShowAchievementsUI();
     }
 
-    // One ReportProgress or ReportScore call, as the stand-in platform received it.
-    public sealed class SocialReport
-    {
-        internal SocialReport(bool isScore, string id, double value)
-        {
-            IsScore = isScore;
-            Id = id;
-            Value = value;
-        }
-
-        public bool IsScore { get; private set; }
-        public string Id { get; private set; }
-        public double Value { get; private set; }
-    }
-
     // The platform used when no plug-in has set Social.Active. A plug-in stand-in may derive from it.
     public class StandInSocialPlatform : ISocialPlatform
     {
         public const string UserId = "standin-user";
         public const string UserName = "Stand-in Player";
 
-        private static readonly List<SocialReport> _reports = new List<SocialReport>();
         private readonly StandInLocalUser _user = new StandInLocalUser();
         private readonly Dictionary<string, Achievement> _achievements = new Dictionary<string, Achievement>();
         private readonly Dictionary<string, long> _scores = new Dictionary<string, long>();
-
-        // Every report made through any stand-in platform, oldest first (for tests).
-        public static IReadOnlyList<SocialReport> Reports
-        {
-            get { return _reports; }
-        }
 
         public virtual ILocalUser localUser
         {
@@ -132,7 +110,6 @@ namespace UnityEngine.SocialPlatforms
 
         public virtual void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            _reports.Add(new SocialReport(false, achievementID, progress));
             Achievement a;
             if (!_achievements.TryGetValue(achievementID, out a))
             {
@@ -147,7 +124,6 @@ namespace UnityEngine.SocialPlatforms
         // The best score of each board is kept.
         public virtual void ReportScore(long score, string board, Action<bool> callback)
         {
-            _reports.Add(new SocialReport(true, board, score));
             long best;
             if (!_scores.TryGetValue(board, out best) || score > best)
             {
