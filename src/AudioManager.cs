@@ -43,10 +43,9 @@ public class AudioManager : MonoBehaviour
     {
         get
         {
-            // BASS attribute 2 is the channel volume, so this reads and writes the live stream
-            // volume, not a mixer value.
-            var vol = Bass.GetVolume(_bass_stream);
-            return vol;
+            // The saved volume: there is no stream while the music is muted. The setter writes the
+            // live stream volume (BASS attribute 2), not a mixer value.
+            return PlayerPrefs.GetFloat("musicVolume", 0.125f);
         }
         set
         {

@@ -346,6 +346,7 @@ public class GUILogic : MonoBehaviour
         // The log sits higher (y 200) while controls are shown and drops to 50 when they are
         // hidden.
         LogBox.transform.rectTransform().anchoredPosition = new Vector2(LogBox.transform.rectTransform().anchoredPosition.x, 200);
+        AddStackButton.gameObject.SetActive(true);
         WaitBB.gameObject.SetActive(_isWaitStartGame);
         Chat.Lowered = false;
         Chat.CheckFading();

@@ -20,6 +20,8 @@ namespace Player
             Engine.RegisterPrefab("TablePlayer", () => Avatar(null, "TablePlayer").gameObject);
             Engine.RegisterPrefab("TableListItem", TableListItem);
             Engine.RegisterPrefab("ShopItemsPage", ShopScene.ItemsPage);
+            Engine.RegisterPrefab("Characters/Male/Skeleton", Skeleton);
+            Engine.RegisterPrefab("Characters/Female/Skeleton", Skeleton);
             // Untyped loads find only registered assets: the audio mixer asset of Resources.
             Engine.RegisterAsset("MasterMixer", () => (Object)Activator.CreateInstance(typeof(AudioMixer), true));
             TablePrefabs.Register();
@@ -39,6 +41,15 @@ namespace Player
             Obj(go, "VIP", typeof(Image)).SetActive(false);
             Ui<Text>(avatar.Level.gameObject, "Text");
             return avatar;
+        }
+
+        // A character's skeleton: blank placeholder art, only the bones that the scripts look up by name, no mesh.
+        private static GameObject Skeleton()
+        {
+            GameObject go = Obj(null, "Skeleton");
+            Obj(go, "char_wom_Head");
+            Obj(go, "char_wom_RDigit32");
+            return go;
         }
 
         // A lobby carousel page: one seat layout per table size ("6") and its compact form ("-6").

@@ -123,6 +123,11 @@ click SoundHandler._ambientButton", persistent);
         string prefs = Prefs(persistent);
         foreach (string kept in new[] { "i\tisMusicMute\t1\n", "i\tmusicStyle\t1500\n", "f\tmusicVolume\t0.5\n", "f\tsfxVolume\t-20\n" })
             Assert.Contains(kept, prefs);
+
+        // a muted start: unmuting plays at the saved volume
+        string again = Run("until MainPage 60\nwait 2\nclick SoundHandler._muteSwitch\nwait 1", persistent);
+        Assert.Contains("[bass] channel 1 plays at volume 50%", again);
+        Assert.Contains("f\tmusicVolume\t0.5\n", Prefs(persistent));
     }
 
     [Fact]

@@ -162,6 +162,10 @@ until GameController.Owner.PlayerLabel.ShowdownStatus.enabled 60");
     public void AddChipsSitOutAndReturnAtTheTable()
     {
         string output = Run(Sit() + @"
+click GameButtonsHandler.timeoutButton
+until GUILogic.ReturnButton 10
+click GUILogic.ReturnButton
+until GameButtonsHandler.timeoutButton 10
 click GUILogic.WaitBB
 until GUILogic.ButtonFold 60
 click GUILogic.ButtonFold
@@ -172,10 +176,6 @@ type SetMoneyDialog.Slider 500
 click SetMoneyDialog.ConfirmButton
 wait 1
 show GUILogic.StackGO
-click GameButtonsHandler.timeoutButton
-until GUILogic.ReturnButton 10
-click GUILogic.ReturnButton
-until GameButtonsHandler.timeoutButton 10
 click CameraButton._cameraImage
 show MaxCamera._currentView.Name
 click GUILogic.transform[TableInfoButton]
@@ -189,7 +189,7 @@ show GameButtonsHandler");
 
         Assert.Contains("<- Move(Action: 16384, Dibs: 1)", output);
         Assert.Contains("Actor/SliderSumHelper: From 0 to 1 0", output);
-        Assert.Contains("<- Move(Action: 32768, Dibs: 500)", output);
+        Assert.Contains("<- Move(Action: 32768, Dibs: 500)", After(output, "click GUILogic.ReturnButton"));
         Assert.Matches(@"-> Move\(Seat: 1, Action: 1024, Dibs: 14\d0", output);
         Assert.Matches(@"StackGO/StackText: 14\d0", output);
         Assert.Contains("<- Move(Action: 262144, Dibs: 1)", output);
@@ -267,6 +267,8 @@ until SeatFromLobbyDialog 10
 click SeatFromLobbyDialog.EnterButton
 until GameController.Players[0].freeSeat 30
 show GameButtonsHandler
+wait 2
+show GameController.Players[2].freeSeat.gameObject.activeSelf
 click GameController.Players[0].freeSeat
 until SetMoneyDialog 10
 click SetMoneyDialog.ConfirmButton
@@ -275,6 +277,7 @@ show GameButtonsHandler");
 
         Assert.Contains("<- join room 2 as spectator", output);
         Assert.Contains("_gamePanel/seatButton/Text: Sit down", output);
+        Assert.Contains("Players[2].freeSeat.gameObject.activeSelf: False", output);
         Assert.Contains("<- TakeASeat(Stack: 400, AutoRefill: True, Seat: 1)", output);
         Assert.Contains("_gamePanel/upButton/Text: Stand up", After(output, "until GUILogic.EmotionButton"));
     }
