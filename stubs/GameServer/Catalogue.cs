@@ -29,7 +29,6 @@ namespace GameServer
             public bool Newbie;
         }
 
-        private readonly string _path;
         private Dictionary<int, Entry> _gears = new Dictionary<int, Entry>();
         private Dictionary<int, Entry> _emotions = new Dictionary<int, Entry>();
         private Dictionary<int, Entry> _rooms = new Dictionary<int, Entry>();
@@ -40,8 +39,7 @@ namespace GameServer
 
         public Catalogue(string dataDir)
         {
-            _path = Path.Combine(dataDir, "gamedata_client_test_ENG.xml");
-            Read();
+            Read(Path.Combine(dataDir, "gamedata_client_test_ENG.xml"));
         }
 
         public Dictionary<int, Entry> Gears { get { return _gears; } }
@@ -67,18 +65,18 @@ namespace GameServer
             return entries.TryGetValue(id, out entry) ? entry.Price : -1;
         }
 
-        private void Read()
+        private void Read(string path)
         {
             try
             {
                 var doc = new XmlDocument();
-                doc.Load(_path);
+                doc.Load(path);
                 Load(doc.DocumentElement);
-                Server.Log("catalogue " + _path + ": " + _gears.Count + " gears, " + _emotions.Count + " emotions, " + _rooms.Count + " rooms");
+                Server.Log("catalogue " + path + ": " + _gears.Count + " gears, " + _emotions.Count + " emotions, " + _rooms.Count + " rooms");
             }
             catch (Exception ex)
             {
-                Server.Log("catalogue " + _path + " not read: " + ex.Message);
+                Server.Log("catalogue " + path + " not read: " + ex.Message);
             }
         }
 

@@ -22,9 +22,7 @@ wait 2
 
     private static string Run(string script, string persistent = null, bool server = true, params string[] options)
     {
-        var result = PlayerRun.Run(script + "\nquit\n", persistent, server, options);
-        Assert.True(result.ExitCode == 0, result.Output);
-        return result.Output;
+        return StartJobTests.Run(script, persistent, server, options);
     }
 
     private static string Chips(long chips)

@@ -10,10 +10,9 @@ public class SettingsJobTests
 
     private static string Run(string script, string persistent = null)
     {
-        var result = PlayerRun.Run(script + "\nquit\n", persistent);
-        Assert.True(result.ExitCode == 0, result.Output);
-        Assert.DoesNotContain("[player] error", result.Output);
-        return result.Output;
+        string output = StartJobTests.Run(script, persistent);
+        Assert.DoesNotContain("[player] error", output);
+        return output;
     }
 
     // The output from one command up to the next one named.

@@ -28,9 +28,7 @@ until GUILogic.EmotionButton 30
 
     private static string Run(string script)
     {
-        var result = PlayerRun.Run(script + "\nquit\n");
-        Assert.True(result.ExitCode == 0, result.Output);
-        return result.Output;
+        return StartJobTests.Run(script);
     }
 
     private static string After(string output, string command)
