@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Orbits the camera around Target from mouse movement and scroll input, recomputing the pose from
-/// scratch every frame.
+/// Orbits the camera around Target from mouse movement and scroll input, adding each frame's input
+/// to the angles and distance kept from the frames before.
 /// </summary>
 public class CamController : MonoBehaviour
 {
@@ -11,31 +11,34 @@ public class CamController : MonoBehaviour
 	public Vector2 Speed = new Vector2(1, 1);
 	public float ZoomRate = 1f;
 
+	float _zoom;
+	float _rotationY;
+	float _rotationX;
+
     void Start()
     {
+        // The orbit starts from the camera's placed distance and angles.
+        if (!Target) return;
+        _zoom = Vector3.Distance(transform.position, Target.position);
+        _rotationX = transform.eulerAngles.x;
+        _rotationY = transform.eulerAngles.y;
     }
 	void Update()
 	{
-		var zoom = 0f;
-		var rotationY = 0f;
-		var rotationX = 0f;
-
 		if (!Target) return;
 		if (!Input.GetMouseButton(0)) //to not rotate with inventory
 		{
-			rotationY = Input.GetAxis("Mouse X") * Speed.x * 0.02f;
-			rotationX = -Input.GetAxis("Mouse Y") * Speed.y * 0.02f;
+			_rotationY += Input.GetAxis("Mouse X") * Speed.x * 0.02f;
+			_rotationX += -Input.GetAxis("Mouse Y") * Speed.y * 0.02f;
 		}
 
-		zoom += -Input.GetAxis("Mouse ScrollWheel") * ZoomRate * Mathf.Abs(zoom);
+		_zoom += -Input.GetAxis("Mouse ScrollWheel") * ZoomRate * Mathf.Abs(_zoom);
 
-		// The rotation is built only from this frame's mouse delta scaled by 0.02, so it does not
-		// add to the previous frame's orientation.
-		var rotation = Quaternion.Euler(rotationX, rotationY, 0);
+		// This frame's mouse delta, scaled by 0.02, adds to the angles of the frames before.
+		var rotation = Quaternion.Euler(_rotationX, _rotationY, 0);
 
-		// Places the camera zoom units behind Target along the rotated forward axis; with zoom 0
-		// it sits exactly on Target.
-		var point = rotation * new Vector3(0, 0, -zoom) + Target.position;
+		// Places the camera _zoom units behind Target along the rotated forward axis.
+		var point = rotation * new Vector3(0, 0, -_zoom) + Target.position;
 
 		transform.rotation = rotation;
 		transform.position = point;
