@@ -45,9 +45,13 @@ public class CameraFader : MonoBehaviour {
 		}
 		else
 		{
-			// Hides Hide if it is set, otherwise this object; deactivating this object stops its
-			// own FixedUpdate.
-			if(dist <= Min) _transToHide.gameObject.SetActive(false);
+			// Hides Hide if it is set; this object itself is hidden by its renderers, since
+			// deactivating it would stop its own FixedUpdate.
+			if(_transToHide == transform)
+			{
+				foreach(Renderer r in GetComponentsInChildren<Renderer>()) r.enabled = dist > Min;
+			}
+			else if(dist <= Min) _transToHide.gameObject.SetActive(false);
 			else _transToHide.gameObject.SetActive(true);
 		}
 	}
