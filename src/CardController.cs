@@ -28,7 +28,8 @@ public class CardController : MonoBehaviour {
         }
         
         _currentTime += Time.deltaTime;
-        var t = _currentTime / _actionTime;
+        // Held at 1 once the duration has passed (or is zero), so the card ends on its end point.
+        var t = Mathf.Clamp01(_currentTime / _actionTime);
         // Quadratic Bezier: at t = 0.5 the point is 0.25·start + 0.5·control + 0.25·end.
         transform.position = (1 - t) * (1 - t) * _start + 2 * t * (1 - t) * _control + t * t * _end;
         transform.rotation = Quaternion.Lerp(transform.rotation, _endRot, t);
@@ -45,6 +46,7 @@ public class CardController : MonoBehaviour {
         _end = end;
         _control = control;
         _actionTime = actiontime;
+        _currentTime = 0;
         _endRot = endRot;
         return OnFinish;
     }
