@@ -186,7 +186,7 @@ public class DealerController : MonoBehaviour {
 
             foreach(var winner in pot.Winners) {
                 var player = _gameController.GetPlayerControl(winner.Seat);
-                if(player == null) break;
+                if(player == null) continue;
                 var thatWinSum = winSumPot;
                 if(winner.Seat == pot.ModuloSeat) thatWinSum += remainderPot;
                 foreach(var chip in _chipsController.SetStack(_bank, thatWinSum)) {
@@ -278,8 +278,8 @@ public class DealerController : MonoBehaviour {
 
 	internal void ClearRake()
 	{
-		// Assumes rake is set; Set(Winners) calls this too.
-		rake.SetActive (false);
+		// Set(Winners) calls this too, also on a table that has no rake.
+		if(rake != null) rake.SetActive (false);
         _gameController.GuiLogic.rake.SetActive(false);
     }
 
