@@ -44,7 +44,8 @@ public class BankLabelPosition : WorldPositonLabel
         {
             // A fresh point is created under each spawn point's parent and placed at the same
             // local position.
-            GameObject point = Instantiate(new GameObject(), _targets[i].parent);
+            GameObject point = new GameObject();
+            point.transform.SetParent(_targets[i].parent, false);
             point.transform.localScale = new Vector3(1f, 1f, 1f);
             point.transform.localPosition = _targets[i].localPosition;
             point.name = "pointSidePot_" + i;
