@@ -43,10 +43,11 @@ public class BoneCopyer : MonoBehaviour
 	    // Assumes a root bone exists and that every name is found under TargetSkeleton.
 	    renderer.rootBone = TargetSkeleton.FindDeepChild(renderer.rootBone.gameObject.name);
 
+	    // Bones keeps the originals and BonesNew their matches, of this run only.
+	    Bones.Clear();
+	    BonesNew.Clear();
 	    for (var i = 0; i < renderer.bones.Length; i++ )
 	    {
-	        // Bones keeps the originals and BonesNew their matches. Neither list is cleared, so
-	        // running this twice appends to both lists.
 	        Bones.Add(renderer.bones[i]);
 	        renderer.bones[i] = TargetSkeleton.FindDeepChild(renderer.bones[i].gameObject.name);
 	        BonesNew.Add(TargetSkeleton.FindDeepChild(renderer.bones[i].gameObject.name));

@@ -159,7 +159,6 @@ public class MGear : MShopItem
 
     protected override void DoBuy()
     {
-        // Always sends the purchase with Gold as the currency, whatever Currency holds.
-        Client.Send(new Buy { ItemList = new List<Item> { Item }, Currency = GameCurrency.Gold });
+        Client.Send(new Buy { ItemList = new List<Item> { Item }, Currency = Currency });
     }
 }

@@ -48,12 +48,13 @@ public class ShopGroupsPage : MonoBehaviour {
     /// </summary>
     public void ChangeIcon(MGenderType gender) {
         if (gender==MGenderType.Female) {
-            // Child i+1 is taken for group i because the first child of _content is not a group
-            // button, so buttons must stay in group order. On the Appearance page a female avatar
-            // skips Beards, so the count and order of buttons can differ from the groups array
-            // there.
+            // The first child of _content is not a group button, so buttons start at child 1 in
+            // group order. On the Appearance page a female avatar has no Beards button, so that
+            // group takes no child.
+            int child = 1;
             for (int i = 0; i < ShopHandler.instance.currentPage.groups.Length; i++ ) {
-                Image img = _content.transform.GetChild(i+1).transform.FindDeepChild("GroupImage")
+                if (ShopHandler.instance.currentPage.id == "Appearance" && ShopHandler.instance.currentPage.groups[i].groupId == "Beards" && Client.Wardrobe.Body.Gender == (int)MGenderType.Female) continue;
+                Image img = _content.transform.GetChild(child++).transform.FindDeepChild("GroupImage")
                     .GetComponent<Image>();
                 img.sprite = ShopHandler.instance.currentPage.groups[i].womanIcon;
                 img.SetNativeSize();

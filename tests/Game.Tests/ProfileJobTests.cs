@@ -192,4 +192,52 @@ show MainPage");
         Assert.Contains("Canvas/MainPage/Gold: 5", left);
         Assert.DoesNotContain("NullReferenceException", output);
     }
+
+    [Fact]
+    public void WardrobeBuyNamesTheCurrencyItIsPricedIn()
+    {
+        string output = StartJobTests.Run(StartJobTests.CreateGuest + ToWardrobe + BuyCap);
+
+        // The cap costs 1 500 chips.
+        Assert.Contains("<- Buy(ItemList: [Item(Id: 141, Channels: [4])], Currency: Chip)", output);
+    }
+
+    [Fact]
+    public void FemaleAppearanceGroupsTakeTheirIcons()
+    {
+        string output = StartJobTests.Run(@"
+until CreateCharacterDialog 60
+click CreateCharacterDialog.Female
+wait 1
+click ShopHandler._createButton
+until MainPage 60
+wait 2
+" + ToWardrobe + @"
+click ShopHandler._mainPanel[Appearance]
+call ShopGroupsPage.ChangeIcon Female
+show ShopGroupsPage");
+
+        Assert.Contains("ShopGroupsPage(Clone)/_content/GroupButton(Clone)/Text: Tattoos", output);
+        Assert.DoesNotContain("threw", output);
+    }
+
+    [Fact]
+    public void BoneCopyerCopiedTwiceKeepsOneBoneEach()
+    {
+        var skeleton = new UnityEngine.GameObject("Skeleton");
+        new UnityEngine.GameObject("Hips").transform.SetParent(skeleton.transform, false);
+        var item = new UnityEngine.GameObject("Item");
+        var renderer = item.AddComponent<UnityEngine.SkinnedMeshRenderer>();
+        var hips = new UnityEngine.GameObject("Hips").transform;
+        renderer.rootBone = hips;
+        renderer.bones = new[] { hips };
+        var copyer = item.AddComponent<BoneCopyer>();
+        copyer.TargetSkeleton = skeleton.transform;
+
+        copyer.Copy();
+        copyer.Copy();
+
+        Assert.Single(renderer.bones);
+        Assert.Same(skeleton.transform.GetChild(0), renderer.bones[0]);
+    }
 }
