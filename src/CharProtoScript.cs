@@ -36,8 +36,8 @@ public class CharProtoScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds the avatar from a wardrobe message; any renderer left over from an earlier combine
-    /// is removed first.
+    /// Rebuilds the avatar from a wardrobe message; any renderer left over from an earlier combine,
+    /// and the items of an earlier build that was not combined, are removed first.
     /// </summary>
     public void Build(Net.Protocol.Wardrobe character)
     {
@@ -47,6 +47,8 @@ public class CharProtoScript : MonoBehaviour
             Debug.LogWarning("Found smr. Deleting...");
             DestroyImmediate(smr);
         }
+        foreach (var item in GetComponentsInChildren<SkinnedMeshRenderer>())
+            Destroy(item.gameObject);
 
         // Defaults for the male body; items and the head can override them.
         var bodyItemIndex = "male_body_euro"; var torsItemName = "char_man_tors_v1"; var legsItemName = "char_man_legs_v1";
@@ -316,9 +318,11 @@ public class CharProtoScript : MonoBehaviour
             var newCombinedTattoo = new Texture2D(maxTextureSize, maxTextureSize, TextureFormat.ARGB32, false);
             newCombinedTattoo.ReadPixels(new Rect(0, 0, maxTextureSize, maxTextureSize), 0, 0);
             newCombinedTattoo.Apply();
+            Destroy(combinedTattoo);
             combinedTattoo = newCombinedTattoo;
             RenderTexture.active = temp;
             Destroy(destTexture);
+            Destroy(material);
         }
 
         return combinedTattoo;
@@ -440,10 +444,10 @@ public class CharProtoScript : MonoBehaviour
 
 				var matrixSize = new [] { smr.sharedMaterial.mainTexture.width, smr.sharedMaterial.mainTexture.height };
 
-				var destTex = RenderTexture.GetTemporary(matrixSize[0], matrixSize[1], 16);
-
 				if(matrixSize[0] > MaxTextureSize) matrixSize[0] = MaxTextureSize;
 				if(matrixSize[1] > MaxTextureSize) matrixSize[1] = MaxTextureSize;
+
+				var destTex = RenderTexture.GetTemporary(matrixSize[0], matrixSize[1], 16);
 
 
 				var temp = RenderTexture.active;

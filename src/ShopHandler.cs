@@ -57,10 +57,9 @@ public class ShopHandler : MonoBehaviour
         {
             foreach (Item charItem in body.ItemList.ToList())
             {
-                // Each body item is expected to have a catalogue entry; Find returns null
-                // otherwise and the Group access throws.
+                // A body item with no catalogue entry is kept, as OnWardrobe skips it.
                 MGear gear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == charItem.Id);
-                if (gear.Group == "Beards")
+                if (gear != null && gear.Group == "Beards")
                 {
                     body.ItemList.Remove(charItem);
                 }
@@ -75,6 +74,7 @@ public class ShopHandler : MonoBehaviour
             foreach (Item charItem in body.ItemList.ToList())
             {
                 MGear gear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == charItem.Id);
+                if (gear == null) continue;
                 foreach (string slot in item.Slots)
                 {
                     if (gear.Slots.Contains(slot))
@@ -89,6 +89,7 @@ public class ShopHandler : MonoBehaviour
             foreach (Item charItem in body.ItemList.ToList())
             {
                 MGear gear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == charItem.Id);
+                if (gear == null) continue;
                 foreach (string slot in item.TattooSlots1)
                 {
                     if (gear.TattooSlots1.Contains(slot))
@@ -103,6 +104,7 @@ public class ShopHandler : MonoBehaviour
             foreach (Item charItem in body.ItemList.ToList())
             {
                 MGear gear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == charItem.Id);
+                if (gear == null) continue;
                 foreach (string slot in item.TattooSlots2)
                 {
                     if (gear.TattooSlots2.Contains(slot))

@@ -50,11 +50,12 @@ public class WardrobeCharacter : Character
 
 		DebugItemList = new List<string>();
 		CheckDefaultItemList(body);
-		ItemCompare(body);
 
-		// A null body still clears the debug list and reaches ItemCompare before this return.
+		// A null body still clears the debug list before this return.
 		if(body == null)
 			return;
+
+		ItemCompare(body);
 
 		string str = "";
 		foreach (Item item in body.ItemList)
