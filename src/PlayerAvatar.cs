@@ -89,8 +89,8 @@ public class PlayerAvatar : MonoBehaviour
 
 	void OnResult(Net.Protocol.Result result)
 	{
-		// A successful reply to request 22 redraws the badge with the current player.
-		if (result.RequestCode == 22 && result.ResultCode == 200)
+		// A successful reply to request 22 redraws the badge with the current player, once one is set.
+		if (result.RequestCode == 22 && result.ResultCode == 200 && !ReferenceEquals(Player, null))
 		{
 			Set(Player);
 		}
@@ -185,6 +185,12 @@ public class PlayerAvatar : MonoBehaviour
 		var tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
 		
 		localFile.LoadImageIntoTexture(tex);
+		// The picture of an earlier download is freed before it is replaced.
+		if (_avatarSprite != null)
+		{
+			Destroy(_avatarSprite.texture);
+			Destroy(_avatarSprite);
+		}
 		_avatarSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width * 0.5f, tex.height * 0.5f));
 		Avatar.sprite = _avatarSprite;
 		

@@ -142,11 +142,13 @@ public class PurchasingService : Singleton<PurchasingService>, IStoreListener
             else
             {
                 Debug.LogError("Bought FAIL. Not initialized.");
+                PurchaseFailed(productId);
             }
         }
         catch (Exception e)
         {
             Debug.LogError("Bought: FAIL. Exception during purchase. " + e);
+            PurchaseFailed(productId);
         }
     }
 

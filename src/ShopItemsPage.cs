@@ -160,7 +160,7 @@ public class ShopItemsPage : MonoBehaviour
             PlayEmotion(model as MEmotion);
         }
 
-        _chanelBG.anchoredPosition = new Vector2(150, 30);
+        ChanelClick(_selectChannel);
     }
 
     /// <summary>
