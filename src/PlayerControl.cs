@@ -574,8 +574,7 @@ public class PlayerControl : MonoBehaviour
 
 	public void Set(UserWin win, string bankName)
 	{
-		// The win is added, accumulated across pots in sumWinner for the gold label, and then the
-		// stack display is set to 0.
+		// The win is added to the stack and accumulated across pots in sumWinner for the gold label.
 		Money.Value += win.Win;
 		sumWinner += win.Win;
 		if (bankName == "gen")
@@ -595,7 +594,6 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 		ChangeLabel("label_default", "label_style_gold", String.Empty, sumWinner, 10);
-		Money.Value = 0;
 	}
 
 	public void OnLevelUp(NewPlayerLevel msg)

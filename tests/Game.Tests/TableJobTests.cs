@@ -308,4 +308,26 @@ until BuyMoneyDialog 10");
         Assert.Contains("Actor/Title: Not enough money. Buy more?", poor);
         Assert.Contains("[player] until BuyMoneyDialog: ok", poor);
     }
+
+    [Fact]
+    public void WinnerKeepsStackAfterShowdown()
+    {
+        string output = Run(Sit() + @"
+until GUILogic.ButtonCall 60
+click GUILogic.ButtonCall
+until GUILogic.ButtonCheck 60
+click GUILogic.ButtonCheck
+until GUILogic.ButtonCheck 60
+click GUILogic.ButtonCheck
+until GUILogic.ButtonCheck 60
+click GUILogic.ButtonCheck
+until GameController.Owner.PlayerLabel.ShowdownStatus.enabled 60
+show GameController.Players[0].PlayerLabel
+show GameController.Players[2].PlayerLabel");
+
+        // The winner's label shows its stack with the pot added, not 0, before the server's update.
+        string end = After(output, "show GameController.Players[0].PlayerLabel");
+        Assert.Matches(@"UILabel\(Clone\)/Money: (980|1 ?000|1 ?020)\n", end);
+        Assert.Matches(@"UILabel\(Clone\)/Money: (780|800|820)\n", end);
+    }
 }
