@@ -133,9 +133,13 @@ public class GUILogic : MonoBehaviour
         
     }
 
-    private void Awake()
+    private void OnEnable()
     {
         MessageSystem.OnMessage += OnMessage;
+    }
+
+    private void Awake()
+    {
         // The static copy lets the static SortLabels reach the labels container. It is re-sorted
         // every frame in Update.
         LabelsParent = LabelsParentTransform;
@@ -228,7 +232,7 @@ public class GUILogic : MonoBehaviour
     {
         Timer.gameObject.SetActive(true);
         _timer = Client.CurrentRule.MoveTime;
-        Timer.UpdateTimer(_timer, ((int)_timer).ToString());
+        Timer.UpdateTimer(_timer / Client.CurrentRule.MoveTime, ((int)_timer).ToString());
     }
     public void StopTimer()
     {

@@ -514,6 +514,7 @@ public class GameController : MonoBehaviour
         Client.OnAdvancedResult -= OnAdvancedResult;
         Client.OnChatMessage -= OnChatMessage;
         Client.OnReconnect -= OnReconnect;
+        Client.OnResult -= OnResult;
 
         _currentCurrencyDisposable?.Dispose();
         _currentTicketsDisposable?.Dispose();

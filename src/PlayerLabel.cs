@@ -381,9 +381,9 @@ public class PlayerLabel : WorldPositonLabel
 
 			// Above the threshold the offset eases toward +60, below it toward -60. Exactly at the
 			// threshold the offset keeps its value.
-			if (transform.position.y > Screen.width * 0.25f)
+			if (transform.position.y > Screen.height * 0.25f)
 				ScreenOffset = Vector3.Lerp(ScreenOffset, Vector3.up * 60f, Time.deltaTime * 2f);
-			else if (transform.position.y < Screen.width * 0.25f)
+			else if (transform.position.y < Screen.height * 0.25f)
 				ScreenOffset = Vector3.Lerp(ScreenOffset, Vector3.up * -60f, Time.deltaTime * 2f);
 
 			//Set arrows
@@ -485,10 +485,10 @@ public class PlayerLabel : WorldPositonLabel
 
 	public void DownloadAvatar(Net.Protocol.Player player)
 	{
-		StartCoroutine(DownloadAvatarCoroutine("http://203.0.113.10:8083/avatar/" + Player.UserId.Id));
+		StartCoroutine(DownloadAvatarCoroutine("http://203.0.113.10:8083/avatar/" + player.UserId.Id, player));
 	}
 
-	private IEnumerator DownloadAvatarCoroutine(string uploadURL)
+	private IEnumerator DownloadAvatarCoroutine(string uploadURL, Net.Protocol.Player player)
 	{
 		// The URL is passed through the anti-cache helper before the request is made.
 		var localFile = new WWW(StirngFormatUtil.URLAntiCacheRandomizer(uploadURL));
@@ -499,7 +499,7 @@ public class PlayerLabel : WorldPositonLabel
 			Debug.Log("ERROR " +localFile.error);
 			// On error the avatar falls back by gender: 1 gives the male sprite and anything else
 			// the female sprite.
-			Avatar.sprite = Player.Body.Gender == 1 ? MaleSprite : FemaleSprite;
+			Avatar.sprite = player.Body.Gender == 1 ? MaleSprite : FemaleSprite;
 			yield break;
 		}
 

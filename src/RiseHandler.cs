@@ -117,8 +117,11 @@ public class RiseHandler : MonoBehaviour
             HidePanel();
         });
 
-        // Preset button listeners are added on every open without being removed first, so each
-        // open adds another handler.
+        // Preset button listeners are cleared too, so each open keeps one handler per button.
+        bb3Button.onClick.RemoveAllListeners();
+        fiftyButton.onClick.RemoveAllListeners();
+        hundredButton.onClick.RemoveAllListeners();
+        allinButton.onClick.RemoveAllListeners();
         bb3Button.onClick.AddListener(() =>
         {
             // Slider.value is clamped to min and max, so presets above the stack land on the

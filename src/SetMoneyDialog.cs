@@ -354,9 +354,10 @@ public class SetMoneyDialog : AssetsCore.Window
         WaitingForServerDialog.Show();
         var lobby = seat < 0;
 
-        // A failed purchase check stops here, before any join.
+        // A failed purchase check hides the waiting dialog and stops here, before any join.
         if (!lobby && !TableInfoHelper.Buy(table, stack))
         {
+            WaitingForServerDialog.Hide();
             return;
         }
 
