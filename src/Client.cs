@@ -213,8 +213,8 @@ public class Client : Singleton<Client>
             ConnectToGameCenter();
         }
 
-        // ветка для совмести с редактором
-        IsLoggedIn = true;
+        // подключения ещё нет: Check ждёт входа в лобби
+        IsLoggedIn = false;
         _isDispositionMissing = false;
     }
 

@@ -40,6 +40,8 @@ wait 2
         string output = Run(CreateGuest + "show MainPage");
 
         Assert.Contains("ResultCode: 120", output);
+        // no keep-alive before the lobby is joined: the central zone gets only the login
+        Assert.DoesNotContain("#1 <- KeepAlive()", output);
         Assert.Contains("Result(RequestCode: 7, ResultCode: 200)", output);
         Assert.Contains("Canvas/MainPage/Chips: 10 000", output);
         Assert.Contains("Canvas/MainPage/Avatar/XP: XP 0/100", output);
