@@ -73,7 +73,7 @@ public static class MessageUtil {
 
         var result = string.Empty;
         for (var p = 0; p < pars.Count; p++) {
-            result += Format(pars[p]);
+            result += Format(pars[p], expression);
         }
 
         return result;

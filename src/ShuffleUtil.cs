@@ -48,7 +48,7 @@ public static class ShuffleUtil
 
     public static E Get<E>(List<E> list)
     {
-        return list[new System.Random(DateTime.Now.Millisecond).Next(0, list.Count)];
+        return list[UnityEngine.Random.Range(0, list.Count)];
     }
 
     public static E RandomGet<E>(this List<E> list)

@@ -61,8 +61,8 @@ public static class XMLHelper
 
     public static float Float(this XmlElement root, string attr = "Value")
     {
-        // Parses with the current culture, so a comma-decimal locale can misread "1.5".
-        return float.Parse(root.GetAttribute(attr));
+        // The catalogue writes "1.5" whatever the device's locale.
+        return float.Parse(root.GetAttribute(attr), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static bool Bool(this XmlElement root, string attr = "Value")
