@@ -36,7 +36,7 @@ public class GraphicHandler : MonoBehaviour
 
         // Reflects the current quality level on the radio buttons; a level outside 0 to 2 leaves
         // none checked.
-        switch (GraphicManager.instance.qualityValue)
+        switch (GraphicManager.qualityValue)
         {
             case 0:
                 _lowButton.Checked(true);

@@ -13,7 +13,7 @@ public class GraphicManager : MonoBehaviour {
     /// </summary>
     private static string[] Graph = { "LOW_QUALITY", "MEDIUM_QUALITY", "HIGH_QUALITY" };
     
-    public int qualityValue
+    public static int qualityValue
     {
         get
         {

@@ -12,10 +12,11 @@ public class QualityLevelAdjust : MonoBehaviour {
     public string QualityLevel;
 
     /// <summary>
-    /// Subscribing in OnEnable but unsubscribing only in OnDestroy means a disable followed by an
-    /// enable adds the handler a second time.
+    /// Stays subscribed while hidden, so a quality change can show the object again; unsubscribed
+    /// only in OnDestroy, so each enable removes the handler before adding it.
     /// </summary>
     void OnEnable() {
+        MessageSystem.OnMessage -= CheckQualityLevel;
         MessageSystem.OnMessage += CheckQualityLevel;
         Adjust();
     }

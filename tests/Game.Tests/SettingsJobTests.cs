@@ -1,4 +1,9 @@
+using System;
 using System.IO;
+using System.Reflection;
+using AssetsCore;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -70,6 +75,41 @@ show GraphicHandler", persistent);
         Assert.DoesNotContain("Quality1:", high);
         Assert.Contains("Quality0: Low quality", Between(output, "click GraphicHandler._lowButton", "quit"));
         Assert.Contains("i\tGraphicsQuality\t0\n", Prefs(persistent));
+    }
+
+    [Fact]
+    public void GraphicsPanelShowsSavedQualityBeforeTheManagerStarts()
+    {
+        // In one scene every Awake runs before any Start, where GraphicManager.instance is set.
+        PlayerPrefs.SetInt("GraphicsQuality", 2);
+        var panel = new GameObject("_graphicPanel");
+        panel.SetActive(false);
+        panel.AddComponent<GraphicHandler>();
+        foreach (Transform button in panel.transform)
+        {
+            button.GetComponent<RadioButton>().targetGraphic = button.gameObject.AddComponent<Image>();
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(button, false);
+        }
+        panel.SetActive(true);
+
+        Assert.True(panel.transform.Find("_highButton").GetComponent<RadioButton>().isOn);
+    }
+
+    [Fact]
+    public void QualityLabelShownAgainLeavesNoHandlerWhenDestroyed()
+    {
+        GraphicManager.QualityLevel = 1;
+        var label = new GameObject("Quality0");
+        label.SetActive(false);
+        var adjust = label.AddComponent<QualityLevelAdjust>();
+        adjust.QualityLevel = "0";
+        label.SetActive(true);
+        GraphicManager.QualityLevel = 0;
+        MessageSystem.Send("QualityLevelWasChanged");
+        UnityEngine.Object.DestroyImmediate(label);
+
+        var handlers = (Action<string>)typeof(MessageSystem).GetField("OnMessage", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.DoesNotContain(handlers?.GetInvocationList() ?? new Delegate[0], d => d.Target == adjust);
     }
 
     [Fact]
