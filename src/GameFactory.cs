@@ -42,8 +42,8 @@ public class GameFactory : Singleton<GameFactory>
 
     void Awake()
     {
-        // Random.Range with int arguments excludes the upper bound, so this always yields "1".
-        ABTest = Random.Range(1, 2).ToString();
+        // Random.Range with int arguments excludes the upper bound, so this yields "1" or "2".
+        ABTest = Random.Range(1, 3).ToString();
         Reload();
     }
 
