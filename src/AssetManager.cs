@@ -94,7 +94,8 @@ public class AssetManager : MonoBehaviour
       return;
     }
     _assetsCount = _bundles.Count;
-    DownloadBundlesAsync(_bundles);
+    if (_bundles.Count > 0)
+      DownloadBundlesAsync(_bundles);
   }
 
   public static bool IsBundleDownloaded(string bundleName, bool showDownloadWindow = false)

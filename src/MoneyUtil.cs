@@ -58,7 +58,7 @@ public static class MoneyUtil {
             if (fractPart > 0)
             {
                 // A single fractional digit such as "0.5" is padded to two places.
-                if (fractPart.ToString().Length < 4)
+                if (value % 10 == 0)
                 {
                     sValue += "0";
                 }

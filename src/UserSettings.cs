@@ -19,7 +19,7 @@ public class UserSettings : ScriptableObject
 
     public DateTime BuildDateTime{
         get{ 
-            return DateTime.ParseExact (_buildTime, "dd-MM-yyyy HH:mm:ss", null);
+            return DateTime.ParseExact (_buildTime, "dd-MM-yyyy HH:mm:ss", null).AddHours (1);
         }
         set{ 
             this._buildTime = value.AddHours (-1).ToString ("dd-MM-yyyy HH:mm:ss");

@@ -55,11 +55,11 @@ internal static class Util
                 s += string.Format("|[{0}] = [{1}]|", item.Key, item.Value);
             }
             s = string.Format("{0} : {1}", tite, s);
-            LogError(s);
+            LogError("{0}", s);
         }
         else
         {
-            LogError(tite);
+            LogError("{0}", tite);
         }
     }
 
@@ -161,7 +161,7 @@ internal static class Util
 
         var req = ObservableWWW.GetWWW(url, header, progress != null ? new Progress<float>(progress) : null);
         // Errors go to error, or to the log if no handler was given.
-        req.DoOnError(onError).Subscribe(onComplete);
+        req.Subscribe(onComplete, onError);
     }
 
     /// <summary>
