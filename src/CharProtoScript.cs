@@ -321,7 +321,7 @@ public class CharProtoScript : MonoBehaviour
             Destroy(combinedTattoo);
             combinedTattoo = newCombinedTattoo;
             RenderTexture.active = temp;
-            Destroy(destTexture);
+            RenderTexture.ReleaseTemporary(destTexture);
             Destroy(material);
         }
 
@@ -466,7 +466,7 @@ public class CharProtoScript : MonoBehaviour
 
 				textures[textureListOffset] = displayImage;
 				RenderTexture.active = temp;
-				Destroy(destTex);
+				RenderTexture.ReleaseTemporary(destTex);
             }
             else
             {

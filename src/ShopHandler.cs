@@ -219,10 +219,9 @@ public class ShopHandler : MonoBehaviour
             MGear gear = ShuffleUtil.RandomGet(list);
             for (var i = 0; i < gear.Item.Channels.Count; i++)
             {
-                // Each colour channel gets a random palette entry, seeded from the low 16 bits of
-                // the current tick count. Channels of the shared catalogue item are overwritten in
-                // place.
-                var color = (sbyte)ShuffleUtil.RandomGet(gear.Palette, (int)System.DateTime.Now.Ticks & 0xffff);
+                // Each colour channel gets its own random palette entry. Channels of the shared
+                // catalogue item are overwritten in place.
+                var color = (sbyte)ShuffleUtil.RandomGet(gear.Palette);
                 gear.Item.Channels[i] = color;
             }
             switch (group.groupId)
@@ -246,7 +245,7 @@ public class ShopHandler : MonoBehaviour
         MGear footwearGear = ShuffleUtil.RandomGet(list2);
         for (var k = 0; k < footwearGear.Item.Channels.Count; k++)
         {
-            footwearGear.Item.Channels[k] = (sbyte)ShuffleUtil.RandomGet(footwearGear.Palette, (int)System.DateTime.Now.Ticks & 0xffff);
+            footwearGear.Item.Channels[k] = (sbyte)ShuffleUtil.RandomGet(footwearGear.Palette);
         }
         footwear = footwearGear.Item;
         items.Add(footwearGear.Item);

@@ -306,6 +306,11 @@ namespace UnityEngine
             return new RenderTexture(width, height, depthBuffer);
         }
 
+        // No pool here: GetTemporary makes a new texture each time, so a release keeps nothing.
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+        }
+
         internal Color GetPixel(int x, int y)
         {
             return x >= 0 && y >= 0 && x < _width && y < _height ? _pixels[y * _width + x] : Color.clear;
