@@ -159,9 +159,11 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 if (ContentRect == null)
                     return;
 
+                // Indices below count the pages without the child: a page after it moves down one
+                // place, and when the current page goes, the next one takes its place.
                 for (var i = 0; i < ContentRect.childCount; i++) {
                     if (ContentRect.GetChild(i) != child) continue;
-                    if (_currectIndex == i) _currectIndex++;
+                    if (_currectIndex > i) _currectIndex--;
                     break;
                 }
 
@@ -189,9 +191,16 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                     chR.anchoredPosition = startPos + _position;
                 }
 
-                // Runs the setter so the index is clamped and the visible pages are refreshed. It
-                // returns early if the value did not change.
-                CurrectIndex = _currectIndex;
+                // Runs the setter once the child has left ContentRect, so the index is clamped, OnChange
+                // names the current page and the visible pages are refreshed. The index is reset first,
+                // as the setter returns early if the value did not change.
+                MainThreadDispatcher.Post(_ =>
+                {
+                    if (ContentRect == null) return;
+                    var index = _currectIndex;
+                    _currectIndex = -1;
+                    CurrectIndex = index;
+                }, null);
             });
 
         // A filtered-out page stays in Model but is never parented under ContentRect.

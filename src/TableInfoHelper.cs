@@ -52,12 +52,17 @@ public static class TableInfoHelper {
     }
 
     /// <summary>
-    /// Newbie rooms admit only newbie clients, and other rooms reject guests. Then confirmation is
-    /// checked, then money and level, with showError passed on.
+    /// A table whose room cannot be resolved fails. Newbie rooms admit only newbie clients, and other
+    /// rooms reject guests. Then confirmation is checked, then money and level, with showError
+    /// passed on.
     /// </summary>
     public static bool Check(this TableInfo self, bool showError = true)
     {
         var room = self.Room();
+
+        if (room == null) {
+            return false;
+        }
 
         if (room.Newbie) {
             if (!Client.IsNewbie) {
@@ -128,13 +133,14 @@ public static class TableInfoHelper {
 
         // Descending rank puts joinable tables first, busiest first, because all others rank -1.
         // Bool keys sort false first, so tables above the player's level, full tables and chip
-        // tables come earlier. The last key sorts ascending by BigBet * Entrance.
+        // tables come earlier. The last key sorts ascending by BigBet * Entrance, a table whose rule
+        // is unknown first.
         target = target.Select(i => new {i, s = Rank(i)})
                        .OrderByDescending(x => x.s)
                        .ThenBy(x => x.i.LevelAllowed <= level)
-                       .ThenBy(x => x.i.PlayerCount != x.i.Room().MaxPlayers)
-                       .ThenBy(x => x.i.Rule().Currency == GameCurrency.Gold)
-                       .ThenBy(x => x.i.Rule().BigBet * x.i.Rule().Entrance)
+                       .ThenBy(x => x.i.PlayerCount != x.i.Room()?.MaxPlayers)
+                       .ThenBy(x => x.i.Rule()?.Currency == GameCurrency.Gold)
+                       .ThenBy(x => x.i.Rule()?.BigBet * x.i.Rule()?.Entrance)
                        .Select(x => x.i)
                        .ToList();
 

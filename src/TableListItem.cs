@@ -36,9 +36,10 @@ public class TableListItem : UIBehaviour, IPointerClickHandler
         var rule = TableInfoHelper.Rule(table);
         Id.text = table.TableId.ToString();
         Name.text = model.DisplayName;
-        Stack.text = MoneyUtil.Stack(rule);
+        // A table whose rule is not in the rule list shows no stakes.
+        Stack.text = rule != null ? MoneyUtil.Stack(rule) : string.Empty;
 
-        switch (rule.Currency)
+        switch (rule?.Currency)
         {
             case GameCurrency.Chip:
                 StackImage.sprite = ChipsSprite;
@@ -56,7 +57,7 @@ public class TableListItem : UIBehaviour, IPointerClickHandler
         }
 
         Players.text = $"{table.PlayerCount}/{model.MaxPlayers}";
-        Bank.text = MoneyUtil.Format(table.AverageBank, rule.Currency);
+        Bank.text = rule != null ? MoneyUtil.Format(table.AverageBank, rule.Currency) : string.Empty;
 
         var available = TableInfoHelper.IsOpen(table);
         AvailableImage.sprite = available ? Available : Unavailable;

@@ -171,9 +171,8 @@ public class TablesPage : MonoBehaviour
         if (_viewMode == ViewMode.Carousel)
         {
             // Leaving the list view, the default sprite is replaced at once by the current table's
-            // background, even when that name is not in the list, in which case GetBg returns
-            // null.
-            if (_background.sprite == _backgrounds.GetBg("default"))
+            // background when that name is in the list; otherwise the default stays.
+            if (_background.sprite == _backgrounds.GetBg("default") && _backgrounds.ContainsBg(_currentTable.Model.AssetBundle))
                 _background.sprite = _backgrounds.GetBg(_currentTable.Model.AssetBundle);
         }
 
@@ -283,11 +282,12 @@ public class TablesPage : MonoBehaviour
         Client.Check(() =>
         {
             // The callback may run after this object is destroyed; the Unity null check skips the
-            // table rebuild then.
+            // table rebuild and the filter then.
             if (this)
+            {
                 OnTableInfos(null);
-
-            ReloadFilter();
+                ReloadFilter();
+            }
         });
     }
 

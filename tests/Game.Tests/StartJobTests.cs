@@ -5,6 +5,32 @@ using Xunit;
 /// </summary>
 public class StartJobTests
 {
+    // The lobby's carousel on the engine stand-in: pages A to D, B the current one, its neighbours shown.
+    [Fact]
+    public void CarouselKeepsCurrentPageAndShowsNeighboursWhenAPageGoes()
+    {
+        var carousel = new UnityEngine.GameObject("Carousel").AddComponent<ScrollPreviewRect>();
+        var pages = new UnityEngine.GameObject[4];
+        for (int i = 0; i < pages.Length; i++)
+        {
+            pages[i] = new UnityEngine.GameObject("ABCD".Substring(i, 1), typeof(UnityEngine.RectTransform));
+            carousel.Add(pages[i].transform);
+        }
+        carousel.SetCurrentIndexFast(1);
+        Assert.False(pages[3].activeSelf);
+
+        UnityEngine.Object.Destroy(pages[2]);
+        for (int i = 0; i < 3; i++)
+            UnityEngine.Engine.Step(0.02f);
+        Assert.True(pages[3].activeSelf);
+        Assert.Same(pages[1], carousel.CurrentPage);
+
+        UnityEngine.Object.Destroy(pages[0]);
+        for (int i = 0; i < 3; i++)
+            UnityEngine.Engine.Step(0.02f);
+        Assert.Same(pages[1], carousel.CurrentPage);
+    }
+
     internal const string ToLoginPage = @"
 until CreateCharacterDialog 60
 click CreateCharacterDialog.HavePlayerButton

@@ -82,4 +82,25 @@ public class TableInfoHelperTests
         Assert.Equal("Mobile.RequiedLevel", Table(2, level: 20).AdvancedCheck(true));
         Assert.Null(Table(1, ruleId: 7).AdvancedCheck(true));
     }
+
+    [Fact]
+    public void SortKeepsTablesWithUnknownRuleOrRoom()
+    {
+        var tables = new List<TableInfo> { Table(106, ruleId: 7, players: 3), Table(107, templateId: 9), Table(101, players: 2) };
+
+        Assert.Equal(new[] { 101, 106, 107 }, TableInfoHelper.Sort(tables).Select(it => it.TableId));
+        Assert.False(Table(107, templateId: 9).IsOpen());
+    }
+
+    [Fact]
+    public void ListRowOfTableWithUnknownRuleShowsNoStakes()
+    {
+        var item = new UnityEngine.GameObject("Row").AddComponent<TableListItem>();
+
+        item.Set(Table(106, ruleId: 7, players: 3));
+
+        Assert.Equal("Red Room", item.Name.text);
+        Assert.Equal("3/6", item.Players.text);
+        Assert.Equal(string.Empty, item.Stack.text);
+    }
 }
