@@ -215,7 +215,7 @@ public class BonusHandler : MonoBehaviour
                 _dailyBonusTime = 0;
                 OnDailyBonus.Invoke(true);
             }
-            else if (peeldown < 7)
+            else
             {
                 OnDailyBonus.Invoke(false);
             }

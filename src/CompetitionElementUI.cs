@@ -219,7 +219,7 @@ public class CompetitionElementUI : MonoBehaviour
         var hDate = string.Empty;
 
         // Dot-separated parts are joined with spaces before parsing, so "2024.05.01" becomes "2024
-        // 05 01 ". The result depends on DateTime.Parse and the current culture.
+        // 05 01 ". It is parsed in the invariant culture, whatever the device's culture.
         var strs = fTime.Split('.');
         foreach (var it in strs)
         {
@@ -228,7 +228,7 @@ public class CompetitionElementUI : MonoBehaviour
         }
         
         var cDate = TimeZoneInfo.ConvertTimeToUtc(DateTime.Now);
-        var lDate = DateTime.Parse(hDate);
+        var lDate = DateTime.Parse(hDate, System.Globalization.CultureInfo.InvariantCulture);
 
         // The finish time is compared against UTC now, so fTime is treated as UTC.
         var ts = lDate - cDate;

@@ -61,8 +61,7 @@ public class CompetitionItem : MonoBehaviour
         // image.
         var tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
         localFile.LoadImageIntoTexture(tex);
-        // The pivot is given in pixels here, while Sprite.Create takes a normalized pivot.
-        _avatarSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width * 0.5f, tex.height * 0.5f));
+        _avatarSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         _avatar.sprite = _avatarSprite;
         AvatarFixer.FixRatio(_avatar);
     }

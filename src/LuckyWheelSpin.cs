@@ -69,8 +69,10 @@ public class LuckyWheelSpin : MonoBehaviour
 
 	public void Spin()
 	{
+		if (_spinning) return;
 		AppsFlyer.trackEvent("FortuneWhell", "Spin");
 		CalculateSpin();
+		if (!_spinning) return;
 		StartCoroutine(DoSpinTimer());
 
 
@@ -192,7 +194,7 @@ public class LuckyWheelSpin : MonoBehaviour
 			}
 			else
 			{
-				Debug.LogError("Result error code: " + obj.RequestCode);
+				Debug.LogError("Result error code: " + obj.ResultCode);
 				transform.root.gameObject.SetActive(false);
 			}
 		}

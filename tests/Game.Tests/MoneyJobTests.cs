@@ -1,6 +1,8 @@
 using System;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Net.Protocol;
 using Xunit;
 
 /// <summary>
@@ -9,6 +11,54 @@ using Xunit;
 /// </summary>
 public class MoneyJobTests
 {
+    [Fact]
+    public void DailyBonusCountdownShowsTheBonusUnavailable()
+    {
+        var handler = new UnityEngine.GameObject("DailyBonus").AddComponent<BonusHandler>();
+        var shown = new System.Collections.Generic.List<bool>();
+        ((AssetsCore.BoolEvent)typeof(BonusHandler).GetField("OnDailyBonus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(handler)).AddListener(shown.Add);
+        var result = new AdvancedResult { ResultCode = 78, ParamList = new System.Collections.Generic.List<ResultParam> { new ResultParam { Type = ResultParamType.DailyBonusSecondsLeft, Value = "10" } } };
+        typeof(BonusHandler).GetMethod("HandleResult", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { result });
+
+        UnityEngine.Engine.Step(0.02f);
+
+        Assert.Equal(new[] { false }, shown);
+    }
+
+    [Fact]
+    public void FortuneWheelSpunAgainWhileSpinningGrantsOnce()
+    {
+        string output = Run(Guest + @"
+click MainPage.transform.parent[FortuneGift]
+until LuckyWheelSpin 5
+wait 3
+call LuckyWheelSpin.Spin
+wait 15");
+
+        Assert.Contains("\nGift", output);
+        Assert.Single(Regex.Matches(output, "InfoFromClient\\(Flags: 64\\)"));
+    }
+
+    [Fact]
+    public void CompetitionTimeLeftIsReadWhateverTheDeviceCulture()
+    {
+        string culture = Environment.GetEnvironmentVariable("LC_ALL");
+        Environment.SetEnvironmentVariable("LC_ALL", "th_TH.UTF-8");
+        try
+        {
+            string output = Run(Guest + @"
+call MainPage.LoadCompetitions
+wait 2
+show CompetitionsHandler");
+
+            Assert.Matches(new Regex("Competitions/DAILY/_time: Time left: (\\d+h )?\\d+m"), output);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", culture);
+        }
+    }
+
     // A new guest (10 000 chips, 10 gold, 3 tickets); the daily bonus window of the first login is taken (day 1:
     // 1 000 chips and a ticket).
     private const string Guest = StartJobTests.CreateGuest + @"
