@@ -191,7 +191,7 @@ public class PlayerAvatar : MonoBehaviour
 			Destroy(_avatarSprite.texture);
 			Destroy(_avatarSprite);
 		}
-		_avatarSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width * 0.5f, tex.height * 0.5f));
+		_avatarSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		Avatar.sprite = _avatarSprite;
 		
 		AvatarFixer.FixRatio(Avatar);

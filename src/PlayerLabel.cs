@@ -507,7 +507,7 @@ public class PlayerLabel : WorldPositonLabel
 		// image.
 		var tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
 		localFile.LoadImageIntoTexture(tex);
-		Avatar.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(tex.width * 0.5f, tex.height * 0.5f));
+		Avatar.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		AvatarFixer.FixRatio(Avatar);
 	}
 }

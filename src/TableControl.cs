@@ -99,7 +99,7 @@ public class TableControl : MonoBehaviour
         Name.text = Model.DisplayName;
         Id.text = "ID " + TableId;
 
-        switch (Rule.Currency)
+        switch (Rule?.Currency)
         {
             case GameCurrency.Chip:
                 Money.sprite = ChipsSprite;
@@ -117,7 +117,8 @@ public class TableControl : MonoBehaviour
         lockText = TableInfoHelper.AdvancedCheck(info, false);
         canSeat = TableInfoHelper.IsOpen(info);
 
-        Stack.text = MoneyUtil.Stack(Rule);
+        // A table whose rule is not in the rule list shows no stakes.
+        Stack.text = Rule != null ? MoneyUtil.Stack(Rule) : string.Empty;
 
         Seats.SetActive(Page.Carousel.CurrentPage == gameObject);
         // The compact layout is the child named with a leading minus, for example "-6".

@@ -102,7 +102,7 @@ public static class TableInfoHelper {
 
         var room = self.Room();
 
-        if (room.Newbie && Client.Player.GameProfile.Level > GameFactory.NewbieLevel) {
+        if (room != null && room.Newbie && Client.Player.GameProfile.Level > GameFactory.NewbieLevel) {
             return keysOnly ? "Mobile.MaxLevel" : LocalizationUtil.Tr("Mobile.MaxLevel", GameFactory.NewbieLevel);
         }
 

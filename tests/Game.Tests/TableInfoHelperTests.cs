@@ -90,6 +90,7 @@ public class TableInfoHelperTests
 
         Assert.Equal(new[] { 101, 106, 107 }, TableInfoHelper.Sort(tables).Select(it => it.TableId));
         Assert.False(Table(107, templateId: 9).IsOpen());
+        Assert.Null(Table(107, templateId: 9).AdvancedCheck(true));
     }
 
     [Fact]
