@@ -27,11 +27,18 @@ public class UtilTests
         var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
         comma.NumberFormat.NumberDecimalSeparator = ",";
         comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = comma;
         var doc = new XmlDocument();
         doc.LoadXml("<Animation speed=\"1.5\"/>");
-
-        Assert.Equal(1.5f, doc.DocumentElement.Float("speed"));
+        try
+        {
+            Assert.Equal(1.5f, doc.DocumentElement.Float("speed"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
