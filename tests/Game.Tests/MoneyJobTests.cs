@@ -26,20 +26,6 @@ public class MoneyJobTests
     }
 
     [Fact]
-    public void FortuneWheelSpunAgainWhileSpinningGrantsOnce()
-    {
-        string output = Run(Guest + @"
-click MainPage.transform.parent[FortuneGift]
-until LuckyWheelSpin 5
-wait 3
-call LuckyWheelSpin.Spin
-wait 15");
-
-        Assert.Contains("\nGift", output);
-        Assert.Single(Regex.Matches(output, "InfoFromClient\\(Flags: 64\\)"));
-    }
-
-    [Fact]
     public void CompetitionTimeLeftIsReadWhateverTheDeviceCulture()
     {
         string culture = Environment.GetEnvironmentVariable("LC_ALL");
@@ -226,7 +212,9 @@ show DailyBonus");
         string output = Run(Guest + @"
 click MainPage.transform.parent[FortuneGift]
 until LuckyWheelSpin 5
-wait 15
+wait 3
+call LuckyWheelSpin.Spin
+wait 12
 show MainPage
 click LuckyWheelSpin.transform.root[Close]
 show");
@@ -234,7 +222,8 @@ show");
         string gift = Regex.Match(output, "FortuneGiftId, Value: (\\d)").Groups[1].Value;
         long[] chips = { 500, 1000, 250, 2000, 100, 5000, 750, 1500 };
         Assert.Contains("\nGift" + gift + "\n", output.Replace("\r", ""));
-        Assert.Contains("InfoFromClient(Flags: 64)", output);
+        // Spun again while spinning, the wheel claims its prize once.
+        Assert.Single(Regex.Matches(output, "InfoFromClient\\(Flags: 64\\)"));
         Assert.Contains("Canvas/MainPage/Chips: " + Chips(11000 + chips[int.Parse(gift) - 1]), output);
         Assert.Matches(new Regex("Canvas/FortuneTime: Next gift in 0[34]:\\d\\d:\\d\\d"), output);
     }

@@ -51,6 +51,8 @@ click GUILogic.ButtonCheck
 until GUILogic.ButtonCheck 60
 click GUILogic.ButtonCheck
 until GameController.Owner.PlayerLabel.ShowdownStatus.enabled 60
+show GameController.Players[0].PlayerLabel
+show GameController.Players[2].PlayerLabel
 wait 1
 show GUILogic
 until GameController.Owner._levelUp 30
@@ -70,6 +72,11 @@ click GUILogic.ButtonFold");
         Assert.Matches(@"combination/CombinationText: [A-Z][a-z]", end);
         Assert.Matches(@"Chat/_content/Line: <color=#\w+>\w+ wins \d+ with ", end);
         Assert.Matches(@"StackGO/StackText: (980|1000|1020)\n", end);
+        // The winner's label shows its stack with the pot added, not 0, before the server's update.
+        string labels = After(output, "show GameController.Players[0].PlayerLabel");
+        labels = labels.Substring(0, labels.IndexOf("> wait 1"));
+        Assert.Matches(@"UILabel\(Clone\)/Money: (980|1 ?000|1 ?020)\n", labels);
+        Assert.Matches(@"UILabel\(Clone\)/Money: (780|800|820)\n", labels);
         Assert.Contains("-> NewPlayerLevel(Level: 6)", output);
         Assert.Contains("[player] until GameController.Owner._levelUp: ok", output);
         Assert.Contains("<- Move(Action: 128, Dibs: 0)", output);
@@ -307,27 +314,5 @@ until BuyMoneyDialog 10");
         Assert.Contains("Actor/Title: No free table found. Try again later.", poor);
         Assert.Contains("Actor/Title: Not enough money. Buy more?", poor);
         Assert.Contains("[player] until BuyMoneyDialog: ok", poor);
-    }
-
-    [Fact]
-    public void WinnerKeepsStackAfterShowdown()
-    {
-        string output = Run(Sit() + @"
-until GUILogic.ButtonCall 60
-click GUILogic.ButtonCall
-until GUILogic.ButtonCheck 60
-click GUILogic.ButtonCheck
-until GUILogic.ButtonCheck 60
-click GUILogic.ButtonCheck
-until GUILogic.ButtonCheck 60
-click GUILogic.ButtonCheck
-until GameController.Owner.PlayerLabel.ShowdownStatus.enabled 60
-show GameController.Players[0].PlayerLabel
-show GameController.Players[2].PlayerLabel");
-
-        // The winner's label shows its stack with the pot added, not 0, before the server's update.
-        string end = After(output, "show GameController.Players[0].PlayerLabel");
-        Assert.Matches(@"UILabel\(Clone\)/Money: (980|1 ?000|1 ?020)\n", end);
-        Assert.Matches(@"UILabel\(Clone\)/Money: (780|800|820)\n", end);
     }
 }
