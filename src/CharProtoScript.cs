@@ -64,6 +64,8 @@ public class CharProtoScript : MonoBehaviour
 		for (int i = 0; i < character.Body.ItemList.Count; i++)
 		{
 		    MGear g = Singleton<GameFactory>.Instance.Gears.Find(item => item.Id == character.Body.ItemList[i].Id);
+		    if (g == null)
+		        continue;
 		    Debug.Log("Loading " + g.Name + " from " + g.AssetBundle);
 
 			// Any item may replace the torso and legs meshes; the last item in the list that names

@@ -60,6 +60,9 @@ public class WardrobeCharacter : Character
 		string str = "";
 		foreach (Item item in body.ItemList)
 		{
+			// A body item with no catalogue entry is skipped here and in Build, as OnWardrobe skips it.
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id) == null)
+				continue;
 			DebugItemList.Add(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Name);
 			str = str + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id + " - " + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Name + " / "; 
 		}
@@ -167,6 +170,9 @@ public class WardrobeCharacter : Character
 		// here; hats fall through and are created like other gear.
 		foreach (Net.Protocol.Item gear in character.ItemList)
 		{
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id) == null)
+				continue;
+
 			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Tors != string.Empty)
 			{
 				torsPath = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Tors;

@@ -1,4 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Xml;
 using Xunit;
 
 /// <summary>
@@ -239,5 +244,28 @@ show ShopGroupsPage");
 
         Assert.Single(renderer.bones);
         Assert.Same(skeleton.transform.GetChild(0), renderer.bones[0]);
+    }
+
+    [Fact]
+    public void WardrobePreviewSkipsABodyItemWithNoCatalogueEntry()
+    {
+        // The catalogue as the game loads it, set up without the engine running.
+        string root = System.AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.sln")))
+            root = Path.GetDirectoryName(root);
+        var catalogue = new XmlDocument();
+        catalogue.Load(Path.Combine(root, "data", "gamedata_client_test_ENG.xml"));
+        var factory = (GameFactory)RuntimeHelpers.GetUninitializedObject(typeof(GameFactory));
+        typeof(GameFactory).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(factory, new object[] { catalogue });
+        typeof(Singleton<GameFactory>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, factory);
+        var body = new Net.Protocol.Body { Gender = 1, GearSetId = 1, ItemList = new List<Net.Protocol.Item>
+        {
+            new Net.Protocol.Item { Id = 141, Channels = new List<sbyte> { 4 } },
+            new Net.Protocol.Item { Id = 99999, Channels = new List<sbyte>() }
+        } };
+
+        new UnityEngine.GameObject("Character").AddComponent<WardrobeCharacter>().Rebuild(body, string.Empty);
+
+        Assert.Contains(body.ItemList, it => it.Id == 99999);
     }
 }
