@@ -35,16 +35,22 @@ public static class PlayerRun
         return folder;
     }
 
+    /// <summary>The repository's folder, the one holding Game.sln.</summary>
+    public static string Root()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.sln")))
+            root = Path.GetDirectoryName(root);
+        return root;
+    }
+
     /// <summary>
     /// A first run in a fresh persistent-data folder unless one is given (a folder of an earlier run
     /// keeps its saved login); the player hosts the stand-in server unless the test hosts it.
     /// </summary>
     public static Result Run(string script, string persistent = null, bool server = true, params string[] options)
     {
-        string root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "Game.sln")))
-            root = Path.GetDirectoryName(root);
-        string player = Path.Combine(root, "stubs", "Player", "bin", "Debug", "net10.0", "Player.dll");
+        string player = Path.Combine(Root(), "stubs", "Player", "bin", "Debug", "net10.0", "Player.dll");
         string scriptFile = Path.GetTempFileName();
         File.WriteAllText(scriptFile, script);
 

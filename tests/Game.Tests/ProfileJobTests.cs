@@ -250,11 +250,8 @@ show ShopGroupsPage");
     public void WardrobePreviewSkipsABodyItemWithNoCatalogueEntry()
     {
         // The catalogue as the game loads it, set up without the engine running.
-        string root = System.AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "Game.sln")))
-            root = Path.GetDirectoryName(root);
         var catalogue = new XmlDocument();
-        catalogue.Load(Path.Combine(root, "data", "gamedata_client_test_ENG.xml"));
+        catalogue.Load(Path.Combine(PlayerRun.Root(), "data", "gamedata_client_test_ENG.xml"));
         var factory = (GameFactory)RuntimeHelpers.GetUninitializedObject(typeof(GameFactory));
         typeof(GameFactory).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(factory, new object[] { catalogue });
         typeof(Singleton<GameFactory>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, factory);
