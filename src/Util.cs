@@ -43,7 +43,7 @@ internal static class Util
         Debug.LogError(string.Format(msg, format));
     }
 
-    public static void PrintEventError(string tite, BaseEvent ev)
+    public static void PrintEventError(string title, BaseEvent ev)
     {
         // Writes the title, then each parameter as "|[key] = [value]|". Without parameters only
         // the title is logged.
@@ -54,12 +54,12 @@ internal static class Util
             {
                 s += string.Format("|[{0}] = [{1}]|", item.Key, item.Value);
             }
-            s = string.Format("{0} : {1}", tite, s);
+            s = string.Format("{0} : {1}", title, s);
             LogError("{0}", s);
         }
         else
         {
-            LogError("{0}", tite);
+            LogError("{0}", title);
         }
     }
 
@@ -171,12 +171,12 @@ internal static class Util
     public static void FindObjectOfType<T>(Action<T> callback) where T : UnityEngine.Object
     {
         T obj = UnityEngine.Object.FindObjectOfType<T>();
-        Action<object> ss = (o) =>
+        Action<object> invokeCallback = (o) =>
         {
             callback(obj);
         };
 
         if (obj != null)
-            MainThreadDispatcher.Post(ss, null);
+            MainThreadDispatcher.Post(invokeCallback, null);
     }
 }
