@@ -9,14 +9,14 @@ public static class ShuffleUtil
     {
         List<int> randomList = new List<int>();
 
-        List<int> orianList = Enumerable.Range(start, len).ToList<int>();
+        List<int> orderedList = Enumerable.Range(start, len).ToList<int>();
         int randomIndex = 0;
         
-        while (orianList.Count > 0)
+        while (orderedList.Count > 0)
         {
-            randomIndex = UnityEngine.Random.Range(0, orianList.Count);
-            randomList.Add(orianList[randomIndex]);
-            orianList.RemoveAt(randomIndex); 
+            randomIndex = UnityEngine.Random.Range(0, orderedList.Count);
+            randomList.Add(orderedList[randomIndex]);
+            orderedList.RemoveAt(randomIndex); 
         }
 
         return randomList;
