@@ -11,7 +11,7 @@ public class GraphicManager : MonoBehaviour {
     /// <summary>
     /// Indexed by quality level, so only levels 0 to 2 are valid.
     /// </summary>
-    private static string[] Graph = { "LOW_QUALITY", "MEDIUM_QUALITY", "HIGH_QUALITY" };
+    private static string[] QualityKeywords = { "LOW_QUALITY", "MEDIUM_QUALITY", "HIGH_QUALITY" };
     
     public static int qualityValue
     {
@@ -42,12 +42,12 @@ public class GraphicManager : MonoBehaviour {
 
     private void SetQualitySettings(int qualityLevel)
     {
-        foreach (string var in Graph)
+        foreach (string keyword in QualityKeywords)
         {
             // Disabling every keyword first leaves exactly one quality keyword enabled.
-            Shader.DisableKeyword(var);
+            Shader.DisableKeyword(keyword);
         }
-        Shader.EnableKeyword(Graph[qualityLevel]);
+        Shader.EnableKeyword(QualityKeywords[qualityLevel]);
 
         // Levels 0, 1 and 2 give atlases of 256, 512 and 1024, and half of that for combiner and
         // tattoo textures.
