@@ -17,7 +17,7 @@ public class MutliFingersScreenTouch : MonoBehaviour {
 	private void On_TouchStart(Gesture gesture){
 		if (gesture.pickedObject==null){
 			Vector3 v = gesture.GetTouchToWorldPoint(5);
-			GameObject go = (GameObject) Instantiate( touchGameObject, v, Quaternion.identity);
+			GameObject go = Instantiate( touchGameObject, v, Quaternion.identity);
 			go.GetComponent<FingerTouch>().InitTouch(gesture.fingerIndex);
 		}
 	}
