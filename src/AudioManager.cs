@@ -262,7 +262,6 @@ public class AudioManager : MonoBehaviour
         // 49995.
         var port = (bpm == 1750 || bpm == 600 ? 49994 : 49995);
         var format = "mp3"; 
-        var str = "http://mubert.com:" + port + "/" + bpm + "_" + tone + "_" + format;
-        return str;
+        return "http://mubert.com:" + port + "/" + bpm + "_" + tone + "_" + format;
     }
 }

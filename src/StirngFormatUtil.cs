@@ -30,8 +30,6 @@ public static class StirngFormatUtil {
         var rnd = string.Empty;
         rnd += UnityEngine.Random.Range(1000000, 8000000).ToString();
         rnd += UnityEngine.Random.Range(1000000, 8000000).ToString();
-        var tempUrl = url + "?p=" + rnd;
-
-        return tempUrl;
+        return url + "?p=" + rnd;
     }
 }

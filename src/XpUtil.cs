@@ -24,8 +24,6 @@ public static class XpUtil {
         var str = value.ToString();
 
         // Cuts to one fractional digit without rounding.
-        var regexFormat = Regex.Replace(str, @"(\d+\.[\d])(\d+)", m => m.Groups[1].Value);
-
-        return regexFormat;
+        return Regex.Replace(str, @"(\d+\.[\d])(\d+)", m => m.Groups[1].Value);
     }
 }
