@@ -110,7 +110,7 @@ internal static class Util
     /// </summary>
     public static string VersionKey(string url)
     {
-        return BitConverter.ToString(global::System.Text.Encoding.Default.GetBytes(url));
+        return BitConverter.ToString(Encoding.Default.GetBytes(url));
     }
 
     /// <summary>
