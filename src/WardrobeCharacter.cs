@@ -57,14 +57,12 @@ public class WardrobeCharacter : Character
 
 		ItemCompare(body);
 
-		string str = "";
 		foreach (Item item in body.ItemList)
 		{
 			// A body item with no catalogue entry is skipped here and in Build, as OnWardrobe skips it.
 			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id) == null)
 				continue;
 			DebugItemList.Add(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Name);
-			str = str + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id + " - " + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Name + " / "; 
 		}
 
 		Build(body, transform, reaction, doRestart);
@@ -116,7 +114,7 @@ public class WardrobeCharacter : Character
 					}
 					else if(Singleton<GameFactory>.Instance.Palette.ContainsKey(System.Convert.ToInt32(channels[c])))
 					{
-						material.SetColor(colorName, (Color)Singleton<GameFactory>.Instance.Palette[System.Convert.ToInt32(channels[c])]);
+						material.SetColor(colorName, Singleton<GameFactory>.Instance.Palette[System.Convert.ToInt32(channels[c])]);
 					}
 					else
 					{
@@ -132,23 +130,23 @@ public class WardrobeCharacter : Character
 	/// </summary>
 	void Build(Net.Protocol.Body character, Transform characterTransform, string reaction = "", bool init = false)
 	{
-		string torsSubPath = "Male";
+		string genderFolder = "Male";
 		Gender = "m";
 		if(character.Gender != 1)
 		{
-			torsSubPath = "Female";
+			genderFolder = "Female";
 			Gender = "f";
 		}
 
 		if(init)
 		{
-			Skeleton(torsSubPath, characterTransform, AnimationControllerName);
+			Skeleton(genderFolder, characterTransform, AnimationControllerName);
 		}
 
 		string bodyAssetPrefix = "male_body_euro";
 		string torsPath = "char_man_tors_v1";
 		string legsPath = "char_man_legs_v1";
-		if(torsSubPath == "Female")
+		if(genderFolder == "Female")
 		{
 			bodyAssetPrefix = "female_body_euro";
 			torsPath = "char_wom_tors_v1";
@@ -156,8 +154,8 @@ public class WardrobeCharacter : Character
 		}
 
 		//find the hat type for the hairstyle
-		int hairItemIndex = -1;
-		int headItemIndex = -1;
+		int hairItemId = -1;
+		int headItemId = -1;
 		string hatType = "type1";
 		bool hasHeadGear = false;
 		List<TattooItem> faceTattooIndexTempList = new List<TattooItem>();
@@ -168,51 +166,51 @@ public class WardrobeCharacter : Character
 
 		// Hair, head and tattoo items jump to the next item with continue and never get a mesh
 		// here; hats fall through and are created like other gear.
-		foreach (Net.Protocol.Item gear in character.ItemList)
+		foreach (Net.Protocol.Item item in character.ItemList)
 		{
-			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id) == null)
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id) == null)
 				continue;
 
-			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Tors != string.Empty)
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Tors != string.Empty)
 			{
-				torsPath = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Tors;
+				torsPath = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Tors;
 			}
 
-			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Legs != string.Empty)
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Legs != string.Empty)
 			{
-				legsPath = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Legs;
+				legsPath = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Legs;
 			}
 
-			switch(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Group)
+			switch(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Group)
 			{
-				case "Hairs":	   hairItemIndex = gear.Id; continue;
-				case "Hats":	   if (Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).HatType != string.Empty) { hatType = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).HatType; } break;
+				case "Hairs":	   hairItemId = item.Id; continue;
+				case "Hats":	   if (Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).HatType != string.Empty) { hatType = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).HatType; } break;
 				// The head item replaces the default body texture prefix with its ProcessingData.
-				case "Heads":	   headItemIndex = gear.Id; bodyAssetPrefix = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).ProcessingData; continue;
+				case "Heads":	   headItemId = item.Id; bodyAssetPrefix = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).ProcessingData; continue;
 				// A tattoo with both slot lists set adds two entries, the second loading its
 				// texture with the "_slot2" suffix.
 				case "Tattoos":
-					if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots1.Count > 0)
+					if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots1.Count > 0)
 					{
-						if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots1.Contains("Face") || Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots1.Contains("Head"))
+						if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots1.Contains("Face") || Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots1.Contains("Head"))
 						{
-							faceTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Id));
+							faceTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id));
 						}
 						else
 						{
-							bodyTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Id));
+							bodyTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id));
 						}
 					}
 
-					if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots2.Count > 0)
+					if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots2.Count > 0)
 					{
-						if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots2.Contains("Face") || Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).TattooSlots2.Contains("Head"))
+						if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots2.Contains("Face") || Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).TattooSlots2.Contains("Head"))
 						{
-							faceTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Id, "_slot2"));
+							faceTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id, "_slot2"));
 						}
 						else
 						{
-							bodyTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Id, "_slot2"));
+							bodyTattooIndexTempList.Add(new TattooItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id, "_slot2"));
 						}
 					}
 					continue;
@@ -220,18 +218,18 @@ public class WardrobeCharacter : Character
 
 			// An item is created only when no child with its AssetBundle name exists, so repeated
 			// rebuilds do not duplicate meshes.
-			if (TransformDeepChildExtension.FindDeepChild(transform, Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).AssetBundle) == null)
+			if (TransformDeepChildExtension.FindDeepChild(transform, Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).AssetBundle) == null)
 			{
 				Material tempMaterial = CreateMaterial(
 					"",
 					ItemShader,
-					gear.Channels.Select(it => it.ToString()).ToArray());
+					item.Channels.Select(it => it.ToString()).ToArray());
 
-				CreateItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Gender + "/" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Group + "/" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).AssetBundle, tempMaterial, characterTransform, true, Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Id);
+				CreateItem(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Gender + "/" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Group + "/" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).AssetBundle, tempMaterial, characterTransform, true, Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Id);
 			}
 
 			// Gear covering the "hair" slot hides the hairstyle further down.
-			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gear.Id).Slots.Contains("hair"))
+			if(Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id).Slots.Contains("hair"))
 			{
 				hasHeadGear = true;
 			}
@@ -277,9 +275,9 @@ public class WardrobeCharacter : Character
 				
 				if(loadResult != null)
 				{
-					Texture2D tempTatoo = Instantiate(loadResult) as Texture2D;
-					tempTatoo.name = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == faceTattooIndexTempList[i].Id).Gender + "_tattoo_" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == faceTattooIndexTempList[i].Id).Id;
-					_faceTattoos.Add(tempTatoo);
+					Texture2D tattoo = Instantiate(loadResult) as Texture2D;
+					tattoo.name = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == faceTattooIndexTempList[i].Id).Gender + "_tattoo_" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == faceTattooIndexTempList[i].Id).Id;
+					_faceTattoos.Add(tattoo);
 				}
 			}
 		}
@@ -305,37 +303,37 @@ public class WardrobeCharacter : Character
 				
 				if(loadResult != null)
 				{
-					Texture2D tempTatoo = Instantiate(loadResult) as Texture2D;
-					tempTatoo.name = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == bodyTattooIndexTempList[i].Id).Gender + "_tattoo_" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == bodyTattooIndexTempList[i].Id).Id;
-					_bodyTattoos.Add(tempTatoo);
+					Texture2D tattoo = Instantiate(loadResult) as Texture2D;
+					tattoo.name = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == bodyTattooIndexTempList[i].Id).Gender + "_tattoo_" + Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == bodyTattooIndexTempList[i].Id).Id;
+					_bodyTattoos.Add(tattoo);
 				}
 			}
 		}
 
 		//create face and body
-		if(headItemIndex >= 0)
+		if(headItemId >= 0)
 		{
-			MGear tmpHead = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == headItemIndex);
+			MGear head = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == headItemId);
 
 			// The head is rebuilt only when its object name differs from the gear's AssetBundle; a
 			// new head sets needsInit so torso and legs are rebuilt too.
-			if(_head == null || _head.gameObject.name != tmpHead.AssetBundle)
+			if(_head == null || _head.gameObject.name != head.AssetBundle)
 			{
 				if(_head)
 				{
 					Destroy(_head.gameObject);
 				}
 
-				if(_faceMaterial == null || _faceName != tmpHead.Gender + tmpHead.AssetBundle)
+				if(_faceMaterial == null || _faceName != head.Gender + head.AssetBundle)
 				_faceMaterial = CreateMaterial(
 					"",
 					BodyShader);
 
-				_head = CreateItem(tmpHead.Gender + "/" + tmpHead.Group + "/" + tmpHead.AssetBundle, _faceMaterial, characterTransform, true, tmpHead.Id);
+				_head = CreateItem(head.Gender + "/" + head.Group + "/" + head.AssetBundle, _faceMaterial, characterTransform, true, head.Id);
 
 				needsInit = true;
 
-				_faceName = tmpHead.Gender + tmpHead.AssetBundle;
+				_faceName = head.Gender + head.AssetBundle;
 			}
 
 			ApplyTattoos(_faceTattoos, _faceMaterial);
@@ -344,10 +342,10 @@ public class WardrobeCharacter : Character
 		// This overwrites the face key stored above with the body prefix.
 		_faceName = bodyAssetPrefix;
 
-		if(hairItemIndex >= 0 && !hasHeadGear)
+		if(hairItemId >= 0 && !hasHeadGear)
 		{
-			string[] channels = character.ItemList.Find(it => it.Id == hairItemIndex).Channels.Select(it => it.ToString()).ToArray();
-			MGear hair = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == hairItemIndex);
+			string[] channels = character.ItemList.Find(it => it.Id == hairItemId).Channels.Select(it => it.ToString()).ToArray();
+			MGear hair = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == hairItemId);
 
 			// The hair object name carries the hat type, so a hat change swaps in the matching
 			// hair mesh.
@@ -382,7 +380,7 @@ public class WardrobeCharacter : Character
 
 					if(Singleton<GameFactory>.Instance.Palette.ContainsKey(System.Convert.ToInt32(channels[i])))
 					{
-						_hairMaterial.SetColor(colorName, (Color)Singleton<GameFactory>.Instance.Palette[System.Convert.ToInt32(channels[i])]);
+						_hairMaterial.SetColor(colorName, Singleton<GameFactory>.Instance.Palette[System.Convert.ToInt32(channels[i])]);
 					}
 					else
 					{
@@ -405,7 +403,7 @@ public class WardrobeCharacter : Character
 		if(_bodyMaterial == null || bodyAssetPrefix != _bodyName)
 		{
 			_bodyMaterial = CreateMaterial(
-				torsSubPath + "/Body/" + bodyAssetPrefix,
+				genderFolder + "/Body/" + bodyAssetPrefix,
 				BodyShader);
 		}
 		
@@ -428,7 +426,7 @@ public class WardrobeCharacter : Character
 			if(_tors)
 				Destroy(_tors.gameObject);
 
-			_tors = CreateItem(torsSubPath + "/Body/" + torsPath, _bodyMaterial, characterTransform, true);
+			_tors = CreateItem(genderFolder + "/Body/" + torsPath, _bodyMaterial, characterTransform, true);
 		}
 
 		if(_legs == null || _legs.gameObject.name != legsPath || needsInit)
@@ -436,7 +434,7 @@ public class WardrobeCharacter : Character
 			if(_legs)
 				Destroy(_legs.gameObject);
 
-			_legs = CreateItem(torsSubPath + "/Body/" + legsPath, _bodyMaterial, characterTransform, true);
+			_legs = CreateItem(genderFolder + "/Body/" + legsPath, _bodyMaterial, characterTransform, true);
 		}
 
 		//return to default pose if there is a valid animator, and the reaction has been specified)
@@ -463,8 +461,7 @@ public class WardrobeCharacter : Character
 				int count = i + 1;
 	            if (i < tattoos.Count)
 				{
-					Texture2D tmpTat = tattoos[i];
-					material.SetTexture("_TatooTex" + count, tmpTat);
+					material.SetTexture("_TatooTex" + count, tattoos[i]);
 				}
 				else
 				{
