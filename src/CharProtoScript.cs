@@ -51,8 +51,8 @@ public class CharProtoScript : MonoBehaviour
             Destroy(item.gameObject);
 
         // Defaults for the male body; items and the head can override them.
-        var bodyItemIndex = "male_body_euro"; var torsItemName = "char_man_tors_v1"; var legsItemName = "char_man_legs_v1";
-        int hairItemIndex = -1; int headItemIndex = -1;
+        var bodyAssetPrefix = "male_body_euro"; var torsItemName = "char_man_tors_v1"; var legsItemName = "char_man_legs_v1";
+        int hairItemId = -1; int headItemId = -1;
         var hatType = "type1";
         var gender = "Male";
         var regularTattoos = new List<Texture2D>();
@@ -77,7 +77,7 @@ public class CharProtoScript : MonoBehaviour
 
 		    switch (g.Group)
 		    {
-		        case "Hairs": hairItemIndex = g.Id; break;
+		        case "Hairs": hairItemId = g.Id; break;
 		        case "Hats":
 		            if(g.HatType != string.Empty)
 		            {
@@ -87,7 +87,7 @@ public class CharProtoScript : MonoBehaviour
 		            break;
 		        // Head and hair are only recorded here and created after the loop, so the head
 		        // gets the face tattoos gathered from every item.
-		        case "Heads": headItemIndex = g.Id; bodyItemIndex = g.ProcessingData; break;
+		        case "Heads": headItemId = g.Id; bodyAssetPrefix = g.ProcessingData; break;
 		        case "Tattoos":
 		            var tattooResource = Resources.Load("Characters/" + g.Gender + "/Tattoos/" + g.AssetBundle, typeof (Texture2D));
 
@@ -113,9 +113,9 @@ public class CharProtoScript : MonoBehaviour
 		    }
 		}
 
-            if(headItemIndex >= 0)
+            if(headItemId >= 0)
             {
-                var headGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == headItemIndex);
+                var headGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == headItemId);
                 var headMaterial = CreateMaterial(string.Empty, "DALTATRO/Combiner/BodyTatooUnlit", new String[0]);
                 if(headMaterial.HasProperty("_TatooTex"))
                 {
@@ -124,17 +124,17 @@ public class CharProtoScript : MonoBehaviour
                 CreateItem(headGear.Gender + "/" + headGear.Group + "/" + headGear.AssetBundle, headMaterial);
             }
 
-        if (hairItemIndex >= 0)
+        if (hairItemId >= 0)
 	    {
-	        var hairGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == hairItemIndex);
-			var hairMaterial = CreateMaterial(String.Empty,"DALTATRO/Combiner/ItemColoredUnlit",character.Body.ItemList.Find(it => it.Id == hairItemIndex).Channels.Select(it => it.ToString()).ToArray());
+	        var hairGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == hairItemId);
+			var hairMaterial = CreateMaterial(String.Empty,"DALTATRO/Combiner/ItemColoredUnlit",character.Body.ItemList.Find(it => it.Id == hairItemId).Channels.Select(it => it.ToString()).ToArray());
 	        // The hair asset name carries the hat type suffix, so the hair variant matches the
 	        // hat; without a hat it is "type1".
 	        CreateItem(hairGear.Gender + "/" + hairGear.Group + "/" + hairGear.AssetBundle + "_" + hatType, hairMaterial);
 	    }
 
 
-		var bodyMaterial = CreateMaterial(gender + "/Body/" + bodyItemIndex,"DALTATRO/Combiner/BodyTatooUnlit", new String[0]);
+		var bodyMaterial = CreateMaterial(gender + "/Body/" + bodyAssetPrefix,"DALTATRO/Combiner/BodyTatooUnlit", new String[0]);
         if (bodyMaterial.HasProperty("_TatooTex"))
         {
             bodyMaterial.SetTexture("_TatooTex", CombinedTattoo(regularTattoos, "DALTATRO/Combiner/TatooCombiner", TattooMaxTextureSize));
@@ -510,10 +510,9 @@ public class CharProtoScript : MonoBehaviour
 				}
 			}
 
-			foreach(Vector2 voo in smr.sharedMesh.uv)
+			foreach(Vector2 meshUv in smr.sharedMesh.uv)
 			{
-				Vector2 v = new Vector2();
-				v = voo;
+				Vector2 v = meshUv;
 				
 				// UVs are wrapped into 0..1 before remapping, so tiled coordinates fit inside one
 				// atlas rectangle.
@@ -571,13 +570,13 @@ public class CharProtoScript : MonoBehaviour
 
 		
 
-		SkinnedMeshRenderer hander = target.AddComponent<SkinnedMeshRenderer>();
-		hander.sharedMesh = flatMesh;
-		hander.bones = bones;
+		SkinnedMeshRenderer combinedRenderer = target.AddComponent<SkinnedMeshRenderer>();
+		combinedRenderer.sharedMesh = flatMesh;
+		combinedRenderer.bones = bones;
 
 
 
-		((Renderer)hander.GetComponent<Renderer>()).material = flatmat;
+		combinedRenderer.GetComponent<Renderer>().material = flatmat;
 
 
 
