@@ -41,17 +41,17 @@ public class ShopHandler : MonoBehaviour
         if (item == null) return body;
         if (item.IsWear)
         {//снимаем
-            Item it = body.ItemList.Find(it1 => it1.Id == item.Id);
+            Item worn = body.ItemList.Find(it => it.Id == item.Id);
             // Returns null when the worn gear is not on the body, so callers must handle a null
             // body.
-            if (it == null) return null;
-            body.ItemList.Remove(it);
+            if (worn == null) return null;
+            body.ItemList.Remove(worn);
             return body;
         }
         // Copies the chosen colour channels into the catalogue item before cloning, so the added
         // item carries the current colours.
         item.Item.Channels = item.Channels;
-        var it2 = Util.Clone(item.Item);
+        var addedItem = Util.Clone(item.Item);
         // Putting on a head removes every beard, whatever its slots.
         if (item.Group == "Heads")
         {
@@ -115,7 +115,7 @@ public class ShopHandler : MonoBehaviour
             }
         }
         // The new item is always added, even if nothing was removed.
-        body.ItemList.Add(it2);
+        body.ItemList.Add(addedItem);
         return body;
     }
 
@@ -151,7 +151,7 @@ public class ShopHandler : MonoBehaviour
                 Client.Send(new CreateCharacter()
                 {
                     Gender = (sbyte)gender,
-                    GearSetId = ((sbyte) gender == 1 ? (short) 1 : (short) 2),
+                    GearSetId = (gender == MGenderType.Male ? (short) 1 : (short) 2),
                     StartItems = new List<Item>()
                     {
                         head, hair, top, bottom, footwear
@@ -171,9 +171,9 @@ public class ShopHandler : MonoBehaviour
                 break;
         }
         // The result code awaited depends on which message was sent, Create or Init.
-        var res = (Init == InitType.Create) ? (short)7 : (short)37;
+        var requestCode = (Init == InitType.Create) ? 7 : 37;
 
-        Client.CheckResult(res, n =>
+        Client.CheckResult(requestCode, n =>
         {
             // Only status 200 refreshes the owner and runs the post-auth step; any other status
             // leaves the client as it is.
@@ -241,8 +241,8 @@ public class ShopHandler : MonoBehaviour
             }
             items.Add(gear.Item);
         }
-        var list2 = Singleton<GameFactory>.Instance.Gears.FindAll(item => item.Group == "Footwear" && item.Gender == gender && item.isStartItem);
-        MGear footwearGear = ShuffleUtil.RandomGet(list2);
+        var footwearList = Singleton<GameFactory>.Instance.Gears.FindAll(item => item.Group == "Footwear" && item.Gender == gender && item.isStartItem);
+        MGear footwearGear = ShuffleUtil.RandomGet(footwearList);
         for (var k = 0; k < footwearGear.Item.Channels.Count; k++)
         {
             footwearGear.Item.Channels[k] = (sbyte)ShuffleUtil.RandomGet(footwearGear.Palette);
@@ -359,9 +359,9 @@ public class ShopHandler : MonoBehaviour
         _profile.SetActive(!CreateCharacter);
         if (_profile.activeSelf)
         {
-            var player = Client.Player.GameProfile;
+            var profile = Client.Player.GameProfile;
             // The bar shows the current XP, never less than FromXP, as a fraction of ToXP.
-            _xpSlider.value = Mathf.Max((float)player.FromXP, (float)player.CurrentXP) / player.ToXP;
+            _xpSlider.value = Mathf.Max((float)profile.FromXP, (float)profile.CurrentXP) / profile.ToXP;
         }
     }
     void DoStart()
@@ -452,7 +452,7 @@ public class ShopHandler : MonoBehaviour
 
     public void ShowGroupsPage(string id)
     {
-        var go = Instantiate(_pagePrefab, transform) as GameObject;
+        var go = Instantiate(_pagePrefab, transform);
         groupPage = go.GetComponent<ShopGroupsPage>();
         groupPage.ShowNotAvailableForTestOnly = this.ShowNotAvailableForTestOnly;
         // A matching id sets currentPage. If none matches, the previous page is kept, or
