@@ -355,7 +355,7 @@ public class ShopItemsPage : MonoBehaviour
 
                 _tempChannels[i] = channelColor;
                     
-                go.GetComponent<Image>().color = (Color)(palette.ContainsKey(channelColor) ? palette[channelColor] : color);
+                go.GetComponent<Image>().color = palette.ContainsKey(channelColor) ? palette[channelColor] : color;
             }
         }
 
@@ -497,7 +497,7 @@ public class ShopItemsPage : MonoBehaviour
     {
         var model = new List<MShopItem>();
         MGenderType gender = (MGenderType)Client.Wardrobe.Body.Gender;
-        MGear tempItem = null;
+        MGear headGear = null;
         if (ShopHandler.instance.currentPage.id == "Emotions")
         {
             foreach (var emotion in Singleton<GameFactory>.Instance.Emotions)
@@ -524,7 +524,7 @@ public class ShopItemsPage : MonoBehaviour
                     continue;
                 }
 
-                if (tempItem != null && gear.ProcessingData != tempItem.AssetBundle)
+                if (headGear != null && gear.ProcessingData != headGear.AssetBundle)
                 {
                     continue;
                 }
@@ -541,18 +541,18 @@ public class ShopItemsPage : MonoBehaviour
 
                 foreach (var item in Client.Wardrobe.Body.ItemList)
                 {
-                    tempItem = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id && it.Gender == gender && it.Group == "Heads");
-                    if (tempItem != null)
+                    headGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item.Id && it.Gender == gender && it.Group == "Heads");
+                    if (headGear != null)
                         break;
                 }
 
-                if (tempItem == null)
+                if (headGear == null)
                 {
                     var ids = GameFactory.GearSet(Client.Wardrobe.Body).Items;
-                    foreach (var item in ids)
+                    foreach (var gearId in ids)
                     {
-                        tempItem = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == item && it.Gender == gender && it.Group == "Heads");
-                        if (tempItem != null)
+                        headGear = Singleton<GameFactory>.Instance.Gears.Find(it => it.Id == gearId && it.Gender == gender && it.Group == "Heads");
+                        if (headGear != null)
                             break;
                     }
                 }
@@ -565,9 +565,9 @@ public class ShopItemsPage : MonoBehaviour
                     continue;
                 }
 
-                if (tempItem != null)
+                if (headGear != null)
                 {
-                    if (gear.ProcessingData != tempItem.AssetBundle)
+                    if (gear.ProcessingData != headGear.AssetBundle)
                     {
                         continue;
                     }
@@ -595,7 +595,7 @@ public class ShopItemsPage : MonoBehaviour
         Animator animator = FindObjectOfType<WardrobeCharacter>().GetComponent<Animator>();
         if (animator != null && model != null)
         {
-            (animator as Animator).CrossFade(model.Animation, 0.05f);
+            animator.CrossFade(model.Animation, 0.05f);
             RuntimeAnimatorController ac = animator.runtimeAnimatorController;
             for (int i = 0; i < ac.animationClips.Length; i++)
             {
