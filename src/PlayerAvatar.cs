@@ -169,10 +169,10 @@ public class PlayerAvatar : MonoBehaviour
 	
 	}
 	
-	private IEnumerator DownloadAvatarCoroutine(string uploadURL)
+	private IEnumerator DownloadAvatarCoroutine(string downloadURL)
 	{
 		// The url gets a random part so a cached old picture is not returned after an upload.
-		var localFile = new WWW(StirngFormatUtil.URLAntiCacheRandomizer(uploadURL));
+		var localFile = new WWW(StirngFormatUtil.URLAntiCacheRandomizer(downloadURL));
 		
 		yield return localFile;
 

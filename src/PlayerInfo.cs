@@ -48,8 +48,6 @@ public class PlayerInfo : Window
 				break;
 		}
 
-		var profile = Player.GameProfile;
-		
 		BankRollGold.text = MoneyUtil.Format(Player.Money.Gold, GameCurrency.Gold);
 		BankRollChips.text = MoneyUtil.Format(Player.Money.Chips, GameCurrency.Chip);
 		

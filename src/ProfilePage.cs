@@ -391,7 +391,7 @@ public class ProfilePage : Window
         // Win rate as a percentage; dividing by 0.01 is the same as multiplying by 100. For
         // example, 30 wins out of 120 games gives 25. The value is 0 when no games have been
         // played.
-        var percentWon = totalPlay > 0 ? (totalWon/(float)totalPlay / 0.01f) : 0f;
+        var percentWon = totalPlay > 0 ? (totalWon/totalPlay / 0.01f) : 0f;
         
         TotalGames.text = "" + totalPlay;
         //Прогресс панели уровня
@@ -442,9 +442,9 @@ public class ProfilePage : Window
         {
             return false;
         }
-        var a = (id - 1) / 8;
-        var b = (id - 1) % 8;
-        return (Player.Achievements[a].Code & (1 << b)) > 0;
+        var entry = (id - 1) / 8;
+        var bit = (id - 1) % 8;
+        return (Player.Achievements[entry].Code & (1 << bit)) > 0;
     }
     
     void LoadAchievements()
@@ -513,17 +513,16 @@ public class ProfilePage : Window
             }
         }
 
-        GridLayoutGroup griLayout = AchievementRoot;
         var rectSize = AchievementRoot.GetComponent<RectTransform>().rect;
         // Uses at least four columns, and more when the width fits more cards of AchievementWidth.
         // Each cell is then stretched to fill the row.
-        griLayout.constraintCount = Math.Max(4, (int)(rectSize.width / AchievementWidth));
+        AchievementRoot.constraintCount = Math.Max(4, (int)(rectSize.width / AchievementWidth));
         
-        griLayout.cellSize = new Vector2(rectSize.width / griLayout.constraintCount, griLayout.cellSize.y);
+        AchievementRoot.cellSize = new Vector2(rectSize.width / AchievementRoot.constraintCount, AchievementRoot.cellSize.y);
 
         // Adds blank cells to pad the last row, one for each item already in it. For example, 10
         // items in 4 columns adds 2. The limit is re-read as children are added.
-        for (int i = 0; i < (root.childCount % griLayout.constraintCount); ++i)
+        for (int i = 0; i < (root.childCount % AchievementRoot.constraintCount); ++i)
         {
             var item = Instantiate(AchievementPrefab);
             item.transform.SetParent(root);
