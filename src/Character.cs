@@ -301,7 +301,7 @@ public class Character : MonoBehaviour
                 Color color = Color.white;
                 if (colors[i] != "0" && int.TryParse(colors[i], out id) && palette.ContainsKey(id))
                 {
-                    color = (Color)palette[id];
+                    color = palette[id];
                 }
                 material.SetColor(colorName, color);
             }
