@@ -141,9 +141,9 @@ public class MGear : MShopItem
 
         Palette = new List<int>();
         var parts = palette.Split(';');
-        foreach (string i in parts)
+        foreach (string part in parts)
         {
-            var range = i.Split('-');
+            var range = part.Split('-');
             if (range.Length == 1)
                 Palette.Add(int.Parse(range[0]));
             else
