@@ -158,7 +158,7 @@ namespace GameServer
                 return SystemConstants.RESULT_NOT_ENOUGH_TICKETS;
             a.Tickets -= board.Cost;
             board.Scores[a.Id] = 0;
-            return 200;
+            return SystemConstants.RESULT_OK;
         }
 
         private void Score(Account a, long chips)

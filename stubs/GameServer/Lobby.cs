@@ -195,7 +195,7 @@ namespace GameServer
                     var at = m.TableId != 0 ? _tables.Find(t => t.Id == m.TableId) : s.Table;
                     long last;
                     a.LastStacks.TryGetValue(at != null ? at.Id : 0, out last);
-                    Advanced(s, SystemConstants.REQUEST_GET_LAST_STACK, 200, (ResultParamType.LastStack, last));
+                    Advanced(s, SystemConstants.REQUEST_GET_LAST_STACK, SystemConstants.RESULT_OK, (ResultParamType.LastStack, last));
                     break;
                 case TakeASeat m:
                     if (s.Table == null)
@@ -245,7 +245,7 @@ namespace GameServer
                     int upgraded = Upgrade(a, m);
                     Result(s, SystemConstants.REQUEST_UPGRADE_ACCOUNT, upgraded);
                     // A new e-mail account gets the confirmation letter.
-                    if (upgraded == 200 && !a.Confirmed)
+                    if (upgraded == SystemConstants.RESULT_OK && !a.Confirmed)
                         Send(s, new EmailConfirmation { Result = EmailConfirmationResult.Delivered });
                     break;
                 case JoinCompetition m:
@@ -291,7 +291,7 @@ namespace GameServer
             MakeCharacter(a, gender, gearSet, items);
             if (!string.IsNullOrEmpty(name))
                 a.Name = name;
-            Result(s, request, 200);
+            Result(s, request, SystemConstants.RESULT_OK);
             Send(s, WardrobeOf(a));
             Owner(s);
         }
@@ -342,7 +342,7 @@ namespace GameServer
             else
             {
                 a.Name = name;
-                Result(s, SystemConstants.REQUEST_SET_NICKNAME, 200);
+                Result(s, SystemConstants.REQUEST_SET_NICKNAME, SystemConstants.RESULT_OK);
                 Owner(s);
             }
         }
@@ -373,7 +373,7 @@ namespace GameServer
             }
             a.Type = m.LoginType;
             a.Guest = false;
-            return 200;
+            return SystemConstants.RESULT_OK;
         }
 
         /// <summary>A quick game seats the player at the fullest table it may play at, with the smallest buy-in.</summary>
@@ -389,7 +389,7 @@ namespace GameServer
             }
             Join(s, table.RoomId, -1);
             table.TakeSeat(s, 0, table.BuyIn(a), true);
-            Result(s, SystemConstants.REQUEST_QUICK_GAME, 200);
+            Result(s, SystemConstants.REQUEST_QUICK_GAME, SystemConstants.RESULT_OK);
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace GameServer
                 }
             }
             if (available.Count > 0)
-                Advanced(s, RequestInfo, 200, available.ToArray());
+                Advanced(s, RequestInfo, SystemConstants.RESULT_OK, available.ToArray());
 
             if (has(InfoFromClientFlags.RequestDailyBonus))
             {
@@ -447,7 +447,7 @@ namespace GameServer
                 if (a.Gift == 0 && now >= a.FortuneAt)
                     a.Gift = 1 + _random.Next(FortuneGifts.Length);
                 if (a.Gift != 0)
-                    Advanced(s, RequestInfo, 200, (ResultParamType.FortuneGiftId, a.Gift));
+                    Advanced(s, RequestInfo, SystemConstants.RESULT_OK, (ResultParamType.FortuneGiftId, a.Gift));
                 else
                     FortuneTimer(s, now);
             }
@@ -484,7 +484,7 @@ namespace GameServer
             var orders = _catalogue.AdsOrders;
             if (orders.Count == 0)
                 return;
-            int code = 200;
+            int code = SystemConstants.RESULT_OK;
             if (factor > 0 && now < a.AdsAt)
                 code = SystemConstants.RESULT_CANT_ADS_BONUS;
             else if (factor > 0)

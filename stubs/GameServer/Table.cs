@@ -155,7 +155,7 @@ namespace GameServer
         {
             _server.Send(seat.Session, new AdvancedResult
             {
-                RequestCode = AdvancedRequest.USER_VALIDATE, ResultCode = 200,
+                RequestCode = AdvancedRequest.USER_VALIDATE, ResultCode = SystemConstants.RESULT_OK,
                 ParamList = new List<ResultParam> { new ResultParam { Type = ResultParamType.MoveAction, Value = ((int)action).ToString() } }
             });
         }
@@ -208,7 +208,7 @@ namespace GameServer
         public void TakeSeat(Session s, sbyte wanted, long stack, bool autoRefill)
         {
             var a = s.Account;
-            int code = 200;
+            int code = SystemConstants.RESULT_OK;
             sbyte no = 0;
             if (a.Seat != null)
                 code = SystemConstants.RESULT_ALREADY_AT_THE_TABLE;
@@ -234,7 +234,7 @@ namespace GameServer
                 if (no == 0)
                     code = SystemConstants.RESULT_NOT_ENOUGH_ROOM;
             }
-            if (code != 200)
+            if (code != SystemConstants.RESULT_OK)
             {
                 _server.Result(s, SystemConstants.REQUEST_TAKE_A_SEAT, code);
                 _server.Owner(s);
@@ -250,7 +250,7 @@ namespace GameServer
                 _reserve();
                 _reserve = null;
             }
-            _server.Result(s, SystemConstants.REQUEST_TAKE_A_SEAT, 200);
+            _server.Result(s, SystemConstants.REQUEST_TAKE_A_SEAT, SystemConstants.RESULT_OK);
             Broadcast(Players());
             _server.TableChanged(this);
             Schedule();

@@ -195,7 +195,7 @@ namespace GameServer
                 old.Client.Close();
             }
             s.Account = a;
-            int code = a.HasCharacter ? 200 : a.Type == LoginType.VK || a.Type == LoginType.OK || a.Type == LoginType.FB ? SocialNotInitialized : NotCreated;
+            int code = a.HasCharacter ? SystemConstants.RESULT_OK : a.Type == LoginType.VK || a.Type == LoginType.OK || a.Type == LoginType.FB ? SocialNotInitialized : NotCreated;
             if (a.Seat != null && greeting.RestoreIfPossible)
                 code = SystemConstants.RESULT_ALREADY_AT_THE_TABLE;
             else if (a.Seat != null)
