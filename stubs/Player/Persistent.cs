@@ -94,11 +94,11 @@ namespace Player
 
             Profile.Window(ui);
 
-            PlayerInfo info2 = Win<PlayerInfo>(ui, "PlayerInfo", true);
-            Set(info2, "Avatar", Prefabs.Avatar(info2.Actor, "Avatar"));
-            Btn(info2.Actor, "Close", null, info2.Close);
+            PlayerInfo playerInfo = Win<PlayerInfo>(ui, "PlayerInfo", true);
+            Set(playerInfo, "Avatar", Prefabs.Avatar(playerInfo.Actor, "Avatar"));
+            Btn(playerInfo.Actor, "Close", null, playerInfo.Close);
 
-            CompetitionReward reward = Win<CompetitionReward>(ui, "CompetitionReward", true);
+            Win<CompetitionReward>(ui, "CompetitionReward", true);
 
             ExitWindow exit = Win<ExitWindow>(ui, "ExitWindow", true);
             exit.IgnoreInScenes = new List<string> { "Splash", "Loader" };
