@@ -96,7 +96,7 @@ namespace Player
             T window = Add<T>(go);
             window.HideOnAwake = hideOnAwake;
             Transform actor = window.Actor.transform;
-            foreach (Transform child in go.transform.Cast())
+            foreach (Transform child in go.transform.Children())
             {
                 if (child != actor)
                     child.SetParent(actor, false);
@@ -104,7 +104,7 @@ namespace Player
             return window;
         }
 
-        private static Transform[] Cast(this Transform t)
+        private static Transform[] Children(this Transform t)
         {
             Transform[] children = new Transform[t.childCount];
             for (int i = 0; i < children.Length; i++)
