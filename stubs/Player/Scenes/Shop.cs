@@ -32,9 +32,8 @@ namespace Player
             GameObject main = Get<GameObject>(shop, "_mainPanel");
             foreach (string id in new[] { "Appearance", "Clothing", "Emotions" })
             {
-                string section = id;
-                Btn(main, section, "TopPanel." + (id == "Appearance" ? "MakeUp" : id == "Clothing" ? "Shop" : "EmotionShop") + "_Btn_Lb",
-                    () => shop.ShowGroupsPage(section));
+                Btn(main, id, "TopPanel." + (id == "Appearance" ? "MakeUp" : id == "Clothing" ? "Shop" : "EmotionShop") + "_Btn_Lb",
+                    () => shop.ShowGroupsPage(id));
             }
             Set(shop, "_pagePrefab", GroupsPage(canvas, main));
 
