@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             this.url = url;
             string target = Engine.UrlRewriter != null ? Engine.UrlRewriter(url) : url;
-            System.Threading.Interlocked.Increment(ref Engine._pendingRequests);
+            Interlocked.Increment(ref Engine._pendingRequests);
             Task.Run(() => Fetch(target, postData, headers ?? new Dictionary<string, string>()));
         }
 
@@ -158,7 +158,7 @@ namespace UnityEngine
             finally
             {
                 _done = true;
-                System.Threading.Interlocked.Decrement(ref Engine._pendingRequests);
+                Interlocked.Decrement(ref Engine._pendingRequests);
             }
         }
     }
