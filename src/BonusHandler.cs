@@ -79,24 +79,24 @@ public class BonusHandler : MonoBehaviour
         }
         else
         {
-            Send(8);
+            Send((int)InfoFromClientFlags.RequestFortuneGift);
         }
     }
 
 
     public void RequestDailyBonus()
     {
-        Send(32);
+        Send((int)InfoFromClientFlags.RequestDailyBonus);
     }
 
     public void AcquireFortuneGift()
     {
-        Send(64);
+        Send((int)InfoFromClientFlags.AcquireFortuneGift);
     }
 
     public void AcquireReceivedGifts()
     {
-        Send(256);
+        Send((int)InfoFromClientFlags.AcquireReceivedGifts);
     }
 
     #endregion
@@ -115,7 +115,7 @@ public class BonusHandler : MonoBehaviour
 
     private void HandleResult(AdvancedResult obj)
     {
-        if (obj.ResultCode == 79)
+        if (obj.ResultCode == SystemConstants.RESULT_CANT_FORTUNE_GIFT)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftHoursLeft, i => _fortuneGiftHoursLeft = i);
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftSecondsLeft, i =>
@@ -132,7 +132,7 @@ public class BonusHandler : MonoBehaviour
                 }
             });
         }
-        else if (obj.ResultCode == 78)
+        else if (obj.ResultCode == SystemConstants.RESULT_CANT_DAILY_BONUS)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.DailyBonusDaysInGame, i => DaysInGame = i);
             AdvancedResultHelper.IntParam(obj, ResultParamType.DailyBonusSecondsLeft, i =>
@@ -147,7 +147,7 @@ public class BonusHandler : MonoBehaviour
                 }
             });
         }
-        else if (obj.ResultCode == 200)
+        else if (obj.ResultCode == SystemConstants.RESULT_OK)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftId, i =>
             {

@@ -113,9 +113,9 @@ public class CompetitionElementUI : MonoBehaviour
 
             // The result handler for code 39 is registered before the player confirms, so it still
             // waits if the dialog is dismissed. Any result other than 200 is only logged.
-            Client.CheckResult(39, (n) =>
+            Client.CheckResult(SystemConstants.REQUEST_COMPETITION, (n) =>
             {
-                if (n != 200)
+                if (n != SystemConstants.RESULT_OK)
                 {
                     Debug.Log("COMP ERROR " + n);
                     return;

@@ -163,12 +163,12 @@ public class LuckyWheelSpin : MonoBehaviour
 		if (_spinning) return;
 		// The prize is asked for only once; a known gift id means the request has already been
 		// answered.
-		if (_fortuneGiftId == 0) Send(8);
+		if (_fortuneGiftId == 0) Send((int)InfoFromClientFlags.RequestFortuneGift);
 	}
 
 	public void AcquireFortuneGift()
 	{
-		Send(64);
+		Send((int)InfoFromClientFlags.AcquireFortuneGift);
 	}
 
 	private void Send(int flags)
@@ -183,7 +183,7 @@ public class LuckyWheelSpin : MonoBehaviour
 		// instance.
 		if (!_wheelSpinned)
 		{
-			if (obj.ResultCode == 200)
+			if (obj.ResultCode == SystemConstants.RESULT_OK)
 			{
 				obj.IntParam(ResultParamType.FortuneGiftId, (i) =>
 				{

@@ -124,7 +124,7 @@ public class MainPage : MonoBehaviour
 
 		// The fail handler is registered before sending, so a quick-game failure hides the wait
 		// dialog and reports no table.
-		Client.CheckFailResult((int)SystemConstants.REQUEST_QUICK_GAME, n => {
+		Client.CheckFailResult(SystemConstants.REQUEST_QUICK_GAME, n => {
 			WaitingForServerDialog.Hide();
 			InfoDialog.Show("Mobile.MainPage.TableNotFound", InfoDialog.EIcon.INFO);
 		});

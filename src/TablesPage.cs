@@ -193,7 +193,7 @@ public class TablesPage : MonoBehaviour
         Client.Send(new GetLastStack { TableId = table.TableId });
         // The buy-in dialog opens only after the result for request 24 is checked; the dialog
         // shows and hides itself.
-        Client.CheckAdvanceResult(24, n => {
+        Client.CheckAdvanceResult(SystemConstants.REQUEST_GET_LAST_STACK, n => {
             SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.LOBBY, table, seat);
         });
 
