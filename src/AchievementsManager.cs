@@ -41,8 +41,7 @@ public class AchievementsManager : Singleton<AchievementsManager>
 
     private void Populate(MAchievement achievement)
     {
-        var achievementId = string.Empty;
-        achievementId = achievement.PlayGames;
+        var achievementId = achievement.PlayGames;
         // Progress is sent only when the achievement has a platform id and the local user is
         // signed in; otherwise nothing is reported and nothing is queued.
         if (!string.IsNullOrEmpty(achievementId) && UnityEngine.Social.localUser.authenticated)

@@ -80,15 +80,15 @@ public class PageHandler : MonoBehaviour
 		
 		
 
-		_settingsImage.color = (Color32)unhighlite;
-		_rulesImage.color = (Color32)unhighlite;
-		_combinationImage.color = (Color32)unhighlite;
-		_serversImage.color = (Color32)unhighlite;
+		_settingsImage.color = unhighlite;
+		_rulesImage.color = unhighlite;
+		_combinationImage.color = unhighlite;
+		_serversImage.color = unhighlite;
 
-		_settingsText.color = (Color32)unhighlite;
-		_rulesText.color = (Color32)unhighlite;
-		_combinationText.color = (Color32)unhighlite;
-		_serversText.color = (Color32)unhighlite;
+		_settingsText.color = unhighlite;
+		_rulesText.color = unhighlite;
+		_combinationText.color = unhighlite;
+		_serversText.color = unhighlite;
 
 		_settingsArrow.SetActive(false);
 		_ruleArrow.SetActive(false);

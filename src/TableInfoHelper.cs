@@ -80,9 +80,7 @@ public static class TableInfoHelper {
             return false;
         }
 
-        var result = rule != null && Client.CheckMoney(rule.Currency, Client.Money(rule.Currency), self.LevelAllowed, showError);
-
-        return result;
+        return rule != null && Client.CheckMoney(rule.Currency, Client.Money(rule.Currency), self.LevelAllowed, showError);
     }
 
     /// <summary>
