@@ -208,43 +208,43 @@ public class HistoryWindow : Window
         {
             if (check == it.stat.fTime)
             {
-                var flag = true;
-                foreach (var iter in it.winners)
+                var isNotWhite = true;
+                foreach (var winner in it.winners)
                 {
                     var go = Instantiate(_historyElement.gameObject, _content.transform);
                     go.transform.SetParent(_content.transform);
                     go.transform.localScale = Vector3.one;
                     go.SetActive(true);
                     var element = go.GetComponent<CompetitionItem>();
-                    element.pos.text = iter.pos.ToString();
-                    element.name.text = iter.name;
-                    element.id = iter.id;
-                    element.chips.text = MoneyUtil.Format(iter.chips, Net.Protocol.GameCurrency.Chip);
-                    element.gold.text = MoneyUtil.Format(iter.gold, Net.Protocol.GameCurrency.Gold);
-                    element.score.text = iter.score.ToString();
+                    element.pos.text = winner.pos.ToString();
+                    element.name.text = winner.name;
+                    element.id = winner.id;
+                    element.chips.text = MoneyUtil.Format(winner.chips, Net.Protocol.GameCurrency.Chip);
+                    element.gold.text = MoneyUtil.Format(winner.gold, Net.Protocol.GameCurrency.Gold);
+                    element.score.text = winner.score.ToString();
 
-                    if (string.IsNullOrEmpty(iter.avatarUrl))
+                    if (string.IsNullOrEmpty(winner.avatarUrl))
                     {
-                        element.DownloadAvatar("http://203.0.113.10:8083/avatar/" + iter.id);
+                        element.DownloadAvatar("http://203.0.113.10:8083/avatar/" + winner.id);
                     }
                     else
                     {
-                        element.DownloadAvatar(iter.avatarUrl);
+                        element.DownloadAvatar(winner.avatarUrl);
                     }
 
                     // The current user's row is always highlighted in the owner colour; other rows
                     // alternate background on and off, and the owner row still advances the
                     // alternation.
-                    if (Client.User.Id == iter.id)
+                    if (Client.User.Id == winner.id)
                     {
                         element.bg.enabled = true;
                         element.bg.color = _ownerColor;
-                        flag = !flag;
+                        isNotWhite = !isNotWhite;
                     }
                     else
                     {
-                        element.bg.enabled = flag;
-                        flag = !flag;
+                        element.bg.enabled = isNotWhite;
+                        isNotWhite = !isNotWhite;
                     }
                 }
             }
@@ -263,53 +263,53 @@ public class HistoryWindow : Window
     /// </summary>
     private string ParseDateTime(DateTime dt, string id, bool isLink = false)
     {
-        var a = string.Empty;
-        var b = string.Empty;
-        var dtl = dt;
+        var timeSuffix = string.Empty;
+        var day = string.Empty;
+        var periodDate = dt;
 
         switch (id)
         {
             case "1":
-                a = ".22:00:00";
-                b = dt.Day.ToString("00");
+                timeSuffix = ".22:00:00";
+                day = dt.Day.ToString("00");
                 break;
             case "2":
-                a = ".23:00:00";
+                timeSuffix = ".23:00:00";
 
                 // Weekly periods snap to that week's Monday; a Monday goes back a full week.
                 // Example: Wednesday (3) maps to 4, so it steps back 2 days; Sunday maps to 8 and
                 // steps back 6.
                 if (dt.DayOfWeek == DayOfWeek.Monday)
                 {
-                    dtl = dt.AddDays(-7);
-                    b = dtl.Day.ToString("00");
+                    periodDate = dt.AddDays(-7);
+                    day = periodDate.Day.ToString("00");
                 }
                 else
                 {
                     var dayOfWeek = dt.DayOfWeek == DayOfWeek.Sunday ? 8 : (int) dt.DayOfWeek + 1;
-                    dtl = dt.AddDays(-(dayOfWeek - 2));
-                    b = dtl.Day.ToString("00");
+                    periodDate = dt.AddDays(-(dayOfWeek - 2));
+                    day = periodDate.Day.ToString("00");
                 }
                 break;
             case "3":
-                a = ".00:00:00";
+                timeSuffix = ".00:00:00";
                 // Monthly keys always use day 02 of the given month.
-                b = "02";
+                day = "02";
                 break;
         }
 
         var result = string.Empty;
 
         _finish.text = Localization.Get("Mobile.Comp.End").ToUpper();
-        _finishDate.text = b + "." + dtl.Month.ToString("00") + "." + dtl.Year;
+        _finishDate.text = day + "." + periodDate.Month.ToString("00") + "." + periodDate.Year;
 
         if (isLink)
         {
-            result = dtl.Year + "-" + dtl.Month.ToString("00") + "-" + b;
+            result = periodDate.Year + "-" + periodDate.Month.ToString("00") + "-" + day;
         }
         else
         {
-            result = dtl.Year + "-" + dtl.Month.ToString("00") + "-" + b + a;
+            result = periodDate.Year + "-" + periodDate.Month.ToString("00") + "-" + day + timeSuffix;
         }
 
         return result;
