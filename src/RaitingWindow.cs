@@ -119,9 +119,9 @@ public class RaitingWindow : Window
         _monthBtn.onClick.AddListener(() => ChangeCompetition(ECompetitionType.MONTHLY));
         // The whole onValueChanged event is replaced, so any listeners set in the Inspector are
         // dropped.
-        var click = new ScrollRect.ScrollRectEvent();
-        click.AddListener(OnScrollRectChanged);
-        _scrollRect.onValueChanged = click;
+        var scrollRectEvent = new ScrollRect.ScrollRectEvent();
+        scrollRectEvent.AddListener(OnScrollRectChanged);
+        _scrollRect.onValueChanged = scrollRectEvent;
         _toTopButton.gameObject.SetActive(false);
     }
 
@@ -235,28 +235,28 @@ public class RaitingWindow : Window
         // Alternates row backgrounds; the player's own row takes the owner colour but still flips
         // the flag, so the stripe pattern stays regular.
         var isNotWhite = true;
-        foreach (var e in competition.players)
+        foreach (var player in competition.players)
         {
             var obj = Instantiate(_raitingElement.gameObject, _content.transform);
             obj.transform.SetParent(_content.transform);
             obj.transform.localScale = Vector3.one;
             obj.SetActive(true);
             var element = obj.GetComponent<CompetitionItem>();
-            element.pos.text = e.pos.ToString();
-            element.name.text = e.name;
-            element.id = e.id;
-            element.score.text = e.score.ToString();
-            if (string.IsNullOrEmpty(e.avatarUrl))
+            element.pos.text = player.pos.ToString();
+            element.name.text = player.name;
+            element.id = player.id;
+            element.score.text = player.score.ToString();
+            if (string.IsNullOrEmpty(player.avatarUrl))
             {
                 // Players without an avatar URL fall back to an avatar path built from their id.
-                element.DownloadAvatar("http://203.0.113.10:8083/avatar/" + e.id);
+                element.DownloadAvatar("http://203.0.113.10:8083/avatar/" + player.id);
             }
             else
             {
-                element.DownloadAvatar(e.avatarUrl);
+                element.DownloadAvatar(player.avatarUrl);
             }
                 
-            if (Client.User.Id == e.id)
+            if (Client.User.Id == player.id)
             {
                 element.bg.enabled = true;
                 element.bg.color = _ownerColor;
