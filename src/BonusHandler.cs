@@ -190,9 +190,9 @@ public class BonusHandler : MonoBehaviour
         if (_fortuneGiftTime != 0)
         {
             var now = DateTime.Now.Ticks;
-            var peeldown = _fortuneGiftTime - now;
+            var remaining = _fortuneGiftTime - now;
             // Once time runs out the timer stops and the gift is shown as available.
-            if (peeldown < 1)
+            if (remaining < 1)
             {
                 _fortuneGiftTime = 0;
                 OnFortuneGiftTime.Invoke(string.Empty);
@@ -202,15 +202,15 @@ public class BonusHandler : MonoBehaviour
             {
                 // The remaining ticks are formatted as a time of day, so spans of 24 hours or more
                 // wrap around.
-                OnFortuneGiftTime.Invoke(LocalizationUtil.Tr("Mobile.Bonus.FortuneTime", new DateTime(peeldown).ToString("HH:mm:ss")));
+                OnFortuneGiftTime.Invoke(LocalizationUtil.Tr("Mobile.Bonus.FortuneTime", new DateTime(remaining).ToString("HH:mm:ss")));
                 OnFortuneGift.Invoke(false);
             }
         }
         if (_dailyBonusTime != 0)
         {
             var now = DateTime.Now.Ticks;
-            var peeldown = _dailyBonusTime - now;
-            if (peeldown < 1)
+            var remaining = _dailyBonusTime - now;
+            if (remaining < 1)
             {
                 _dailyBonusTime = 0;
                 OnDailyBonus.Invoke(true);
