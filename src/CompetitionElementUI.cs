@@ -61,7 +61,7 @@ public class CompetitionElementUI : MonoBehaviour
 
     private string _key = "Mobile.Comp.TimeLeft";
 
-    private int _updConter;
+    private int _parsedMinute;
 
     private string _name;
 
@@ -130,14 +130,14 @@ public class CompetitionElementUI : MonoBehaviour
     {
         // Takes id, cost and name from the competition whose type matches this card's serialized
         // type. If several match, the last one wins. int.Parse throws on a non-numeric id or cost.
-        foreach (var competitions in Singleton<GameFactory>.Instance.Competitions)
+        foreach (var competition in Singleton<GameFactory>.Instance.Competitions)
         {
-            if (competitions.type == _type)
+            if (competition.type == _type)
             {
-                _type = competitions.type;
-                _id = int.Parse(competitions.id);
-                _cost = int.Parse(competitions.cost);
-                _name = competitions.name;
+                _type = competition.type;
+                _id = int.Parse(competition.id);
+                _cost = int.Parse(competition.cost);
+                _name = competition.name;
                 _title.text = _name.ToTitleCase();
                 _ticketCost.text = _cost.ToString();
             }
@@ -156,7 +156,7 @@ public class CompetitionElementUI : MonoBehaviour
             // Re-parses once the wall-clock minute differs from the minute stored by the last
             // parse. ParseTimeLeft stores the minute of UTC time, so with a non-zero offset in
             // minutes this runs every frame.
-            if (_updConter != DateTime.Now.Minute)
+            if (_parsedMinute != DateTime.Now.Minute)
             {
                 var timeLeft = ParseTimeLeft(_fTime);
                 _time.text = Localization.Get(_key) + timeLeft;
@@ -252,7 +252,7 @@ public class CompetitionElementUI : MonoBehaviour
             _key = "Mobile.Comp.Complete";
             timeLeft = string.Empty;
         }
-        _updConter = cDate.Minute;
+        _parsedMinute = cDate.Minute;
         return timeLeft;
     }
 

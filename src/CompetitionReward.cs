@@ -38,12 +38,12 @@ public class CompetitionReward : Window
         var compId = Client.CompetitionResults[0].CompetitionId.ToString();
         string compName = string.Empty;
 
-        foreach (var competitions in Singleton<GameFactory>.Instance.Competitions)
+        foreach (var competition in Singleton<GameFactory>.Instance.Competitions)
         {
             // When no competition id matches, the name stays empty in the text.
-            if (competitions.id == compId)
+            if (competition.id == compId)
             {
-                compName = competitions.name.ToLower();
+                compName = competition.name.ToLower();
             }
         }
 
