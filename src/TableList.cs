@@ -95,12 +95,12 @@ public class TableList : MonoBehaviour {
     private void Expand() {
         Canvas.ForceUpdateCanvases();
         var size = GetComponent<RectTransform>().rect;
-        var lg = _content.GetComponent<UnityEngine.UI.GridLayoutGroup>();
-        lg.cellSize = new Vector2(size.width, lg.cellSize.y);
+        var layoutGroup = _content.GetComponent<UnityEngine.UI.GridLayoutGroup>();
+        layoutGroup.cellSize = new Vector2(size.width, layoutGroup.cellSize.y);
 
         // Leaves room for one more row than the list holds and never less than 10 rows; for
         // example, with a cell height of 50 and 3 rows the height is 500.
-        var height = lg.cellSize.y * (Math.Max(_content.childCount + 1, 10));
+        var height = layoutGroup.cellSize.y * (Math.Max(_content.childCount + 1, 10));
         _content.GetComponent<RectTransform>().sizeDelta = new Vector2((_content.parent).GetComponent<RectTransform>().sizeDelta.x, height);
         // With fewer than 8 rows, scrolling is turned off and the view is snapped back to the top.
         if (_content.childCount < 8)
@@ -111,8 +111,8 @@ public class TableList : MonoBehaviour {
 
     void InitScroll()
     {
-        var u = GetComponent<UnityEngine.UI.ScrollRect>();
-        u.normalizedPosition =  new Vector2(0, 1);
+        var scrollRect = GetComponent<UnityEngine.UI.ScrollRect>();
+        scrollRect.normalizedPosition =  new Vector2(0, 1);
     }
 
 }
