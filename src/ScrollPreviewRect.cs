@@ -57,7 +57,7 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     private List<Transform> Model = new List<Transform>();
 
     private float _width;
-    private int _currectIndex;
+    private int _currentIndex;
 
     private Status _status;
 
@@ -75,21 +75,21 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     /// </summary>
     internal float PageWidth;
 
-    public int CurrectIndex {
-        get { return _currectIndex; }
+    public int CurrentIndex {
+        get { return _currentIndex; }
         set {
             // Setting the same value, or any value when there are no pages, does nothing and
             // raises no OnChange.
-            if (value == _currectIndex || ContentRect.childCount == 0) return;
+            if (value == _currentIndex || ContentRect.childCount == 0) return;
 
             var last = Math.Max(0, ContentRect.childCount - LastElements);
 
             // When LastElements covers every page, the index stays at 0.
             if (LastElements >= ContentRect.childCount) last = 0;
 
-            _currectIndex = Math.Min(Math.Max(value, 0), last);
+            _currentIndex = Math.Min(Math.Max(value, 0), last);
 
-            OnChange(ContentRect.GetChild(_currectIndex).gameObject);
+            OnChange(ContentRect.GetChild(_currentIndex).gameObject);
 
             UpdateVisible();
         }
@@ -97,10 +97,10 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     public GameObject CurrentPage {
         get {
-            if (_currectIndex < 0 || _currectIndex >= ContentRect.childCount)
+            if (_currentIndex < 0 || _currentIndex >= ContentRect.childCount)
                 return null;
 
-            return ContentRect.GetChild(_currectIndex).gameObject;
+            return ContentRect.GetChild(_currentIndex).gameObject;
         }
     }
 
@@ -119,7 +119,7 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
 
     private void Awake() {
-        // Keeps the clamp in CurrectIndex from going past the final page.
+        // Keeps the clamp in CurrentIndex from going past the final page.
         if (LastElements < 1) LastElements = 1;
 
         if (ContentRect == null) ContentRect = transform.Find("Content").GetComponent<RectTransform>();
@@ -163,16 +163,16 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 // place, and when the current page goes, the next one takes its place.
                 for (var i = 0; i < ContentRect.childCount; i++) {
                     if (ContentRect.GetChild(i) != child) continue;
-                    if (_currectIndex > i) _currectIndex--;
+                    if (_currentIndex > i) _currentIndex--;
                     break;
                 }
 
                 // childCount still includes the child being destroyed, so the last valid index is
                 // childCount - 2.
-                if (_currectIndex >= ContentRect.childCount - 1) {
-                    _currectIndex = ContentRect.childCount - 2;
-                    if (_currectIndex >= 0 && _currectIndex < _startPositions.Count - 1) {
-                        _position = _startPositions[_currectIndex];
+                if (_currentIndex >= ContentRect.childCount - 1) {
+                    _currentIndex = ContentRect.childCount - 2;
+                    if (_currentIndex >= 0 && _currentIndex < _startPositions.Count - 1) {
+                        _position = _startPositions[_currentIndex];
                         _position.x = -_position.x;
                     }
                 }
@@ -187,8 +187,8 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                     var startPos = new Vector2(cnt*PageWidth, 0);
                     cnt++;
                     _startPositions.Add(startPos);
-                    var chR = ch.GetComponent<RectTransform>();
-                    chR.anchoredPosition = startPos + _position;
+                    var childRect = ch.GetComponent<RectTransform>();
+                    childRect.anchoredPosition = startPos + _position;
                 }
 
                 // Runs the setter once the child has left ContentRect, so the index is clamped, OnChange
@@ -197,9 +197,9 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 MainThreadDispatcher.Post(_ =>
                 {
                     if (ContentRect == null) return;
-                    var index = _currectIndex;
-                    _currectIndex = -1;
-                    CurrectIndex = index;
+                    var index = _currentIndex;
+                    _currentIndex = -1;
+                    CurrentIndex = index;
                 }, null);
             });
 
@@ -217,8 +217,8 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         _startPositions.Add(startPosition);
 
         // The first page added after a Reset becomes the current page.
-        if (_currectIndex < 0)
-            CurrectIndex = 0;
+        if (_currentIndex < 0)
+            CurrentIndex = 0;
 
         Position = _position;
         UpdateVisible();
@@ -243,7 +243,7 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         // Every page is rebuilt from Model in order, so positions and indices follow Model rather
         // than the old sibling order.
         ContentRect.DetachChildren();
-        _currectIndex = -1;
+        _currentIndex = -1;
 
         _status = Status.Normal;
 
@@ -265,8 +265,8 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
             child.GetComponent<RectTransform>().anchoredPosition = startPosition;
             _startPositions.Add(startPosition);
 
-            if (_currectIndex < 0)
-                CurrectIndex = 0;
+            if (_currentIndex < 0)
+                CurrentIndex = 0;
 
             Position = _position;
             UpdateVisible();
@@ -286,7 +286,7 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         var count = ContentRect.childCount;
 
         // -1 means no current page. CurrentPage then returns null and LateUpdate does nothing.
-        _currectIndex = -1;
+        _currentIndex = -1;
 
         for (var i = 0; i < count; i++) {
             var startPos = new Vector2(i*PageWidth, 0);
@@ -295,11 +295,11 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
 
     public void Next() {
-        CurrectIndex++;
+        CurrentIndex++;
     }
 
     public void Prev() {
-        CurrectIndex--;
+        CurrentIndex--;
     }
 
     public void SetCurrentFast(GameObject obj) {
@@ -309,9 +309,9 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
 
     public void SetCurrentIndexFast(int index) {
-        if (CurrectIndex == index) return;
+        if (CurrentIndex == index) return;
 
-        CurrectIndex = index;
+        CurrentIndex = index;
         Position = -CurrentPage.GetComponent<RectTransform>().anchoredPosition;
     }
 
@@ -332,18 +332,18 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         var startPoint = _touchPos;
 
         // Swipe velocity from the last recorded touch. eventData.clickTime is a time stamp rather
-        // than a duration, so the scale of res depends on it.
-        var res = (endPoint - startPoint)/eventData.clickTime;
+        // than a duration, so the scale of velocity depends on it.
+        var velocity = (endPoint - startPoint)/eventData.clickTime;
         if (MaxSpeed > 0f) {
-            if (res.x < -MaxSpeed) {
-                res.x = -MaxSpeed;
+            if (velocity.x < -MaxSpeed) {
+                velocity.x = -MaxSpeed;
             }
-            if (res.x > MaxSpeed) {
-                res.x = MaxSpeed;
+            if (velocity.x > MaxSpeed) {
+                velocity.x = MaxSpeed;
             }
         }
 
-        res.y = 0;
+        velocity.y = 0;
 
         if (!string.IsNullOrEmpty(LeftStartName) && !string.IsNullOrEmpty(RightStartName)) {
             foreach (RectTransform tr in ContentRect) {
@@ -352,11 +352,11 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                     animator.ResetTrigger(LeftStartName);
                     animator.ResetTrigger(RightStartName);
 
-                    if (res.x < 0f) {
+                    if (velocity.x < 0f) {
                         animator.SetTrigger(LeftStartName);
                     }
 
-                    if (res.x > 0f) {
+                    if (velocity.x > 0f) {
                         animator.SetTrigger(RightStartName);
                     }
                 }
@@ -367,7 +367,7 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         // direction.
         if (FastDrag && Time.time - _startTime < 1) {
             if (Math.Abs(eventData.delta.x) > 0.001) {
-                CurrectIndex += res.x < 0f ? 1 : -1;
+                CurrentIndex += velocity.x < 0f ? 1 : -1;
                 return;
             }
         }
@@ -375,22 +375,22 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         // Otherwise the target is the page that ends closest to the centre after adding the
         // velocity.
         float minMagnitude = float.MaxValue;
-        var currectIndex = -1;
+        var currentIndex = -1;
 
         for (var i = 0; i < ContentRect.childCount; i++) {
             var child = ContentRect.GetChild(i).GetComponent<RectTransform>();
-            var magnitude = (child.anchoredPosition + res).magnitude;
+            var magnitude = (child.anchoredPosition + velocity).magnitude;
 
             if (magnitude < minMagnitude) {
                 minMagnitude = magnitude;
-                currectIndex = i;
+                currentIndex = i;
             }
         }
 
-        if (currectIndex == -1)
+        if (currentIndex == -1)
             return;
 
-        CurrectIndex = currectIndex;
+        CurrentIndex = currentIndex;
     }
 
     public void OnDrag(PointerEventData eventData) {
@@ -399,13 +399,13 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         var curPos = eventData.position;
         var diff = curPos - _startTouchPos;
         diff.y = 0;
-        var tmp = _startDragPos + diff;
+        var dragPosition = _startDragPos + diff;
 
         // Clamped between the last page and the first, so dragging cannot go past either end.
-        tmp.x = Mathf.Max(tmp.x, -_startPositions.Last().x);
-        tmp.x = Mathf.Min(tmp.x, 0);
+        dragPosition.x = Mathf.Max(dragPosition.x, -_startPositions.Last().x);
+        dragPosition.x = Mathf.Min(dragPosition.x, 0);
 
-        Position = tmp;
+        Position = dragPosition;
     }
 
     public void LateUpdate() {
@@ -440,8 +440,8 @@ public class ScrollPreviewRect : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         // Pages from current - DrawPages to current + DrawPages stay active. With current 3 and
         // DrawPages 1, pages 2 to 4 are shown.
         while (--cnt >= 0) {
-            ContentRect.GetChild(cnt).gameObject.SetActive((cnt >= _currectIndex - DrawPages) &&
-                                                           !(cnt > _currectIndex + DrawPages));
+            ContentRect.GetChild(cnt).gameObject.SetActive((cnt >= _currentIndex - DrawPages) &&
+                                                           !(cnt > _currentIndex + DrawPages));
         }
     }
 }
