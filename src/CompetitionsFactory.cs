@@ -41,7 +41,7 @@ public class CompetitionsFactory : Singleton<CompetitionsFactory>
         public List<Member> winners = new List<Member>();
     }
 
-    public static readonly List<Competition> HiostoryCompetitions = new List<Competition>();
+    public static readonly List<Competition> HistoryCompetitions = new List<Competition>();
 
     public readonly Dictionary<ECompetitionType, Competition> Competitions = new Dictionary<ECompetitionType, Competition>();
 
@@ -65,7 +65,7 @@ public class CompetitionsFactory : Singleton<CompetitionsFactory>
     /// </summary>
     public void Load(string id, string date)
     {
-        Get(Url + id + "&date=" + date, HiostoryCompetitions.Add, () => MessageSystem.Send("HistoryNotFound"));
+        Get(Url + id + "&date=" + date, HistoryCompetitions.Add, () => MessageSystem.Send("HistoryNotFound"));
     }
 
     /// <summary>

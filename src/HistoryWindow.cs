@@ -172,7 +172,7 @@ public class HistoryWindow : Window
         var check = ParseDateTime(dt, id);
 
         // Uses an already loaded period without a request when its finish time matches.
-        foreach (var it in CompetitionsFactory.HiostoryCompetitions)
+        foreach (var it in CompetitionsFactory.HistoryCompetitions)
         {
             if (check == it.stat.fTime)
             {
@@ -204,7 +204,7 @@ public class HistoryWindow : Window
 
         _content.transform.DestroyChilds();
 
-        foreach (var it in CompetitionsFactory.HiostoryCompetitions)
+        foreach (var it in CompetitionsFactory.HistoryCompetitions)
         {
             if (check == it.stat.fTime)
             {
