@@ -79,24 +79,24 @@ public class BonusHandler : MonoBehaviour
         }
         else
         {
-            Send(8);
+            Send((int)InfoFromClientFlags.RequestFortuneGift);
         }
     }
 
 
     public void RequestDailyBonus()
     {
-        Send(32);
+        Send((int)InfoFromClientFlags.RequestDailyBonus);
     }
 
     public void AcquireFortuneGift()
     {
-        Send(64);
+        Send((int)InfoFromClientFlags.AcquireFortuneGift);
     }
 
     public void AcquireReceivedGifts()
     {
-        Send(256);
+        Send((int)InfoFromClientFlags.AcquireReceivedGifts);
     }
 
     #endregion
@@ -115,7 +115,7 @@ public class BonusHandler : MonoBehaviour
 
     private void HandleResult(AdvancedResult obj)
     {
-        if (obj.ResultCode == 79)
+        if (obj.ResultCode == SystemConstants.RESULT_CANT_FORTUNE_GIFT)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftHoursLeft, i => _fortuneGiftHoursLeft = i);
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftSecondsLeft, i =>
@@ -132,7 +132,7 @@ public class BonusHandler : MonoBehaviour
                 }
             });
         }
-        else if (obj.ResultCode == 78)
+        else if (obj.ResultCode == SystemConstants.RESULT_CANT_DAILY_BONUS)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.DailyBonusDaysInGame, i => DaysInGame = i);
             AdvancedResultHelper.IntParam(obj, ResultParamType.DailyBonusSecondsLeft, i =>
@@ -147,7 +147,7 @@ public class BonusHandler : MonoBehaviour
                 }
             });
         }
-        else if (obj.ResultCode == 200)
+        else if (obj.ResultCode == SystemConstants.RESULT_OK)
         {
             AdvancedResultHelper.IntParam(obj, ResultParamType.FortuneGiftId, i =>
             {
@@ -190,9 +190,9 @@ public class BonusHandler : MonoBehaviour
         if (_fortuneGiftTime != 0)
         {
             var now = DateTime.Now.Ticks;
-            var peeldown = _fortuneGiftTime - now;
+            var remaining = _fortuneGiftTime - now;
             // Once time runs out the timer stops and the gift is shown as available.
-            if (peeldown < 1)
+            if (remaining < 1)
             {
                 _fortuneGiftTime = 0;
                 OnFortuneGiftTime.Invoke(string.Empty);
@@ -202,15 +202,15 @@ public class BonusHandler : MonoBehaviour
             {
                 // The remaining ticks are formatted as a time of day, so spans of 24 hours or more
                 // wrap around.
-                OnFortuneGiftTime.Invoke(LocalizationUtil.Tr("Mobile.Bonus.FortuneTime", new DateTime(peeldown).ToString("HH:mm:ss")));
+                OnFortuneGiftTime.Invoke(LocalizationUtil.Tr("Mobile.Bonus.FortuneTime", new DateTime(remaining).ToString("HH:mm:ss")));
                 OnFortuneGift.Invoke(false);
             }
         }
         if (_dailyBonusTime != 0)
         {
             var now = DateTime.Now.Ticks;
-            var peeldown = _dailyBonusTime - now;
-            if (peeldown < 1)
+            var remaining = _dailyBonusTime - now;
+            if (remaining < 1)
             {
                 _dailyBonusTime = 0;
                 OnDailyBonus.Invoke(true);
