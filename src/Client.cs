@@ -50,7 +50,7 @@ public class Client : Singleton<Client>
     private float _timer;
     private static IDisposable _enableHook;
     private bool _tokenSent;
-    private static System.Action _jtrCallback;
+    private static System.Action _joinCallback;
 
     // получен сессии, код/версия сервера, язык клиента
     public static Net.Protocol.WelcomeSession Session { get; private set; }
@@ -203,12 +203,12 @@ public class Client : Singleton<Client>
             .Build();
         GooglePlayGames.PlayGamesPlatform.InitializeInstance(config);
         // recommended for debugging:
-        if (global::BuildSystem.BuildConfigUtil.DevelopmentBuild)
+        if (BuildSystem.BuildConfigUtil.DevelopmentBuild)
             GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         GooglePlayGames.PlayGamesPlatform.Activate();
 
         // Init GameCenter if used on device
-        if (UnityEngine.PlayerPrefs.HasKey("GameCenter"))
+        if (PlayerPrefs.HasKey("GameCenter"))
         {
             ConnectToGameCenter();
         }
@@ -236,43 +236,43 @@ public class Client : Singleton<Client>
     public static void CheckFailResult(int requestCode, System.Action<int> callback)
     {
         CheckResult(requestCode, x => {
-            if (x != 200) callback(x);
+            if (x != Net.Protocol.SystemConstants.RESULT_OK) callback(x);
         });
     }
 
 // обработка реквест-ответ по requestCode : при успехе true
     public static void CheckOkResult(int requestCode, System.Action<bool> callback)
     {
-        CheckResult(requestCode, x => callback(x == 200));
+        CheckResult(requestCode, x => callback(x == Net.Protocol.SystemConstants.RESULT_OK));
     }
 
 // обработка реквест-ответ по requestCode : ResultCode
     public static void CheckResult(int requestCode, System.Action<int> callback)
     {
-        System.Action<Net.Protocol.Result> temp = null;
-        temp = (Net.Protocol.Result n) => {
+        System.Action<Net.Protocol.Result> handler = null;
+        handler = (Net.Protocol.Result n) => {
                 if (n.RequestCode == requestCode)
                 {
-                    callback((int)n.ResultCode);
-                    OnResult -= temp;
+                    callback(n.ResultCode);
+                    OnResult -= handler;
                 }
             };
 
-        OnResult += temp;
+        OnResult += handler;
     }
 
     public static void CheckAdvanceResult(int requestCode, System.Action<int> callback)
     {
-        System.Action<Net.Protocol.AdvancedResult> temp = null;
-        temp = (Net.Protocol.AdvancedResult n) => {
+        System.Action<Net.Protocol.AdvancedResult> handler = null;
+        handler = (Net.Protocol.AdvancedResult n) => {
             if (n.RequestCode == requestCode)
             {
-                callback((int)n.ResultCode);
-                OnAdvancedResult -= temp;
+                callback(n.ResultCode);
+                OnAdvancedResult -= handler;
             }
         };
 
-        OnAdvancedResult += temp;
+        OnAdvancedResult += handler;
     }
 
 //** internal requests to client **
@@ -319,7 +319,7 @@ public class Client : Singleton<Client>
             host = BuildSystem.BuildConfigUtil.Get("poker.testServerHost", "192.168.2.247");
         }
 
-        Singleton<Client>.Instance.Connect(host, port, login);
+        Instance.Connect(host, port, login);
     }
 
     // _login - либо LoginInfo, либо тестово GuestLoginRequest
@@ -353,9 +353,9 @@ public class Client : Singleton<Client>
 
     public static void SetEnabled(bool e = true)
     {
-        if (Singleton<Client>.Instance)
+        if (Instance)
         {
-            Singleton<Client>.Instance.enabled = e;
+            Instance.enabled = e;
             if (_enableHook != null)
                 _enableHook.Dispose();
 
@@ -416,7 +416,7 @@ public class Client : Singleton<Client>
 
     internal static void Logout(bool canLogin = false)
     {
-        if (!Singleton<Client>.Instance)
+        if (!Instance)
             return;
         
         Debug.Log("Logout");
@@ -514,8 +514,8 @@ public class Client : Singleton<Client>
 
     public static void Upgrade(Net.Protocol.UpgradeAccount command, System.Action<int> callback)
     {
-        CheckResult(38, code => {
-            if (code == 200) {
+        CheckResult(Net.Protocol.SystemConstants.REQUEST_UPGRADE_ACCOUNT, code => {
+            if (code == Net.Protocol.SystemConstants.RESULT_OK) {
                 Client.Guest = false;
                 PlayerPrefs.DeleteKey("Client.Guest");
                 PlayerPrefs.SetInt("Client.LoginType", (int)command.LoginType);
@@ -935,11 +935,11 @@ public class Client : Singleton<Client>
             if (BuildSystem.BuildConfigUtil.GetBool("poker.testBuild", false))
             {
                 string host = BuildSystem.BuildConfigUtil.Get("poker.testServerHost", "192.168.2.247" );
-                Smartfox.Connect(host, (int)Session.Port);
+                Smartfox.Connect(host, Session.Port);
             } 
             else
             {
-                Smartfox.Connect(Session.Host, (int)Session.Port);
+                Smartfox.Connect(Session.Host, Session.Port);
             }
         }
         catch (Exception ex)
@@ -994,27 +994,27 @@ public class Client : Singleton<Client>
         UnityEngine.Debug.Log("OnSimulatorAuthorization: " + welcome.ResultCode);
 
         // была ошибка при авторизации, вероятно сервер еще не запущен
-        if (welcome.ResultCode != 200)
+        if (welcome.ResultCode != Net.Protocol.SystemConstants.RESULT_OK)
         {
             Smartfox.AddEventListener(SFSEvent.CONNECTION_LOST, LostConnection);
             Smartfox.AddEventListener(SFSEvent.SOCKET_ERROR, LostConnection);
 
             // новый клиент с локальным сейвом - переход в магазин для регистрации
-            if (welcome.ResultCode == 119)
+            if (welcome.ResultCode == Net.Protocol.SystemConstants.RESULT_CHARACTER_NOT_INITIALAZED_YET)
             {
                 ShopHandler.Init = ShopHandler.InitType.Init;
                 SceneManager.Load("Shop", true);
             }
             else
             // донор для регистрации - он должен создавать первичные данные по cookie
-            if (welcome.ResultCode == 120)
+            if (welcome.ResultCode == Net.Protocol.SystemConstants.RESULT_CHARACTER_NOT_CREATED_YET)
             {
                 ShopHandler.Init = ShopHandler.InitType.Create;
                 SceneManager.Load("Shop", true);
             }
             else
             // данные есть но по каким-то причинам сервер не подтянул из базы - очень важный код
-            if (welcome.ResultCode == 100)
+            if (welcome.ResultCode == Net.Protocol.SystemConstants.RESULT_ALREADY_AT_THE_TABLE)
             {
                 RestoreData.Restore();
             }
@@ -1048,7 +1048,7 @@ public class Client : Singleton<Client>
         IsEmailReg = false;
                     
 // если успешно, то заходим в лобби
-        Singleton<Client>.Instance.JoinToLobby();
+        Instance.JoinToLobby();
 
         // общее правило для клиентов
         if (SceneManager.ActiveScene != "Shop" || Client.Wardrobe == null)
@@ -1097,8 +1097,8 @@ public class Client : Singleton<Client>
     {
         switch (request)
         {
-            case 22:
-                if (code == 200)
+            case Net.Protocol.SystemConstants.REQUEST_VIP:
+                if (code == Net.Protocol.SystemConstants.RESULT_OK)
                 {
                     Vip.Value = true;
                     Player.GameProfile.VipExpirationTime = 1;
@@ -1106,8 +1106,8 @@ public class Client : Singleton<Client>
                 break;
 
             // join to table
-            case 2:
-                if (code == 200 && CurrentTable != null)
+            case Net.Protocol.SystemConstants.REQUEST_TAKE_A_SEAT:
+                if (code == Net.Protocol.SystemConstants.RESULT_OK && CurrentTable != null)
                     AppsFlyer.trackEvent("TakeASeat", TableInfoHelper.Room(CurrentTable).Name);
                 break;
         }
@@ -1122,7 +1122,7 @@ public class Client : Singleton<Client>
         {
             case "AdvancedResult":
                 var adv = Util.ReadFrom<Net.Protocol.AdvancedResult>(data);
-                if (adv.RequestCode == 24)
+                if (adv.RequestCode == Net.Protocol.SystemConstants.REQUEST_GET_LAST_STACK)
                 {
                     foreach (var pa in adv.ParamList)
                     {
@@ -1345,7 +1345,7 @@ public class Client : Singleton<Client>
         var result = Money(currency) >= amount;
         if (!result && showError)
             InfoDialog.Show("Mobile.Info.NotEnoughMoney", InfoDialog.EIcon.INFO, null, () => {
-                MessageSystemHelper.Send(Singleton<Client>.Instance, "BuyMoneyDialog", new Dictionary<string, object> {
+                MessageSystemHelper.Send(Instance, "BuyMoneyDialog", new Dictionary<string, object> {
                     { "Currency", currency },
                     { "Money", amount }
                 });
@@ -1380,7 +1380,7 @@ public class Client : Singleton<Client>
         CurrentTable = table;
         CurrentRule = TableInfoHelper.Rule(table);
         RestoreData.Save();
-        _jtrCallback = onComplete;
+        _joinCallback = onComplete;
         var joinRequest = new JoinRoomRequest(r.Id, null, 0, asSpectator);
         Smartfox.Send(joinRequest);
     }
@@ -1404,14 +1404,14 @@ public class Client : Singleton<Client>
         Smartfox.Send(new LeaveRoomRequest(Smartfox.GetRoomByName(roomId)));
 
         if (!Smartfox.RoomManager.GetJoinedRooms().Any(it => it.IsJoined && it.Name == "lobby"))
-            Singleton<Client>.Instance.JoinToLobby();
+            Instance.JoinToLobby();
     }
 
     private void OnRoomJoin(BaseEvent evt)
     {
-        if (_jtrCallback != null)
-            _jtrCallback();
-        _jtrCallback = null;
+        if (_joinCallback != null)
+            _joinCallback();
+        _joinCallback = null;
 
         SFSRoom room = evt.Params["room"] as SFSRoom;
         if (room == null)
