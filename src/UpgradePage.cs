@@ -40,14 +40,14 @@ public class UpgradePage : MonoBehaviour
     /// </summary>
     void Complete(int code)
     {
-        canLogin = code == 200;
+        canLogin = code == SystemConstants.RESULT_OK;
         if (canLogin)
         {
             MessageSystemHelper.Send(this, "UpgradePageClose", null);
             Client.IsUpgrade = true;
             AssetsCore.MessageSystem.Send("RegCheck", null);
         }
-        else if (code == 237 || code == 238)
+        else if (code == SystemConstants.RESULT_EMAIL_CONFIRMATION_DISABLED || code == SystemConstants.RESULT_USER_EXISTS)
         {
             // Reads _command, so it must still hold the request this reply belongs to. A later
             // button press replaces it.
@@ -71,7 +71,7 @@ public class UpgradePage : MonoBehaviour
     void CompleteEmail(int code)
     {
         Complete(code);
-        if (code == 200)
+        if (code == SystemConstants.RESULT_OK)
         {
             InfoDialog.Show("Mobile.NewEmailConfirm", InfoDialog.EIcon.USEFUL, Localization.Get("Mobile.Understand", null), null);
         }
