@@ -67,10 +67,10 @@ public class GameFactory : Singleton<GameFactory>
         string url = ModelUrl.Replace("{0}", lang);
         BuildConfigCollection.BuildConfiguration config = BuildConfigUtil.Config;
         string bundleVersion = config.Version + "." + config.VersionCode;
-        string playerPrefsString = PlayerPrefs.GetString("Version");
+        string savedVersion = PlayerPrefs.GetString("Version");
         // When the build version changes, the cached version key for this URL is deleted so the
         // catalogue is fetched again.
-        if (playerPrefsString != bundleVersion)
+        if (savedVersion != bundleVersion)
         {
             PlayerPrefs.SetString("Version", bundleVersion);
             Debug.Log(bundleVersion);
@@ -354,9 +354,9 @@ public class GameFactory : Singleton<GameFactory>
     /// </summary>
     public Color32 HexToColor(string hex)
     {
-        byte a = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-        byte b = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-        byte c = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-        return new Color32(c, b, a, 255);
+        byte blue = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+        byte green = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+        byte red = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+        return new Color32(red, green, blue, 255);
     }
 }
