@@ -19,7 +19,7 @@ public class GameCenterActuator:MonoBehaviour
 
 	List<string> _getteredId = new List<string>();
 
-	static int _ahievmentGetter=0;
+	static int _achievementIndex=0;
 	
 	void Start(){
 		PlayGamesClientConfiguration clientGPG = new PlayGamesClientConfiguration.Builder().RequireGooglePlus().Build();
@@ -66,33 +66,33 @@ public class GameCenterActuator:MonoBehaviour
 	/// </summary>
 	public void GetNextAchievment(){
 		if (Social.localUser.authenticated) {
-			if(_achievmentId==null || _ahievmentGetter>=_achievmentId.Length){
+			if(_achievmentId==null || _achievementIndex>=_achievmentId.Length){
 				return;
 			}
 
-			bool b=false;
+			bool earned=false;
 			// This matches against ids that ReloadAchievments loads asynchronously. Until that
 			// load returns the list is empty, so every id counts as new.
-			foreach(string a in _getteredId){
-				if(a==_achievmentId[_ahievmentGetter]){
-					b=true;
+			foreach(string id in _getteredId){
+				if(id==_achievmentId[_achievementIndex]){
+					earned=true;
 				}
 			}
 
-			if(!b){
-				Social.ReportProgress(_achievmentId[_ahievmentGetter], 100.0f, result => Debug.Log(result ? "Reported achievement" : "Failed to report achievement"));
+			if(!earned){
+				Social.ReportProgress(_achievmentId[_achievementIndex], 100.0f, result => Debug.Log(result ? "Reported achievement" : "Failed to report achievement"));
 			}else{
 				Debug.Log("Achievment getted before!");
 			}
 
-			_ahievmentGetter++;
+			_achievementIndex++;
 		}
 	}
 
 	public void ResetAchievments()
 	{
 		// Only the index is reset. Earned ids stay listed and are skipped on the next pass.
-		_ahievmentGetter=0;
+		_achievementIndex=0;
 	}
 
 	public void ShowAchievmentsUI(){

@@ -39,8 +39,8 @@ public class InfoDialog : Window
     {
         // Localized texts carry angle brackets as HTML entities; decoding them lets rich text tags
         // work.
-        var a = LocalizationUtil.Tr(text, _args).Replace("&#60;", "<").Replace("&#62;", ">");
-        Title.text = a;
+        var title = LocalizationUtil.Tr(text, _args).Replace("&#60;", "<").Replace("&#62;", ">");
+        Title.text = title;
 
         foreach (var infoDialogIcon in Icons)
         {
@@ -54,10 +54,10 @@ public class InfoDialog : Window
 
         // An optional description comes from the key with ".Description" appended; without one the
         // field is cleared.
-        var b = text + ".Description";
-        if (Localization.HasKey(b))
+        var descriptionKey = text + ".Description";
+        if (Localization.HasKey(descriptionKey))
         {
-            var desc = LocalizationUtil.Tr(b, _args).Replace("&#60;", "<").Replace("&#62;", ">");
+            var desc = LocalizationUtil.Tr(descriptionKey, _args).Replace("&#60;", "<").Replace("&#62;", ">");
             Description.text = desc;
         }
         else

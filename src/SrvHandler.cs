@@ -9,8 +9,8 @@ public class SrvHandler : MonoBehaviour
     private void Awake()
     {
         // Zero, the default when the key is missing, selects the production server.
-        int a = PlayerPrefs.GetInt("srvTest");
-        if (a == 0)
+        int srvTest = PlayerPrefs.GetInt("srvTest");
+        if (srvTest == 0)
         {
             // The selected server's button is drawn white and made non-interactive, so it cannot
             // be chosen again.
