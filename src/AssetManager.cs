@@ -125,7 +125,7 @@ public class AssetManager : MonoBehaviour
 
   public void DownloadBundlesAsync(List<string> Bundles) 
   {
-    string _bundle = Bundles [0];
+    string bundleName = Bundles [0];
 
     Debug.Log ("AssetsDataBase path is " + AssetManager.GetAssetsDatabasePath());
     string platformFolder = string.Empty;
@@ -140,23 +140,23 @@ public class AssetManager : MonoBehaviour
       _instance._progressText.text = (_assetsCount - Bundles.Count)+"/"+_assetsCount;
     }
     
-    if (!File.Exists(AssetManager.GetAssetsDatabasePath() + "/" + _bundle)) 
+    if (!File.Exists(AssetManager.GetAssetsDatabasePath() + "/" + bundleName)) 
     {
-      Debug.Log ("Starting download Bundle " + _bundle + " by " + AssetManager.AssetsUrl + platformFolder + _bundle);
+      Debug.Log ("Starting download Bundle " + bundleName + " by " + AssetManager.AssetsUrl + platformFolder + bundleName);
       ObservableWWW
-        .GetAndGetBytes (AssetManager.AssetsUrl + platformFolder + _bundle)
+        .GetAndGetBytes (AssetManager.AssetsUrl + platformFolder + bundleName)
         .Subscribe (
           x => 
           {
-              Debug.Log ("Bundle " + _bundle + " was downloaded");
+              Debug.Log ("Bundle " + bundleName + " was downloaded");
                   
-              FileStream fileStream = File.OpenWrite (AssetManager.GetAssetsDatabasePath () + "/" + _bundle);
+              FileStream fileStream = File.OpenWrite (AssetManager.GetAssetsDatabasePath () + "/" + bundleName);
 
               fileStream.Write (x, 0, x.Length);
 
               fileStream.Close ();
               
-              Bundles.Remove (_bundle);
+              Bundles.Remove (bundleName);
         
               if (Bundles.Count > 0)
                   DownloadBundlesAsync (Bundles);
@@ -169,12 +169,12 @@ public class AssetManager : MonoBehaviour
           }, 
           ex => 
           {
-              Debug.LogError ("Bundle " + _bundle + " is was not downloaded with error " + ex);
+              Debug.LogError ("Bundle " + bundleName + " is was not downloaded with error " + ex);
                   
-              File.Delete (AssetManager.GetAssetsDatabasePath () + "/" + _bundle);
+              File.Delete (AssetManager.GetAssetsDatabasePath () + "/" + bundleName);
               
-              Bundles.Remove (_bundle);
-              Bundles.Add (_bundle);
+              Bundles.Remove (bundleName);
+              Bundles.Add (bundleName);
 
                   if (Bundles.Count > 0)
                       DownloadBundlesAsync (Bundles);
@@ -183,7 +183,7 @@ public class AssetManager : MonoBehaviour
     }
     else 
     {
-      Bundles.Remove (_bundle);
+      Bundles.Remove (bundleName);
       
       if (Bundles.Count > 0)
         DownloadBundlesAsync (Bundles);
