@@ -17,7 +17,7 @@ public class GameCenterActuator:MonoBehaviour
 	private ILeaderboard highScoresBoardChips;
 	private ILeaderboard highScoresBoardGold;
 
-	List<string> _getteredId = new List<string>();
+	List<string> _earnedIds = new List<string>();
 
 	static int _achievementIndex=0;
 	
@@ -51,7 +51,7 @@ public class GameCenterActuator:MonoBehaviour
 				Debug.Log("Gettered achievments summ: "+achievements.Length);
 				foreach(IAchievement ac in achievements){
 					if(ac.completed){
-						_getteredId.Add(ac.id);
+						_earnedIds.Add(ac.id);
 					}
 				}
 			}else{
@@ -73,7 +73,7 @@ public class GameCenterActuator:MonoBehaviour
 			bool earned=false;
 			// This matches against ids that ReloadAchievments loads asynchronously. Until that
 			// load returns the list is empty, so every id counts as new.
-			foreach(string id in _getteredId){
+			foreach(string id in _earnedIds){
 				if(id==_achievmentId[_achievementIndex]){
 					earned=true;
 				}
