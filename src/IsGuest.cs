@@ -21,9 +21,9 @@ public class IsGuest : MonoBehaviour
         if (rtype == "EmailConfirmation")
         {
             var loginType = (LoginType)PlayerPrefs.GetInt("Client.LoginType");
-            // Confirmation applies only to signed-in users whose stored login type is nonzero and
-            // neither FB nor OK.
-            if (!Client.Guest && (int)loginType != 0 && loginType != LoginType.FB && loginType != LoginType.OK)
+            // Confirmation applies only to signed-in users whose stored login type is neither VK
+            // (0, also when none is stored), FB nor OK.
+            if (!Client.Guest && loginType != LoginType.VK && loginType != LoginType.FB && loginType != LoginType.OK)
             {
                 var r = Util.ReadFrom<EmailConfirmation>(data);
                 // Invoked with true when the e-mail is still unconfirmed.
@@ -45,7 +45,7 @@ public class IsGuest : MonoBehaviour
         Event.Invoke(Client.Guest);
 
         var loginType = (LoginType)PlayerPrefs.GetInt("Client.LoginType");
-        if (!Client.Guest && (int)loginType != 0 && loginType != LoginType.FB && loginType != LoginType.OK)
+        if (!Client.Guest && loginType != LoginType.VK && loginType != LoginType.FB && loginType != LoginType.OK)
         {
             EventIsConfirmed.Invoke(!Client.IsConfirmed);
         }
