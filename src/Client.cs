@@ -1372,8 +1372,8 @@ public class Client : Singleton<Client>
 // запрос джоина за столом
     public static void Join(Net.Protocol.TableInfo table, System.Action onComplete, bool asSpectator = true)
     {
-        var r = Smartfox.GetRoomByName(table.TableId.ToString());
-        if (r == null)
+        var room = Smartfox.GetRoomByName(table.TableId.ToString());
+        if (room == null)
             return;
         
         AppsFlyer.trackEvent("join", TableInfoHelper.Room(table).Name);
@@ -1381,7 +1381,7 @@ public class Client : Singleton<Client>
         CurrentRule = TableInfoHelper.Rule(table);
         RestoreData.Save();
         _joinCallback = onComplete;
-        var joinRequest = new JoinRoomRequest(r.Id, null, 0, asSpectator);
+        var joinRequest = new JoinRoomRequest(room.Id, null, 0, asSpectator);
         Smartfox.Send(joinRequest);
     }
 
