@@ -130,11 +130,11 @@ public class DealerController : MonoBehaviour {
         _cardAnimator.Play("pose_dealer_shuffle", 0, 0.5f);
         _cards = 0;
         // Only players with table flag 1 set and flags 2, 4, 8 and 16 all clear receive cards.
-        _activePlayers = _gameController.ActivePlayers.FindAll(item => (item.Player.TableFlags & 1) != 0
-                                                               && (item.Player.TableFlags & 4) == 0
-                                                               && (item.Player.TableFlags & 8) == 0
-                                                               && (item.Player.TableFlags & 2) == 0
-                                                               && (item.Player.TableFlags & 16) == 0);
+        _activePlayers = _gameController.ActivePlayers.FindAll(item => (item.Player.TableFlags & (int)AtTableFlags.InSession) != 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.NewPlayer) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.Fold) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.Timeout) == 0);
         _throw = _activePlayers.Count;
         // GetPlayerControl result is used without a null check, so the dealer seat must map to a
         // player here.

@@ -745,16 +745,16 @@ public class GameController : MonoBehaviour
                     // The shown code reads TableFlags bit 1 as seated in play, bit 2 as folded and
                     // bit 16 as on timeout. Bit 16 is checked again below whether or not bit 1 is
                     // set.
-                    if ((player.TableFlags & 1) != 0)
+                    if ((player.TableFlags & (int)AtTableFlags.InSession) != 0)
                     {
                         GuiLogic.Avatar.Set(player);
                         GuiLogic.DisplayStack(true);
                         GuiLogic.DisplayBlindButton(false, true);
-                        if ((player.TableFlags & 16) != 0)
+                        if ((player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                         {
                             CheckTimeOut(false);
                         }
-                        if ((player.TableFlags & 2) != 0)
+                        if ((player.TableFlags & (int)AtTableFlags.Fold) != 0)
                         {
                             DisplayAutoButtons(false);
                             isFold = true;                            
@@ -765,7 +765,7 @@ public class GameController : MonoBehaviour
                         GuiLogic.Avatar.Set(player);
                         GuiLogic.DisplayBlindButton(true, false);
                     }
-                    if ((player.TableFlags & 16) != 0)
+                    if ((player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                     {
                         CheckTimeOut(false);
                         GuiLogic.Avatar.Set(player);
@@ -1076,7 +1076,7 @@ public class GameController : MonoBehaviour
                 }
                 // Players with flag 2, 8 or 16 set have no cards revealed. Those flags also keep
                 // them out of the card-back pass below.
-                if ((control.Player.TableFlags & 2) != 0 || (control.Player.TableFlags & 8) != 0 || (control.Player.TableFlags & 16) != 0)
+                if ((control.Player.TableFlags & (int)AtTableFlags.Fold) != 0 || (control.Player.TableFlags & (int)AtTableFlags.WaitBB) != 0 || (control.Player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                 {
                     continue;
                 }
@@ -1095,7 +1095,7 @@ public class GameController : MonoBehaviour
             }
             foreach (PlayerControl test in Tests)
             {
-                if ((test.Player.TableFlags & 2) == 0 && (test.Player.TableFlags & 8) == 0 && (test.Player.TableFlags & 16) == 0)
+                if ((test.Player.TableFlags & (int)AtTableFlags.Fold) == 0 && (test.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0 && (test.Player.TableFlags & (int)AtTableFlags.Timeout) == 0)
                 {
                     test.PlayerLabel.ShowCards(new Sprite[] { CardsBack, CardsBack }, null, null, false, test);
                 }

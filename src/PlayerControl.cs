@@ -201,7 +201,7 @@ public class PlayerControl : MonoBehaviour
 		if (Level != null) Level.Value = (int)Player.GameProfile.Level;
 		// A table flag value of exactly 16 rebuilds the stack and character; Set and HandleTimeout
 		// treat the same bit as the timeout look.
-		if ((int)player.TableFlags == 16)
+		if (player.TableFlags == (int)AtTableFlags.Timeout)
 		{
 			_stackPoint.OffChilds();
 			_chipsController.SetStack(_stackPoint);
@@ -238,9 +238,9 @@ public class PlayerControl : MonoBehaviour
 
         // Bit 16 of TableFlags selects the timeout look of the character and, below, the timeout
         // label style.
-        GetComponent<Character>().Build(player.Body, (Player.TableFlags & 16) != 0);
+        GetComponent<Character>().Build(player.Body, (Player.TableFlags & (int)AtTableFlags.Timeout) != 0);
 
-        OnTimeout = (Player.TableFlags & 16) != 0;
+        OnTimeout = (Player.TableFlags & (int)AtTableFlags.Timeout) != 0;
 
 		// The old Money property is disposed before being replaced, so earlier subscribers to it
 		// stop getting updates.
@@ -503,7 +503,7 @@ public class PlayerControl : MonoBehaviour
 
 		// Seats flagged 16 or 8 get no card object; a card object is created only once, while both
 		// animator and cards are missing or incomplete.
-		if (Player.TableFlags == 16 || Player.TableFlags == 8) return;
+		if (Player.TableFlags == (int)AtTableFlags.Timeout || Player.TableFlags == (int)AtTableFlags.WaitBB) return;
 
 		var o = Resources.Load("PlayerCards/card_player");
 		if (o != null)
