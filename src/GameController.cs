@@ -61,12 +61,12 @@ public class GameController : MonoBehaviour
 
     internal static int PlayGames { get; private set; }
 
-    public static int CallFlag = 0x10;
-    public static int RaiseFlag = 0x20;
-    public static int CheckFlag = 0x40;
-    public static int FoldFlag = 0x80;
-    public static int BetCallFlag = 0x100;
-    public static int BetRaiseFlag = 0x200;
+    public static int CallFlag = (int)MoveAction.CALL;
+    public static int RaiseFlag = (int)MoveAction.RAISE;
+    public static int CheckFlag = (int)MoveAction.CHECK;
+    public static int FoldFlag = (int)MoveAction.FOLD;
+    public static int BetCallFlag = (int)MoveAction.BET_CALL;
+    public static int BetRaiseFlag = (int)MoveAction.BET_RAISE;
 
     internal List<PlayerControl> ActivePlayers
     {
