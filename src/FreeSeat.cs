@@ -48,7 +48,7 @@ public class FreeSeat : WorldPositonLabel
             {
                 TableId = Client.CurrentTable.TableId                
             });
-            Client.CheckAdvanceResult(24, (r) =>
+            Client.CheckAdvanceResult(Net.Protocol.SystemConstants.REQUEST_GET_LAST_STACK, (r) =>
             {
                 SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, _seatNumber);
             });

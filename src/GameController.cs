@@ -330,7 +330,7 @@ public class GameController : MonoBehaviour
        Singleton<GameButtonsHandler>.Instance.seatButton.onClick.AddListener(() => 
        {
             Client.Send(new GetLastStack { TableId = Client.CurrentTable.TableId });
-            Client.CheckAdvanceResult((int)SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, 0));
+            Client.CheckAdvanceResult(SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, 0));
        });
 
         // Hides the seat button when the advanced table check returns a result. That result is
@@ -655,9 +655,9 @@ public class GameController : MonoBehaviour
         Client.Send(takeASeat);
         // Result code 0x02 refers to the seat request. Any code other than 200 means the seat was
         // refused and the seat icons are shown again.
-        Client.CheckResult(0x02, n =>
+        Client.CheckResult(SystemConstants.REQUEST_TAKE_A_SEAT, n =>
         {
-            if (n != 200)
+            if (n != SystemConstants.RESULT_OK)
             {
                 InfoDialog.Show("Mobile.Info.NotSeat");
                 PlayerControl.isNeedSeatIcons = true;
@@ -669,7 +669,7 @@ public class GameController : MonoBehaviour
 	private void OnAdvancedResult(AdvancedResult obj)
 	{
 		Util.Log("<color=green>" + obj + "\n" + String.Join(",", obj.ParamList.Select(i => i.ToString()).ToArray()) + "</color>");
-		if (obj.ResultCode != 200)
+		if (obj.ResultCode != SystemConstants.RESULT_OK)
 		{
 			return;
 		}

@@ -377,9 +377,9 @@ public class SetMoneyDialog : AssetsCore.Window
                 Client.Send(ts);
                 // Only a 200 result counts as seated; any other code reports that the seat was not
                 // taken.
-                Client.CheckResult(2, (int n) =>
+                Client.CheckResult(SystemConstants.REQUEST_TAKE_A_SEAT, (int n) =>
                 {
-                    if (n != 200)
+                    if (n != SystemConstants.RESULT_OK)
                     {
                         InfoDialog.Show("Mobile.Info.NotSeat");
                     }
