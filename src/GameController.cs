@@ -365,21 +365,21 @@ public class GameController : MonoBehaviour
         StackText = GuiLogic.StackText;
         StackText.text = string.Empty;
 
-		var StackTextCurrenty = GuiLogic.CurrentCurrencyText;
-		var stackTextCurrent = GuiLogic.CurrentCurrencyImage;
+		var currencyText = GuiLogic.CurrentCurrencyText;
+		var currencyImage = GuiLogic.CurrentCurrencyImage;
         switch (Client.CurrentRule.Currency)
         {
             case GameCurrency.Chip:
-                _currentCurrencyDisposable = Client.Chips.SubscribeToText(StackTextCurrenty, x => MoneyUtil.Format(x, GameCurrency.Chip));
-                stackTextCurrent.sprite = GuiLogic.ChipsIcon;
-                stackTextCurrent.color = new Color32(238, 52, 57, 255);
-                stackTextCurrent.SetNativeSize();
+                _currentCurrencyDisposable = Client.Chips.SubscribeToText(currencyText, x => MoneyUtil.Format(x, GameCurrency.Chip));
+                currencyImage.sprite = GuiLogic.ChipsIcon;
+                currencyImage.color = new Color32(238, 52, 57, 255);
+                currencyImage.SetNativeSize();
                 break;
             case GameCurrency.Gold:
-                _currentCurrencyDisposable = Client.Gold.SubscribeToText(StackTextCurrenty, x => MoneyUtil.Format(x, GameCurrency.Gold));
-                stackTextCurrent.sprite = GuiLogic.GoldIcon;
-                stackTextCurrent.color = new Color32(255, 215, 0, 255);
-                stackTextCurrent.SetNativeSize();
+                _currentCurrencyDisposable = Client.Gold.SubscribeToText(currencyText, x => MoneyUtil.Format(x, GameCurrency.Gold));
+                currencyImage.sprite = GuiLogic.GoldIcon;
+                currencyImage.color = new Color32(255, 215, 0, 255);
+                currencyImage.SetNativeSize();
                 break;
         }
 
@@ -391,14 +391,14 @@ public class GameController : MonoBehaviour
 
         CombinationText = GuiLogic.CombinationText;
 
-        List<Sprite> temps = Resources.LoadAll<Sprite>("Cards").ToList();
+        List<Sprite> sprites = Resources.LoadAll<Sprite>("Cards").ToList();
 
-        CardsBack = temps.Find(it => it.name == "Back");
+        CardsBack = sprites.Find(it => it.name == "Back");
         // Card sprites must be named Card0 to Card51. An index that is not found leaves a null
         // sprite at that position.
         for (int i = 0; i < 52; i++)
         {
-            BigCards.Add(temps.Find(it => it.name == "Card" + i));
+            BigCards.Add(sprites.Find(it => it.name == "Card" + i));
         }
 
         for (int i = 1; i < 6; i++)
@@ -611,9 +611,9 @@ public class GameController : MonoBehaviour
                 {
                     if (i == 0)
                     {
-                        Interval up = new Interval();
-                        up.first = j;
-                        intervals.Add(up);
+                        Interval run = new Interval();
+                        run.first = j;
+                        intervals.Add(run);
                         i = intervals.Count;
                     }
                 }
@@ -928,11 +928,11 @@ public class GameController : MonoBehaviour
     {
         var pointsForSpawn = GameObject.FindObjectOfType<BankLabelPosition>();
 
-        var lifter = GameObject.FindObjectOfType<ChipsController>();
+        var chipsController = GameObject.FindObjectOfType<ChipsController>();
 
-                Transform target1 =
+                Transform target =
                   GuiLogic.sidepots[i].GetComponent<SidePotLabelPosition>().TargetTransform;
-                lifter.SetStack(target1, listSidePot[i].SidePotValue, target1, 0.02F);
+                chipsController.SetStack(target, listSidePot[i].SidePotValue, target, 0.02F);
                 _sidePotPoints = pointsForSpawn.SidePotPoints;
                 Debug.Log("Spawn sidePot success");
     }
@@ -998,12 +998,12 @@ public class GameController : MonoBehaviour
             long spCount = it.SidePotValue;
             if (it.Winners != null)
             {
-                foreach (var i in it.Winners)
+                foreach (var winner in it.Winners)
                 {
-                    PlayerControl control = GetPlayerControl(i.Seat);
+                    PlayerControl control = GetPlayerControl(winner.Seat);
                     if (control)
                     {
-                        control.Set(i, "side");
+                        control.Set(winner, "side");
                         listWinners.Add(control);
                         accent += control.transform.position;
                     }
@@ -1013,7 +1013,7 @@ public class GameController : MonoBehaviour
                     }
                     // The same remainder rule applies to each side pot: its value minus its listed
                     // wins goes to its ModuloSeat.
-                    spCount -= i.Win;
+                    spCount -= winner.Win;
                 }
             }
 
@@ -1065,8 +1065,8 @@ public class GameController : MonoBehaviour
         }
         if (msg.PlayersCards != null)
         {
-            int DiTimeOffset = 0;
-            List<PlayerControl> Tests = ActivePlayers;
+            int showDelay = 0;
+            List<PlayerControl> unshown = ActivePlayers;
             foreach (PlayerCards it in msg.PlayersCards)
             {
                 PlayerControl control = it.Seat==0 ? Owner : GetPlayerControl(it.Seat);
@@ -1081,23 +1081,23 @@ public class GameController : MonoBehaviour
                     continue;
                 }
                 Debug.Log("SS");
-                control.ShowCards(it.Cards, DiTimeOffset); 
+                control.ShowCards(it.Cards, showDelay); 
                 // Each reveal is staggered by two more time units than the previous one.
-                DiTimeOffset += 2;
+                showDelay += 2;
                 if (it.Cards != null)
                 {
-                    // What remains in Tests after this loop are active players who showed nothing.
+                    // What remains in unshown after this loop are active players who showed nothing.
                     // Those still in play get card backs.
-                    Tests.Remove(control);
+                    unshown.Remove(control);
                     List<Card> cards = new List<Card> { new Card(it.Cards[0] & 0x3F), new Card(it.Cards[1] & 0x3F) };
                     control.PlayerLabel.ShowCards(new Sprite[] { BigCards[it.Cards[0] & 0x3F], BigCards[it.Cards[1] & 0x3F] }, cards, _otherCards,  true, control);
                 }
             }
-            foreach (PlayerControl test in Tests)
+            foreach (PlayerControl player in unshown)
             {
-                if ((test.Player.TableFlags & (int)AtTableFlags.Fold) == 0 && (test.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0 && (test.Player.TableFlags & (int)AtTableFlags.Timeout) == 0)
+                if ((player.Player.TableFlags & (int)AtTableFlags.Fold) == 0 && (player.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0 && (player.Player.TableFlags & (int)AtTableFlags.Timeout) == 0)
                 {
-                    test.PlayerLabel.ShowCards(new Sprite[] { CardsBack, CardsBack }, null, null, false, test);
+                    player.PlayerLabel.ShowCards(new Sprite[] { CardsBack, CardsBack }, null, null, false, player);
                 }
             }
         }
@@ -1114,7 +1114,7 @@ public class GameController : MonoBehaviour
 		}
 
 		// Stacks for all seated players are refreshed from the server after each hand.
-		GetPlayersAccounts message = new GetPlayersAccounts { UserIdList = new List<UserId>(this.ActivePlayers.Select(it => it.Player.UserId).ToList()) };
+		GetPlayersAccounts message = new GetPlayersAccounts { UserIdList = ActivePlayers.Select(it => it.Player.UserId).ToList() };
 		Client.Send(message);
         ClearSidePotChips();
     }
@@ -1457,7 +1457,7 @@ public class GameController : MonoBehaviour
         Util.Log("<color=blue>" + msg + "</color>");
 
         // Groups with no configured colour fall back to the spectator colour.
-        string @class = Colors.ContainsKey(msg.Group) ? Colors[msg.Group] : Colors[ChatGroup.SPECTATOR];
+        string color = Colors.ContainsKey(msg.Group) ? Colors[msg.Group] : Colors[ChatGroup.SPECTATOR];
         switch (msg.Type)
         {
 			case ChatType.PUBLIC:
@@ -1477,18 +1477,18 @@ public class GameController : MonoBehaviour
 				}
 
 				str = str + msg.Text;
-				DoChatMessage (str, @class, true);
+				DoChatMessage (str, color, true);
 				break;
         default:
                 if (msg.Text != null)
                 {
                     if (msg.Group == ChatGroup.RESULTS)
                     {
-                        DoChatMessage(MessageUtil.FormatMultiParam(msg.Text, true), @class, true, false);
+                        DoChatMessage(MessageUtil.FormatMultiParam(msg.Text, true), color, true, false);
                     }
                     else
                     {
-                        DoChatMessage(MessageUtil.Format(msg.Text, true), @class);
+                        DoChatMessage(MessageUtil.Format(msg.Text, true), color);
                     }
                 }
                 break;
