@@ -159,14 +159,14 @@ public class SetMoneyDialog : AssetsCore.Window
 
         if (_game == null)
             _game = FindObjectOfType<GameController>();
-        long owner = 0;
+        long stack = 0;
         if (_game && _game.Owner)
-            owner = _game.Owner.Money.Value;
+            stack = _game.Owner.Money.Value;
 
         // The upper bound is the room for more chips under the stack cap, limited by the wallet.
-        // Example: MaxStack 100, BigBet 10, owner 300, wallet 2000 gives min(700, 2000) = 700.
-        long max = Mathf.FloorToInt(Mathf.Min(TableInfoHelper.Rule(table).MaxStack * TableInfoHelper.Rule(table).BigBet - owner, wallet));
-        var minn = Min;
+        // Example: MaxStack 100, BigBet 10, stack 300, wallet 2000 gives min(700, 2000) = 700.
+        long max = Mathf.FloorToInt(Mathf.Min(TableInfoHelper.Rule(table).MaxStack * TableInfoHelper.Rule(table).BigBet - stack, wallet));
+        var min = Min;
         CheckBox.gameObject.SetActive(false);
         Fader.gameObject.SetActive(false);
         Tik.gameObject.SetActive(true);
@@ -182,7 +182,7 @@ public class SetMoneyDialog : AssetsCore.Window
         });
 
         var error = false;
-        var maxError = true;
+        var canAddStack = true;
         _autoRefill = true;
 
         // The action string must match a MoveAction member name exactly, or Enum.Parse throws.
@@ -198,19 +198,19 @@ public class SetMoneyDialog : AssetsCore.Window
                     ConfirmCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelStackOnSeatConfirm");
                     // The minimum buy-in is BigBet times Entrance, raised to the last stack the
                     // client used. Example: BigBet 10, Entrance 20, LastStack 300 gives 300.
-                    minn = TableInfoHelper.Rule(table).BigBet * TableInfoHelper.Rule(table).Entrance;
-                    minn = (long)Mathf.Max(minn, Client.LastStack);
+                    min = TableInfoHelper.Rule(table).BigBet * TableInfoHelper.Rule(table).Entrance;
+                    min = (long)Mathf.Max(min, Client.LastStack);
 
                     // When the cap is below the minimum, the slider is hidden and confirming seats
                     // the player with exactly the minimum.
-                    if (max < minn)
+                    if (max < min)
                     {
                         Slider.gameObject.SetActive(false);
                         SliderSumHelper.gameObject.SetActive(false);
 
                         ConfirmButton.onClick.AddListener(() =>
                         {
-                            TakeASeat(table, minn, seat, _autoRefill);
+                            TakeASeat(table, min, seat, _autoRefill);
                             Close();
                         });
                     }
@@ -226,17 +226,17 @@ public class SetMoneyDialog : AssetsCore.Window
                     break;
                 case EState.ROOM:
                     ConfirmCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelStackOnSeatConfirmTable");
-                    minn = TableInfoHelper.Rule(table).BigBet * TableInfoHelper.Rule(table).Entrance;
-                    minn = (long)Mathf.Max(minn, Client.LastStack);
+                    min = TableInfoHelper.Rule(table).BigBet * TableInfoHelper.Rule(table).Entrance;
+                    min = (long)Mathf.Max(min, Client.LastStack);
 
-                    if (max < minn)
+                    if (max < min)
                     {
                         Slider.gameObject.SetActive(false);
                         SliderSumHelper.gameObject.SetActive(false);
 
                         ConfirmButton.onClick.AddListener(() =>
                         {
-                            TakeASeat(minn, (sbyte)seat, _autoRefill);
+                            TakeASeat(min, (sbyte)seat, _autoRefill);
                             Close();
                         });
                     }
@@ -254,14 +254,14 @@ public class SetMoneyDialog : AssetsCore.Window
                     // In the table state a cap of zero or less means the stack is already full;
                     // this is reported after the texts are set, and the dialog closes.
                     if (max <= 0)
-                        maxError = false;
+                        canAddStack = false;
                     ConfirmCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelStackConfirm");
                     ConfirmButton.onClick.AddListener(() =>
                     {
                         OnConfirm.Invoke(_action, (long)Slider.value);
                         Close();
                     });
-                    minn = 0;
+                    min = 0;
                     break;
                 default:
                     CheckBox.gameObject.SetActive(true);
@@ -271,14 +271,14 @@ public class SetMoneyDialog : AssetsCore.Window
             WindowCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelStackCaption");
             // The wallet must cover the minimum; otherwise the dialog closes and offers the
             // purchase dialog instead.
-            error |= wallet < minn;
+            error |= wallet < min;
         }
         else
         {
-            Wallet.text = MoneyUtil.SimpleFormat(owner, cur);
+            Wallet.text = MoneyUtil.SimpleFormat(stack, cur);
             // For a raise the slider ranges up to the player's current table money, not the
             // wallet.
-            max = owner;
+            max = stack;
             WindowCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelRiseCaption");
             ConfirmCaption.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetPanelRaiseConfirm");
             ConfirmButton.onClick.AddListener(() =>
@@ -286,19 +286,19 @@ public class SetMoneyDialog : AssetsCore.Window
                 OnConfirm.Invoke(_action, (long)Slider.value);
                 Close();
             });
-            error |= owner < minn;
+            error |= stack < min;
         }
 
         // The minimum is set before the maximum and value, so the value lands on the minimum.
-        Slider.minValue = minn;
+        Slider.minValue = min;
         Slider.maxValue = max;
-        Slider.value = minn;
+        Slider.value = min;
 
         Blinds.text = Localization.Get(keyLocalize + "Mobile.SetMoneyDialog.BetBlindsText") + " " + MoneyUtil.SimpleFormat(TableInfoHelper.Rule(table).SmallBet, cur) + "/" + MoneyUtil.SimpleFormat(TableInfoHelper.Rule(table).BigBet, cur);
-        SliderSumHelper.text = Localize("Mobile.SetMoneyDialog.From", "От ") + MoneyUtil.SimpleFormat(minn, cur) + Localize("Mobile.SetMoneyDialog.To", " до ") + MoneyUtil.SimpleFormat(max, cur);
-        Sum.text = MoneyUtil.SimpleFormat(minn, cur);
+        SliderSumHelper.text = Localize("Mobile.SetMoneyDialog.From", "От ") + MoneyUtil.SimpleFormat(min, cur) + Localize("Mobile.SetMoneyDialog.To", " до ") + MoneyUtil.SimpleFormat(max, cur);
+        Sum.text = MoneyUtil.SimpleFormat(min, cur);
 
-        if (!maxError)
+        if (!canAddStack)
         {
             InfoDialog.Show("Mobile.Info.FullMoneyStack");
             Close();
