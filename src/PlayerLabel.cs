@@ -139,13 +139,13 @@ public class PlayerLabel : WorldPositonLabel
 		if (controller.Player != null)
 			_lastPlayer = controller.Player;
 
-		var field = Camera.main.GetComponent<MaxCamera>();
-		if (!field)
+		var maxCamera = Camera.main.GetComponent<MaxCamera>();
+		if (!maxCamera)
 			return;
 		// The current view name has to be saved before SetView("Player") replaces it.
-		currentCamView = field._currentView.Name;
-		field.Player = controller.transform;
-		field.SetView("Player");
+		currentCamView = maxCamera._currentView.Name;
+		maxCamera.Player = controller.transform;
+		maxCamera.SetView("Player");
 
 		MessageSystem.Send("ShowPlayerInfo", controller.Player);
 	}
@@ -305,7 +305,7 @@ public class PlayerLabel : WorldPositonLabel
 
 		// The style is matched by action name and is null when no entry has that Name, for example
 		// for the default empty action.
-		var text = _actionIconStyles.Find(t => t.Name == action);
+		var iconStyle = _actionIconStyles.Find(t => t.Name == action);
 		Priority = priority;
 		
 		// Bet widgets are hidden first unless the action is "last_action". Any non-empty action
@@ -326,22 +326,22 @@ public class PlayerLabel : WorldPositonLabel
 		
 		// With no matching style, a non-zero betSize goes to the reward text instead of the bet
 		// badge. The long cast drops fractions, so 12.9 becomes 12.
-		if (text == null)
+		if (iconStyle == null)
 		{
 			if (betSize != 0f)
-				_rewardSumText.text = MoneyUtil.Format((long)betSize).ToString();
+				_rewardSumText.text = MoneyUtil.Format((long)betSize);
 		}
 		else
 		{
-			_betSizeBg.color = text.BetSizeBgColor;
-			_betSizeText.text = MoneyUtil.Format((long)betSize).ToString();
+			_betSizeBg.color = iconStyle.BetSizeBgColor;
+			_betSizeText.text = MoneyUtil.Format((long)betSize);
 			
-			_actionIcon.sprite = text.Sprite;
-			_actionText.text = text.Text;
-			_actionText.color = text.TextColor;
+			_actionIcon.sprite = iconStyle.Sprite;
+			_actionText.text = iconStyle.Text;
+			_actionText.color = iconStyle.TextColor;
 			
-			_betSizeBg.enabled = text.ShowBetSize;
-			_betSizeText.enabled = text.ShowBetSize;
+			_betSizeBg.enabled = iconStyle.ShowBetSize;
+			_betSizeText.enabled = iconStyle.ShowBetSize;
 			_actionIcon.enabled = true;
 		}
 	}
@@ -488,15 +488,15 @@ public class PlayerLabel : WorldPositonLabel
 		StartCoroutine(DownloadAvatarCoroutine("http://203.0.113.10:8083/avatar/" + player.UserId.Id, player));
 	}
 
-	private IEnumerator DownloadAvatarCoroutine(string uploadURL, Net.Protocol.Player player)
+	private IEnumerator DownloadAvatarCoroutine(string url, Net.Protocol.Player player)
 	{
 		// The URL is passed through the anti-cache helper before the request is made.
-		var localFile = new WWW(StirngFormatUtil.URLAntiCacheRandomizer(uploadURL));
+		var www = new WWW(StirngFormatUtil.URLAntiCacheRandomizer(url));
 
-		yield return localFile;
-		if (localFile.error != null)
+		yield return www;
+		if (www.error != null)
 		{
-			Debug.Log("ERROR " +localFile.error);
+			Debug.Log("ERROR " +www.error);
 			// On error the avatar falls back by gender: 1 gives the male sprite and anything else
 			// the female sprite.
 			Avatar.sprite = player.Body.Gender == 1 ? MaleSprite : FemaleSprite;
@@ -506,7 +506,7 @@ public class PlayerLabel : WorldPositonLabel
 		// 4x4 is only a placeholder. LoadImageIntoTexture resizes the texture to the downloaded
 		// image.
 		var tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
-		localFile.LoadImageIntoTexture(tex);
+		www.LoadImageIntoTexture(tex);
 		Avatar.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		AvatarFixer.FixRatio(Avatar);
 	}
