@@ -53,7 +53,7 @@ public class PlayerControl : MonoBehaviour
 
 	private ChipsController _chipsController;
 	private Transform _stackPoint;
-	private Transform ChipsController;
+	private Transform _chipsControllerTransform;
 
 	private GameObject _levelUp;
 
@@ -147,7 +147,7 @@ public class PlayerControl : MonoBehaviour
 
 		Cards = GameObject.Find("player_cards_0" + _seatNumber).transform;
 
-		ChipsController = GameObject.Find("ChipsController(Clone)").transform;
+		_chipsControllerTransform = GameObject.Find("ChipsController(Clone)").transform;
 	}
 
 	private IDisposable _nameDisposeable;
@@ -198,7 +198,7 @@ public class PlayerControl : MonoBehaviour
 
 		Player = player;
 		if (Money != null) Money.Value = Player.Money.Stack;
-		if (Level != null) Level.Value = (int)Player.GameProfile.Level;
+		if (Level != null) Level.Value = Player.GameProfile.Level;
 		// A table flag value of exactly 16 rebuilds the stack and character; Set and HandleTimeout
 		// treat the same bit as the timeout look.
 		if (player.TableFlags == (int)AtTableFlags.Timeout)
@@ -261,7 +261,7 @@ public class PlayerControl : MonoBehaviour
 		// Level is replaced without disposing the previous property, and its text subscription is
 		// not stored.
 		Level = new IntReactiveProperty();
-		Level.Value = (int)player.GameProfile.Level;
+		Level.Value = player.GameProfile.Level;
         // The absolute value is shown, so a negative stack after bets are subtracted still
         // displays as a positive amount.
         _currentCurrencyDisposable = Money.SubscribeToText(PlayerLabel.Money, x => MoneyUtil.SimpleFormat(Math.Abs(x), Client.CurrentRule.Currency));
@@ -541,8 +541,7 @@ public class PlayerControl : MonoBehaviour
 		if (gender == string.Empty)
 			gender = "m";
 
-		var anim = "pose_" + mood + "_" + actionName + "_" + gender;
-		return anim;
+		return "pose_" + mood + "_" + actionName + "_" + gender;
 	}
 
 	public void ShowCards(List<sbyte> cards, int delay = -1)
@@ -557,7 +556,7 @@ public class PlayerControl : MonoBehaviour
 		if (delay != -1)
 		{
 			Debug.Log("SS I");
-			Invoke("ShowdownDelayed", (float)delay);
+			Invoke("ShowdownDelayed", delay);
 		}
 		else
 		{
