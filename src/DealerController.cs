@@ -21,7 +21,7 @@ public class DealerController : MonoBehaviour {
     /// </summary>
     int _cards;
 
-    DealerDeckCards _deealerCardsController;
+    DealerDeckCards _dealerCardsController;
 
     /// <summary>
     /// Cards still to deal this round; counts down from the active player count to zero.
@@ -99,7 +99,7 @@ public class DealerController : MonoBehaviour {
         cardDeckObject.transform.localPosition = Vector3.zero;
         cardDeckObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
         _cardAnimator = cardDeckObject.GetComponent<Animator>();
-        _deealerCardsController = cardDeckObject.GetComponent<DealerDeckCards>();
+        _dealerCardsController = cardDeckObject.GetComponent<DealerDeckCards>();
         _dealerChip = _chipsController.CreateDealerChip();
     }
 
@@ -211,7 +211,7 @@ public class DealerController : MonoBehaviour {
 
         // Pot stack is rebuilt from the current bank value after bets are swept into it.
         _chipsController.SetStack(_bank, _gameController.Bank.Value, _bank);
-        if(_deealerCardsController!= null) _deealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
+        if(_dealerCardsController!= null) _dealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
     }
 
     /// <summary>
@@ -225,7 +225,7 @@ public class DealerController : MonoBehaviour {
         _animator.Play(animationName);
         _cardAnimator.Play(animationName, -1, 1.0f);
         _cards = msg.Cards.Count;
-        if(_deealerCardsController!= null) _deealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
+        if(_dealerCardsController!= null) _dealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
 
         long bets = 0;
         foreach(var b in msg.RoundBets) {
