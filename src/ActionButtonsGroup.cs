@@ -25,11 +25,11 @@ public class ActionButtonsGroup : MonoBehaviour
         // out up to four of them in a 2x2 grid.
         var activeButtons = new List<RectTransform>();
 
-        foreach (var child in transform)
+        foreach (Transform child in transform)
         {
-            if (((Transform)child).gameObject.activeSelf)
+            if (child.gameObject.activeSelf)
             {
-                var rect = ((Transform)child).GetComponent<RectTransform>();
+                var rect = child.GetComponent<RectTransform>();
                 rect.anchorMax = new Vector2(0.5f, 0.5f);
                 rect.anchorMin = new Vector2(0.5f, 0.5f);
                 rect.pivot = new Vector2(0.5f, 0.5f);

@@ -36,11 +36,11 @@ public class CameraButton : MonoBehaviour
         // MaxCamera knows.
         if (currentView == "Seat")
         {
-            GameController GameController = FindObjectOfType<GameController>();
+            GameController gameController = FindObjectOfType<GameController>();
             // Without a GameController the icon has already changed, but SetView is not called.
-            if (GameController == null)
+            if (gameController == null)
                 return;
-            _cameraControl.Player = GameController.Owner.transform;
+            _cameraControl.Player = gameController.Owner.transform;
         }
         _cameraControl.SetView(iconsCamera[_cameraState].name);
     }

@@ -49,7 +49,7 @@ public class GesturePanel : MonoBehaviour {
         Hide();
     }   
 
-    public void Add(MEmotion emotion, bool Available = false) {
+    public void Add(MEmotion emotion, bool available = false) {
         var go = Object.Instantiate(_protoEmotion, ContentRoot) as GameObject;
         go.name = emotion.Icon;
         // A clone keeps the prototype's active state, so it is activated explicitly.
@@ -71,15 +71,13 @@ public class GesturePanel : MonoBehaviour {
         }
 
 
-        if (!Available) {
+        if (!available) {
             lockImg.SetActive(true);
         } else {
             lockImg.SetActive(false);
         }
 
-        var emo = emotion;
-
-        if (Available) {
+        if (available) {
             btn.onClick.AddListener(delegate {
                 PlayGesture(emotion);
             });
@@ -89,11 +87,11 @@ public class GesturePanel : MonoBehaviour {
                 // emotion, and the lock is hidden. Cancelling or a failed purchase leaves the
                 // emotion locked.
                 InfoDialog.ShowEx("Mobile.Emotion.Buy", InfoDialog.EIcon.WARNING, null, () => {
-                    if (emo.Buy()) {
+                    if (emotion.Buy()) {
                         btn.onClick.RemoveAllListeners();
 
                         btn.onClick.AddListener(delegate {
-                            PlayGesture(emo);
+                            PlayGesture(emotion);
                         });
 
                         lockImg.SetActive(false);

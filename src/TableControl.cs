@@ -144,19 +144,19 @@ public class TableControl : MonoBehaviour
         if (_isInit)
             return;
         _isInit = true;
-        var l = Page;
+        var page = Page;
         foreach (Transform seat in Seats.transform)
         {
             // The name of each seat child must be an integer seat id, or int.Parse throws.
             var seatId = int.Parse(seat.name);
-            var go = Instantiate(l.SeatPrefab);
+            var go = Instantiate(page.SeatPrefab);
             go.transform.SetParent(seat);
             go.transform.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             go.transform.localScale = Vector3.one;
             go.GetComponent<Button>().onClick.AddListener(() => { OnClick(seatId); });
             go.SetActive(true);
 
-            var playerGo = Instantiate(l.PlayerPrefab);
+            var playerGo = Instantiate(page.PlayerPrefab);
             playerGo.name = "Player";
             playerGo.transform.SetParent(go.transform);
             playerGo.transform.localScale = Vector3.one;
