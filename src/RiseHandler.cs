@@ -90,7 +90,7 @@ public class RiseHandler : MonoBehaviour
         {
             stack = _game.Owner.Money.Value;
         }
-        ShowAdvanceButtons(_game.Bank.Value, stack);
+        ChooseAdvancedButtons(_game.Bank.Value, stack);
 
         // Example: MaxStack 100, BigBet 2 and stack 150 give min(50, wallet).
         long max = Mathf.FloorToInt(Mathf.Min((TableInfoHelper.Rule(table).MaxStack * TableInfoHelper.Rule(table).BigBet - stack), wallet));
@@ -235,7 +235,7 @@ public class RiseHandler : MonoBehaviour
     }
 
     //Рассчитываем какие кнопки оставить в зависимости от банка и стека
-    private void ShowAdvanceButtons(long bank, long stack)
+    private void ChooseAdvancedButtons(long bank, long stack)
     {
         long bb3 = Client.CurrentRule.BigBet * 3;
 
