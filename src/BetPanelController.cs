@@ -92,7 +92,7 @@ public class BetPanelController : MonoBehaviour
 	    {
 	        // Adding to the stack is limited both by the table cap (MaxStack big bets, less the
 	        // current stack) and by the player's balance in the table currency.
-	        Slider.maxValue = Mathf.Min((float) (Client.CurrentRule.MaxStack*Client.CurrentRule.BigBet - Client.Player.Money.Stack), currency);
+	        Slider.maxValue = Mathf.Min(Client.CurrentRule.MaxStack*Client.CurrentRule.BigBet - Client.Player.Money.Stack, currency);
 	    }
 	    else
 	    {

@@ -714,7 +714,7 @@ public class GameController : MonoBehaviour
         {
             // Seats outside 1..Players.Count are ignored. A player already in the seat is updated
             // instead of being set again.
-            if (player.Seat > 0 && player.Seat - 1 < Players.Count())
+            if (player.Seat > 0 && player.Seat - 1 < Players.Count)
             {
                 PlayerControl control = Players[player.Seat - 1];
                 if (control.IsUser(player.UserId))

@@ -322,7 +322,7 @@ public class SetMoneyDialog : AssetsCore.Window
     public void ValueChangeCheck(TableInfo table)
     {
         // The slider works in floats, so the shown sum is floored to a whole amount.
-        Sum.text = MoneyUtil.SimpleFormat((long)Mathf.FloorToInt(Slider.value), TableInfoHelper.Rule(table).Currency);
+        Sum.text = MoneyUtil.SimpleFormat(Mathf.FloorToInt(Slider.value), TableInfoHelper.Rule(table).Currency);
     }
 
     private string Localize(string key, string def = null)

@@ -193,9 +193,9 @@ public class TableControl : MonoBehaviour
             foreach (var p in players.PlayerList)
             {
                 // Seats with no slot in this layout are skipped.
-                if (Players.ContainsKey((int)p.Seat))
+                if (Players.ContainsKey(p.Seat))
                 {
-                    var item = Players[(int)p.Seat];
+                    var item = Players[p.Seat];
                     item.gameObject.SetActive(true);
                     item.Set(p);
                     item.SetMoney(p.Money.Stack, Rule.Currency);
