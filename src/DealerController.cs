@@ -21,7 +21,7 @@ public class DealerController : MonoBehaviour {
     /// </summary>
     int _cards;
 
-    DealerDeckCards _deealerCardsController;
+    DealerDeckCards _dealerCardsController;
 
     /// <summary>
     /// Cards still to deal this round; counts down from the active player count to zero.
@@ -99,7 +99,7 @@ public class DealerController : MonoBehaviour {
         cardDeckObject.transform.localPosition = Vector3.zero;
         cardDeckObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
         _cardAnimator = cardDeckObject.GetComponent<Animator>();
-        _deealerCardsController = cardDeckObject.GetComponent<DealerDeckCards>();
+        _dealerCardsController = cardDeckObject.GetComponent<DealerDeckCards>();
         _dealerChip = _chipsController.CreateDealerChip();
     }
 
@@ -130,11 +130,11 @@ public class DealerController : MonoBehaviour {
         _cardAnimator.Play("pose_dealer_shuffle", 0, 0.5f);
         _cards = 0;
         // Only players with table flag 1 set and flags 2, 4, 8 and 16 all clear receive cards.
-        _activePlayers = _gameController.ActivePlayers.FindAll(item => (item.Player.TableFlags & 1) != 0
-                                                               && (item.Player.TableFlags & 4) == 0
-                                                               && (item.Player.TableFlags & 8) == 0
-                                                               && (item.Player.TableFlags & 2) == 0
-                                                               && (item.Player.TableFlags & 16) == 0);
+        _activePlayers = _gameController.ActivePlayers.FindAll(item => (item.Player.TableFlags & (int)AtTableFlags.InSession) != 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.NewPlayer) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.Fold) == 0
+                                                               && (item.Player.TableFlags & (int)AtTableFlags.Timeout) == 0);
         _throw = _activePlayers.Count;
         // GetPlayerControl result is used without a null check, so the dealer seat must map to a
         // player here.
@@ -211,7 +211,7 @@ public class DealerController : MonoBehaviour {
 
         // Pot stack is rebuilt from the current bank value after bets are swept into it.
         _chipsController.SetStack(_bank, _gameController.Bank.Value, _bank);
-        if(_deealerCardsController!= null) _deealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
+        if(_dealerCardsController!= null) _dealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
     }
 
     /// <summary>
@@ -225,7 +225,7 @@ public class DealerController : MonoBehaviour {
         _animator.Play(animationName);
         _cardAnimator.Play(animationName, -1, 1.0f);
         _cards = msg.Cards.Count;
-        if(_deealerCardsController!= null) _deealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
+        if(_dealerCardsController!= null) _dealerCardsController.SetCards(msg.Cards.Select(x => (int)x).ToArray());
 
         long bets = 0;
         foreach(var b in msg.RoundBets) {

@@ -61,12 +61,12 @@ public class GameController : MonoBehaviour
 
     internal static int PlayGames { get; private set; }
 
-    public static int CallFlag = 0x10;
-    public static int RaiseFlag = 0x20;
-    public static int CheckFlag = 0x40;
-    public static int FoldFlag = 0x80;
-    public static int BetCallFlag = 0x100;
-    public static int BetRaiseFlag = 0x200;
+    public static int CallFlag = (int)MoveAction.CALL;
+    public static int RaiseFlag = (int)MoveAction.RAISE;
+    public static int CheckFlag = (int)MoveAction.CHECK;
+    public static int FoldFlag = (int)MoveAction.FOLD;
+    public static int BetCallFlag = (int)MoveAction.BET_CALL;
+    public static int BetRaiseFlag = (int)MoveAction.BET_RAISE;
 
     internal List<PlayerControl> ActivePlayers
     {
@@ -330,7 +330,7 @@ public class GameController : MonoBehaviour
        Singleton<GameButtonsHandler>.Instance.seatButton.onClick.AddListener(() => 
        {
             Client.Send(new GetLastStack { TableId = Client.CurrentTable.TableId });
-            Client.CheckAdvanceResult((int)SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, 0));
+            Client.CheckAdvanceResult(SystemConstants.REQUEST_GET_LAST_STACK, n => SetMoneyDialog.instance.ShowWindow("ORDER_ADD_STACK", SetMoneyDialog.EState.ROOM, Client.CurrentTable, 0));
        });
 
         // Hides the seat button when the advanced table check returns a result. That result is
@@ -365,21 +365,21 @@ public class GameController : MonoBehaviour
         StackText = GuiLogic.StackText;
         StackText.text = string.Empty;
 
-		var StackTextCurrenty = GuiLogic.CurrentCurrencyText;
-		var stackTextCurrent = GuiLogic.CurrentCurrencyImage;
+		var currencyText = GuiLogic.CurrentCurrencyText;
+		var currencyImage = GuiLogic.CurrentCurrencyImage;
         switch (Client.CurrentRule.Currency)
         {
             case GameCurrency.Chip:
-                _currentCurrencyDisposable = Client.Chips.SubscribeToText(StackTextCurrenty, x => MoneyUtil.Format(x, GameCurrency.Chip));
-                stackTextCurrent.sprite = GuiLogic.ChipsIcon;
-                stackTextCurrent.color = new Color32(238, 52, 57, 255);
-                stackTextCurrent.SetNativeSize();
+                _currentCurrencyDisposable = Client.Chips.SubscribeToText(currencyText, x => MoneyUtil.Format(x, GameCurrency.Chip));
+                currencyImage.sprite = GuiLogic.ChipsIcon;
+                currencyImage.color = new Color32(238, 52, 57, 255);
+                currencyImage.SetNativeSize();
                 break;
             case GameCurrency.Gold:
-                _currentCurrencyDisposable = Client.Gold.SubscribeToText(StackTextCurrenty, x => MoneyUtil.Format(x, GameCurrency.Gold));
-                stackTextCurrent.sprite = GuiLogic.GoldIcon;
-                stackTextCurrent.color = new Color32(255, 215, 0, 255);
-                stackTextCurrent.SetNativeSize();
+                _currentCurrencyDisposable = Client.Gold.SubscribeToText(currencyText, x => MoneyUtil.Format(x, GameCurrency.Gold));
+                currencyImage.sprite = GuiLogic.GoldIcon;
+                currencyImage.color = new Color32(255, 215, 0, 255);
+                currencyImage.SetNativeSize();
                 break;
         }
 
@@ -391,14 +391,14 @@ public class GameController : MonoBehaviour
 
         CombinationText = GuiLogic.CombinationText;
 
-        List<Sprite> temps = Resources.LoadAll<Sprite>("Cards").ToList();
+        List<Sprite> sprites = Resources.LoadAll<Sprite>("Cards").ToList();
 
-        CardsBack = temps.Find(it => it.name == "Back");
+        CardsBack = sprites.Find(it => it.name == "Back");
         // Card sprites must be named Card0 to Card51. An index that is not found leaves a null
         // sprite at that position.
         for (int i = 0; i < 52; i++)
         {
-            BigCards.Add(temps.Find(it => it.name == "Card" + i));
+            BigCards.Add(sprites.Find(it => it.name == "Card" + i));
         }
 
         for (int i = 1; i < 6; i++)
@@ -611,9 +611,9 @@ public class GameController : MonoBehaviour
                 {
                     if (i == 0)
                     {
-                        Interval up = new Interval();
-                        up.first = j;
-                        intervals.Add(up);
+                        Interval run = new Interval();
+                        run.first = j;
+                        intervals.Add(run);
                         i = intervals.Count;
                     }
                 }
@@ -655,9 +655,9 @@ public class GameController : MonoBehaviour
         Client.Send(takeASeat);
         // Result code 0x02 refers to the seat request. Any code other than 200 means the seat was
         // refused and the seat icons are shown again.
-        Client.CheckResult(0x02, n =>
+        Client.CheckResult(SystemConstants.REQUEST_TAKE_A_SEAT, n =>
         {
-            if (n != 200)
+            if (n != SystemConstants.RESULT_OK)
             {
                 InfoDialog.Show("Mobile.Info.NotSeat");
                 PlayerControl.isNeedSeatIcons = true;
@@ -669,7 +669,7 @@ public class GameController : MonoBehaviour
 	private void OnAdvancedResult(AdvancedResult obj)
 	{
 		Util.Log("<color=green>" + obj + "\n" + String.Join(",", obj.ParamList.Select(i => i.ToString()).ToArray()) + "</color>");
-		if (obj.ResultCode != 200)
+		if (obj.ResultCode != SystemConstants.RESULT_OK)
 		{
 			return;
 		}
@@ -714,7 +714,7 @@ public class GameController : MonoBehaviour
         {
             // Seats outside 1..Players.Count are ignored. A player already in the seat is updated
             // instead of being set again.
-            if (player.Seat > 0 && player.Seat - 1 < Players.Count())
+            if (player.Seat > 0 && player.Seat - 1 < Players.Count)
             {
                 PlayerControl control = Players[player.Seat - 1];
                 if (control.IsUser(player.UserId))
@@ -745,16 +745,16 @@ public class GameController : MonoBehaviour
                     // The shown code reads TableFlags bit 1 as seated in play, bit 2 as folded and
                     // bit 16 as on timeout. Bit 16 is checked again below whether or not bit 1 is
                     // set.
-                    if ((player.TableFlags & 1) != 0)
+                    if ((player.TableFlags & (int)AtTableFlags.InSession) != 0)
                     {
                         GuiLogic.Avatar.Set(player);
                         GuiLogic.DisplayStack(true);
                         GuiLogic.DisplayBlindButton(false, true);
-                        if ((player.TableFlags & 16) != 0)
+                        if ((player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                         {
                             CheckTimeOut(false);
                         }
-                        if ((player.TableFlags & 2) != 0)
+                        if ((player.TableFlags & (int)AtTableFlags.Fold) != 0)
                         {
                             DisplayAutoButtons(false);
                             isFold = true;                            
@@ -765,7 +765,7 @@ public class GameController : MonoBehaviour
                         GuiLogic.Avatar.Set(player);
                         GuiLogic.DisplayBlindButton(true, false);
                     }
-                    if ((player.TableFlags & 16) != 0)
+                    if ((player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                     {
                         CheckTimeOut(false);
                         GuiLogic.Avatar.Set(player);
@@ -928,11 +928,11 @@ public class GameController : MonoBehaviour
     {
         var pointsForSpawn = GameObject.FindObjectOfType<BankLabelPosition>();
 
-        var lifter = GameObject.FindObjectOfType<ChipsController>();
+        var chipsController = GameObject.FindObjectOfType<ChipsController>();
 
-                Transform target1 =
+                Transform target =
                   GuiLogic.sidepots[i].GetComponent<SidePotLabelPosition>().TargetTransform;
-                lifter.SetStack(target1, listSidePot[i].SidePotValue, target1, 0.02F);
+                chipsController.SetStack(target, listSidePot[i].SidePotValue, target, 0.02F);
                 _sidePotPoints = pointsForSpawn.SidePotPoints;
                 Debug.Log("Spawn sidePot success");
     }
@@ -998,12 +998,12 @@ public class GameController : MonoBehaviour
             long spCount = it.SidePotValue;
             if (it.Winners != null)
             {
-                foreach (var i in it.Winners)
+                foreach (var winner in it.Winners)
                 {
-                    PlayerControl control = GetPlayerControl(i.Seat);
+                    PlayerControl control = GetPlayerControl(winner.Seat);
                     if (control)
                     {
-                        control.Set(i, "side");
+                        control.Set(winner, "side");
                         listWinners.Add(control);
                         accent += control.transform.position;
                     }
@@ -1013,7 +1013,7 @@ public class GameController : MonoBehaviour
                     }
                     // The same remainder rule applies to each side pot: its value minus its listed
                     // wins goes to its ModuloSeat.
-                    spCount -= i.Win;
+                    spCount -= winner.Win;
                 }
             }
 
@@ -1065,8 +1065,8 @@ public class GameController : MonoBehaviour
         }
         if (msg.PlayersCards != null)
         {
-            int DiTimeOffset = 0;
-            List<PlayerControl> Tests = ActivePlayers;
+            int showDelay = 0;
+            List<PlayerControl> unshown = ActivePlayers;
             foreach (PlayerCards it in msg.PlayersCards)
             {
                 PlayerControl control = it.Seat==0 ? Owner : GetPlayerControl(it.Seat);
@@ -1076,28 +1076,28 @@ public class GameController : MonoBehaviour
                 }
                 // Players with flag 2, 8 or 16 set have no cards revealed. Those flags also keep
                 // them out of the card-back pass below.
-                if ((control.Player.TableFlags & 2) != 0 || (control.Player.TableFlags & 8) != 0 || (control.Player.TableFlags & 16) != 0)
+                if ((control.Player.TableFlags & (int)AtTableFlags.Fold) != 0 || (control.Player.TableFlags & (int)AtTableFlags.WaitBB) != 0 || (control.Player.TableFlags & (int)AtTableFlags.Timeout) != 0)
                 {
                     continue;
                 }
                 Debug.Log("SS");
-                control.ShowCards(it.Cards, DiTimeOffset); 
+                control.ShowCards(it.Cards, showDelay); 
                 // Each reveal is staggered by two more time units than the previous one.
-                DiTimeOffset += 2;
+                showDelay += 2;
                 if (it.Cards != null)
                 {
-                    // What remains in Tests after this loop are active players who showed nothing.
+                    // What remains in unshown after this loop are active players who showed nothing.
                     // Those still in play get card backs.
-                    Tests.Remove(control);
+                    unshown.Remove(control);
                     List<Card> cards = new List<Card> { new Card(it.Cards[0] & 0x3F), new Card(it.Cards[1] & 0x3F) };
                     control.PlayerLabel.ShowCards(new Sprite[] { BigCards[it.Cards[0] & 0x3F], BigCards[it.Cards[1] & 0x3F] }, cards, _otherCards,  true, control);
                 }
             }
-            foreach (PlayerControl test in Tests)
+            foreach (PlayerControl player in unshown)
             {
-                if ((test.Player.TableFlags & 2) == 0 && (test.Player.TableFlags & 8) == 0 && (test.Player.TableFlags & 16) == 0)
+                if ((player.Player.TableFlags & (int)AtTableFlags.Fold) == 0 && (player.Player.TableFlags & (int)AtTableFlags.WaitBB) == 0 && (player.Player.TableFlags & (int)AtTableFlags.Timeout) == 0)
                 {
-                    test.PlayerLabel.ShowCards(new Sprite[] { CardsBack, CardsBack }, null, null, false, test);
+                    player.PlayerLabel.ShowCards(new Sprite[] { CardsBack, CardsBack }, null, null, false, player);
                 }
             }
         }
@@ -1114,7 +1114,7 @@ public class GameController : MonoBehaviour
 		}
 
 		// Stacks for all seated players are refreshed from the server after each hand.
-		GetPlayersAccounts message = new GetPlayersAccounts { UserIdList = new List<UserId>(this.ActivePlayers.Select(it => it.Player.UserId).ToList()) };
+		GetPlayersAccounts message = new GetPlayersAccounts { UserIdList = ActivePlayers.Select(it => it.Player.UserId).ToList() };
 		Client.Send(message);
         ClearSidePotChips();
     }
@@ -1457,7 +1457,7 @@ public class GameController : MonoBehaviour
         Util.Log("<color=blue>" + msg + "</color>");
 
         // Groups with no configured colour fall back to the spectator colour.
-        string @class = Colors.ContainsKey(msg.Group) ? Colors[msg.Group] : Colors[ChatGroup.SPECTATOR];
+        string color = Colors.ContainsKey(msg.Group) ? Colors[msg.Group] : Colors[ChatGroup.SPECTATOR];
         switch (msg.Type)
         {
 			case ChatType.PUBLIC:
@@ -1477,18 +1477,18 @@ public class GameController : MonoBehaviour
 				}
 
 				str = str + msg.Text;
-				DoChatMessage (str, @class, true);
+				DoChatMessage (str, color, true);
 				break;
         default:
                 if (msg.Text != null)
                 {
                     if (msg.Group == ChatGroup.RESULTS)
                     {
-                        DoChatMessage(MessageUtil.FormatMultiParam(msg.Text, true), @class, true, false);
+                        DoChatMessage(MessageUtil.FormatMultiParam(msg.Text, true), color, true, false);
                     }
                     else
                     {
-                        DoChatMessage(MessageUtil.Format(msg.Text, true), @class);
+                        DoChatMessage(MessageUtil.Format(msg.Text, true), color);
                     }
                 }
                 break;
