@@ -90,7 +90,7 @@ public class PlayerAvatar : MonoBehaviour
 	void OnResult(Net.Protocol.Result result)
 	{
 		// A successful reply to request 22 redraws the badge with the current player, once one is set.
-		if (result.RequestCode == 22 && result.ResultCode == 200 && !ReferenceEquals(Player, null))
+		if (result.RequestCode == SystemConstants.REQUEST_VIP && result.ResultCode == SystemConstants.RESULT_OK && !ReferenceEquals(Player, null))
 		{
 			Set(Player);
 		}

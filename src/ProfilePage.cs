@@ -171,11 +171,11 @@ public class ProfilePage : Window
                 // what is stored on success.
                 string newNickname = Nickname.text;
                 Client.Send(new SetNickname() {Nickname = newNickname});
-                Client.CheckResult(23, result =>
+                Client.CheckResult(SystemConstants.REQUEST_SET_NICKNAME, result =>
                 {
                     // The local name changes only after the server answers 200; any other result
                     // leaves the local name as it was.
-                    if (result == 200)
+                    if (result == SystemConstants.RESULT_OK)
                     {
                         Client.Player.Name = newNickname;   
                         Client.Name.Value = PlayerUtil.DisplayName(Client.Player);

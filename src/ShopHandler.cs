@@ -171,13 +171,13 @@ public class ShopHandler : MonoBehaviour
                 break;
         }
         // The result code awaited depends on which message was sent, Create or Init.
-        var requestCode = (Init == InitType.Create) ? 7 : 37;
+        var requestCode = (Init == InitType.Create) ? SystemConstants.REQUEST_CREATE_CHARACTER : SystemConstants.REQUEST_INIT_CHARACTER;
 
         Client.CheckResult(requestCode, n =>
         {
             // Only status 200 refreshes the owner and runs the post-auth step; any other status
             // leaves the client as it is.
-            if (n != 200) return;
+            if (n != SystemConstants.RESULT_OK) return;
             Client.GetOwner();
             Client.AfterAuth();
         });
