@@ -6,7 +6,6 @@ using Unity.Linq;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Color = UnityEngine.Color;
 using Item = Net.Protocol.Item;
 
 public class ShowProfileAction : MonoBehaviour
