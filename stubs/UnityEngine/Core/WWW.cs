@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: WWW (real HTTP through HttpClient on a background thread, file:// URLs read the file)
-// and WWWForm. Engine.UrlRewriter maps the product's hosts to the local stand-in server.
+// Stand-in for the Unity engine: WWW (real HTTP through HttpClient on a background thread, file:// URLs read the file;
+// as in the engine, done no sooner than the frame after the one it was made in) and WWWForm. Engine.UrlRewriter maps
+// the product's hosts to the local stand-in server.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,7 @@ namespace UnityEngine
         private byte[] _bytes = new byte[0];
         private string _error;
         private volatile bool _done;
+        private readonly int _frame = Time.frameCount;
 
         public WWW(string url) : this(url, null, new Dictionary<string, string>())
         {
@@ -44,27 +46,27 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return _done; }
+            get { return _done && Time.frameCount > _frame; }
         }
 
         public float progress
         {
-            get { return _done ? 1f : 0f; }
+            get { return isDone ? 1f : 0f; }
         }
 
         public override bool keepWaiting
         {
-            get { return !_done; }
+            get { return !isDone; }
         }
 
         public string error
         {
-            get { return _done ? _error : null; }
+            get { return isDone ? _error : null; }
         }
 
         public byte[] bytes
         {
-            get { return _done ? _bytes : new byte[0]; }
+            get { return isDone ? _bytes : new byte[0]; }
         }
 
         public int bytesDownloaded
@@ -84,7 +86,7 @@ namespace UnityEngine
         // Keys upper-cased as Unity gives them, with the status line under "STATUS".
         public Dictionary<string, string> responseHeaders
         {
-            get { return _done ? _responseHeaders : new Dictionary<string, string>(); }
+            get { return isDone ? _responseHeaders : new Dictionary<string, string>(); }
         }
 
         public Texture2D texture
